@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class TranslationScript : MonoBehaviour
+{
+    public Vector3 MovementSpeed;
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        transform.Translate(MovementSpeed);
+    }
+}

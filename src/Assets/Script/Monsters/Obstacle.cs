@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class Obstacle : SpecialCase
+{
+    public override CaseType CaseType
+    {
+        get { return CaseType.OBSTACLE; }
+    }
+
+
+    void UNetVersion()
+    {
+
+    }
+
+    public override bool OnSerialize(UnityEngine.Networking.NetworkWriter writer, bool forceAll)
+    {
+        bool flag1 = false;
+        bool flag2 = base.OnSerialize(writer, forceAll);
+        return flag1 || flag2;
+    }
+
+    public override void OnDeserialize(UnityEngine.Networking.NetworkReader reader, bool initialState)
+    {
+        base.OnDeserialize(reader, initialState);
+    }
+}

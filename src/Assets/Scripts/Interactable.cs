@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.Networking;
+
+public abstract class Interactable : Snappable {
+    public ActorType ActorType;
+
+    private void UNetVersion(){}
+        
+    public override bool OnSerialize (NetworkWriter writer, bool forceAll){
+        bool changed = base.OnSerialize(writer, forceAll);
+        return changed;
+    }
+
+    public override void OnDeserialize (NetworkReader reader, bool initialState){
+        base.OnDeserialize(reader, initialState);
+    }
+}

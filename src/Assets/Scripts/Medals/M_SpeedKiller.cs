@@ -1,0 +1,61 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class M_SpeedKiller : Medal {
+  int nbEnemiesToKillToEarn;
+  float timeOffset;
+
+  int sum = 0;
+  Queue<float> killingWindow;
+
+  public M_SpeedKiller(int scoreToEarn, float timeOffset) : this("Speed Killer", scoreToEarn, timeOffset) {
+  }
+
+  public M_SpeedKiller(string name, int scoreToEarn, float timeOffset) : base(name) {
+    this.Config(scoreToEarn, timeOffset);
+
+    this.killingWindow = new Queue<float>();
+  }
+
+  public override void Init() {
+    EventManager.Instance.Listen(EventType.KILL_ENEMY, OnKill);
+  }
+
+  public void Config(int scoreToEarn, float timeOffset) {
+    this.nbEnemiesToKillToEarn = scoreToEarn;
+    this.timeOffset = timeOffset;
+  }
+
+  public override void Reset() {
+    this.killingWindow.Clear();
+    this.sum = 0;
+  }
+
+  public void AddKill() {
+    float currentTime = Time.realtimeSinceStartup;
+    this.killingWindow.Enqueue(currentTime);
+    this.sum += 1;
+
+    this.CheckScore(currentTime);
+  }
+
+  public void CheckScore(float currentTime) {
+    foreach (float p in this.killingWindow) {
+      if ((currentTime - p) > this.timeOffset) {
+        this.sum -= 1;
+        this.killingWindow.Dequeue();
+        break;
+      }
+    }
+  }
+
+
+  public void OnKill(TrackingEvent evt) {
+    this.AddKill();
+
+    if (this.sum >= this.nbEnemiesToKillToEarn) {
+      Earn();
+    }
+  }
+}

@@ -1,0 +1,62 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class M_SpeadStealer : Medal {
+  int nbValuableToStealToEarn;
+  float timeOffset;
+
+  int sum = 0;
+  Queue<float> stealingWindow;
+
+  public M_SpeadStealer(int scoreToEarn, float timeOffset) : this("Speed Stealer", scoreToEarn, timeOffset) {
+  }
+
+  public M_SpeadStealer(string name, int scoreToEarn, float timeOffset) : base(name) {
+    this.Config(scoreToEarn, timeOffset);
+
+    this.stealingWindow = new Queue<float>();
+  }
+
+  public override void Init() {
+    EventManager.Instance.Listen(EventType.STEAL_VALUABLE, OnSteal);
+  }
+
+  public void Config(int scoreToEarn, float timeOffset) {
+    this.nbValuableToStealToEarn = scoreToEarn;
+    this.timeOffset = timeOffset;
+  }
+
+  public override void Reset() {
+    this.stealingWindow.Clear();
+    this.sum = 0;
+  }
+
+  public void AddSteal() {
+    float currentTime = Time.realtimeSinceStartup;
+    this.stealingWindow.Enqueue(currentTime);
+    this.sum += 1;
+
+    this.CheckScore(currentTime);
+  }
+
+
+  public void CheckScore(float currentTime) {
+    foreach (float p in this.stealingWindow) {
+      if ((currentTime - p) > this.timeOffset) {
+        this.sum -= 1;
+        this.stealingWindow.Dequeue();
+        break;
+      }
+    }
+  }
+
+
+  public void OnSteal(TrackingEvent evt) {
+    this.AddSteal();
+
+    if (this.sum >= this.nbValuableToStealToEarn) {
+      Earn();
+    }
+  }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Button_ShowPanelBuyOrbs : MonoBehaviour {
+    public void Action(){
+        UIGameplayController.Instance.ShowScreen(16);
+    }
+}

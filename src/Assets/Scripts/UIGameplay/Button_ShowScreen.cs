@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Button_ShowScreen : MonoBehaviour {
+    void Start(){
+    }
+
+    void Update(){
+    }
+}

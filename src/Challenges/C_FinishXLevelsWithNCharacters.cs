@@ -1,0 +1,41 @@
+using System;
+
+
+[Serializable]
+public class C_FinishXLevelsWithNCharacters : Challenge {
+	
+	bool enemyKilled = false;
+
+
+	
+	// Listeners
+	public override void Init() {
+		UnityEngine.Debug.Log ("C_FinishXLevelsWithNCharacters - MISSING TYPE !!!");
+		ChallengesManager.Instance.Listen(this, EventType.LEVEL_START, OnStartLevel);
+		ChallengesManager.Instance.Listen(this, EventType.LEVEL_END, OnFinishLevel);
+
+		ChallengesManager.Instance.Listen(this, EventType.KILL_ENEMY, OnEnemyKilled);
+	}
+
+
+
+
+	// Resets
+	protected override void Reset() {
+		this.enemyKilled = false;
+	}
+	
+	void OnStartLevel(TrackingEvent evt) {
+		Reset();
+	}
+	
+	void OnFinishLevel(TrackingEvent evt) {
+		if(!enemyKilled) {
+			Win();
+		}
+	}
+	
+	void OnEnemyKilled(TrackingEvent evt) {
+		enemyKilled = true;
+	}
+}

@@ -1,0 +1,62 @@
+using UnityEngine;
+
+
+public class MobileChallengeDisplayer : MonoBehaviour {
+
+	public ChallengeDisplayer m_ChallengeDisplayer;
+
+	public AudioClip WidgetSlideInSound;
+	public AudioClip WidgetSlideOutSound;
+
+
+	private int ltid = -1;
+	
+
+	// Sans animation
+	public void HideWidgetInstantly() {
+		m_ChallengeDisplayer.ChestGO.SetActive(false);
+		m_ChallengeDisplayer.transform.localPosition = new Vector3(-UIGameplayController.UICanvasWidth, 
+		                                                           m_ChallengeDisplayer.transform.localPosition.y, 
+		                                                           m_ChallengeDisplayer.transform.localPosition.z);
+	}
+
+	public void DisplayWidget() {
+		m_ChallengeDisplayer.ChestGO.SetActive(true);
+		SoundManager.Instance.Play (WidgetSlideInSound);
+		
+		m_ChallengeDisplayer.DisplayInformations ();
+		
+		if(ltid != -1) {
+			LeanTween.cancel(ltid);
+		}
+		
+		ltid = LeanTween.moveLocalX(m_ChallengeDisplayer.gameObject, 0f, 0.5f)
+			.setEase(LeanTweenType.easeInOutCirc)
+				.setOnComplete ( (object w) => {
+					m_ChallengeDisplayer.DisplayProgression();
+				} ).id;
+	}
+
+	public void HideWidget() {
+		SoundManager.Instance.Play (WidgetSlideOutSound);
+		
+		if(ltid != -1) {
+			LeanTween.cancel(ltid);
+		}
+		
+		ltid = LeanTween.moveLocalX(m_ChallengeDisplayer.gameObject, UIGameplayController.UICanvasWidth, 0.25f).id;
+	}
+
+
+
+	public void TryOpenReward() {
+		PanelGameOver.Instance.AddTimeBeforeNextWidget();
+
+		LeanTween.moveLocalX (m_ChallengeDisplayer.gameObject, 0f, .15f)
+			.setOnComplete ( (object w) => {
+				m_ChallengeDisplayer.TryObtainReward();
+				Invoke("HideWidget", 2f);
+			} );
+		
+	}
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class DataManager : MonoBehaviour
+{
+
+
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    private void Awake()
+    {
+        UserCollection.Init();
+
+
+    }
+}

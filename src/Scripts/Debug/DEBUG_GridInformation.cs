@@ -1,0 +1,106 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DEBUG_GridInformation : MonoBehaviour {
+
+    public bool DEBUG_ShowDebugInfo;
+
+    public Vector3 GridPositionToDebug;
+
+    public Text m_BlockName;
+    public Text m_SectionName;
+    public Text m_BlockGridPosition;
+    public Text m_BlockType;
+    public Text m_BlockHeight;
+
+
+    public Vector3 BlockToInspect;
+
+    public SoundLoudness DEBUG_SoundLoudness = SoundLoudness.MEDIUM;
+
+    // Use this for initialization
+    void Start () {
+
+        DisplayBlockInformation();
+	}
+
+    [ExecuteInEditMode]
+	// Update is called once per frame
+	void Update () {
+
+        if (!DEBUG_ShowDebugInfo)
+        {
+            return;
+        }
+
+
+
+        if (Input.GetKey(KeyCode.LeftShift))
+        {
+            if (Input.GetKeyDown(KeyCode.UpArrow))
+            {
+                GridPositionToDebug += new Vector3(0, 0, 1);
+                DisplayBlockInformation();
+            }
+
+            if (Input.GetKeyDown(KeyCode.LeftArrow))
+            {
+                GridPositionToDebug += new Vector3(-1, 0, 0);
+                DisplayBlockInformation();
+            }
+
+            if (Input.GetKeyDown(KeyCode.RightArrow))
+            {
+                GridPositionToDebug += new Vector3(1, 0, 0);
+                DisplayBlockInformation();
+            }
+
+            if (Input.GetKeyDown(KeyCode.DownArrow))
+            {
+                GridPositionToDebug += new Vector3(0, 0, -1);
+                DisplayBlockInformation();
+            }
+
+            if (Input.GetKeyDown(KeyCode.L))
+            {
+                Debug.Log("MAKING SOUND from " + GridPositionToDebug);
+                GridSound.MakeSound(DEBUG_SoundLoudness, GridPositionToDebug);
+            }
+
+        }
+        else
+        {
+
+            GridPositionToDebug = PlayerControl.Instance.CurrentGridCase;
+        }
+
+       
+
+        Debug.DrawRay(GridElement.GetRealWorldPositionFromGridCase(GridPositionToDebug), 500 * Vector3.up, Color.red);
+        Debug.DrawRay(GridElement.GetRealWorldPositionFromGridCase(GridPositionToDebug), 500 * Vector3.down, Color.red);
+
+
+        Debug.DrawRay(GridElement.GetRealWorldPositionFromGridCase(GridPositionToDebug), 500 * Vector3.left, Color.red);
+        Debug.DrawRay(GridElement.GetRealWorldPositionFromGridCase(GridPositionToDebug), 500 * Vector3.right, Color.red);
+
+        Debug.DrawRay(GridElement.GetRealWorldPositionFromGridCase(GridPositionToDebug), 500 * Vector3.forward, Color.red);
+        Debug.DrawRay(GridElement.GetRealWorldPositionFromGridCase(GridPositionToDebug), 500 * Vector3.back, Color.red);
+        DisplayBlockInformation();
+
+    }
+
+    public void DisplayBlockInformation()
+    {
+        MapSection s = MapManager.Instance.GetMapSectionForZ((int)GridPositionToDebug.z);
+
+        if(m_SectionName != null)
+        {
+            m_SectionName.text = s.name;
+        }
+
+
+        m_BlockGridPosition.text = GridPositionToDebug.ToString() + " (index: " +s.GetCacheIndexFromCasePosition(GridPositionToDebug).ToString() + ")";
+        m_BlockType.text = MapManager.Instance.GetCaseType(GridPositionToDebug).ToString();
+        m_BlockHeight.text = MapManager.Instance.GetCaseHeight(GridPositionToDebug).ToString();
+    }
+}

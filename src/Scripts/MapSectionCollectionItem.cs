@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MapSectionCollectionItem {
+	public SectionType Difficulty;
+	public int RiverCountOnStart;
+	public int RiverCountOnEnd;
+	public string SectionName = "UNDEFINED";
+
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.Networking;
+
+public class HidingPlace : SpecialCase {
+	public GameObject m_Empty, m_Full;
+
+	override public CaseType CaseType
+	{
+		get{
+			return CaseType.HIDING_SPOT;
+		}
+	}
+
+	private void UNetVersion()
+	{
+
+	}
+
+	override public bool OnSerialize(NetworkWriter writer,bool forceAll)
+	{
+		bool dirty = false;
+		dirty |= base.OnSerialize(writer, forceAll);
+		
+		return dirty;
+	}
+	
+	override public void OnDeserialize(NetworkReader reader,bool initialState){
+		
+		base.OnDeserialize(reader, initialState);
+
+	}
+}

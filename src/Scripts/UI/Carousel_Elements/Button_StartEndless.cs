@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class Button_StartEndless : MonoBehaviour 
+{
+	public void Action()
+	{
+		if(Application.loadedLevelName.Equals("Gameplay_Seamless"))
+		{
+			UIGameplayController.Instance.ShowPreviousScreen();
+		}
+		else
+		{
+			UIGameplayController.Instance.ShowScreen(12, loadlevel);
+		}
+	}
+	
+	protected void loadlevel()
+	{
+		Application.LoadLevel("Gameplay_Seamless");
+	}
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.Networking;
+
+public class Cascade : Snappable
+{
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+    #region UNetVersion
+    private void UNetVersion() { }
+
+    public override bool OnSerialize(NetworkWriter writer, bool forceAll)
+    {
+        bool dirty = false;
+        dirty |= base.OnSerialize(writer, forceAll);
+        return dirty;
+    }
+
+    public override void OnDeserialize(NetworkReader reader, bool initialState)
+    {
+        base.OnDeserialize(reader, initialState);
+    }
+    #endregion
+}
