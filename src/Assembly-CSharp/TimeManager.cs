@@ -65,6 +65,11 @@ public class TimeManager : MonoBehaviour
         }
     }
 
+    public void StartSlowMoEffect()
+    {
+        StartSlowMoEffect(SlowedTimeScale, 1);
+    }
+
     public void StartSlowMoEffect(float timescale, float duration)
     {
         StartSlowMoEffect(timescale, duration, DefaultTransitionDuration);

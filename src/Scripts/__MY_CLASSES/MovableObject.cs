@@ -825,6 +825,11 @@ public class MovableObject : Interactable
 		differentTouch = false;
 	}
 
+	public void ForceFOVOff()
+	{
+		ForceFOVOff(true);
+	}
+
 	public void ForceFOVOff(bool state)
 	{
 		FOVisOff = state;

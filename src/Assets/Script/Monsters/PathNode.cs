@@ -12,6 +12,10 @@ public class PathNode
 
     public PathNode Destination;
 
+    public PathNode(PathNode _parent, int _x, int _y, int _z) : this(_parent, _x, _y, _z, null)
+    {
+    }
+
     public PathNode(PathNode _parent, int _x, int _y, int _z, PathNode _destination)
     {
         Parent = _parent;

@@ -21,6 +21,7 @@ public class UIGameplayController : MonoBehaviour
     public List<Panel> m_Screens = new List<Panel>();
     public List<Overlay> m_Overlays = new List<Overlay>();
     public Stack<int> LastDisplayedScreens = new Stack<int>();
+    public static class UIState { public const int InGameSettings = (int)PanelName.InGameSettings; }
 
     private float lastPreviousTime = -1;
 

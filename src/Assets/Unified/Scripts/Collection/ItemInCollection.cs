@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class ItemInCollection
+{
+    public int Quantity;
+}

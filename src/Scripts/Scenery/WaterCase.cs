@@ -1,0 +1,7 @@
+public class WaterCase : SpecialCase
+{
+    public override CaseType CaseType
+    {
+        get { return CaseType.WATER; }
+    }
+}

@@ -1,0 +1,43 @@
+// Stand-in for the Google Play Games plugin (GooglePlayGames, GooglePlayGames.BasicApi): a social platform whose sign-in succeeds and can be signed out.
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+namespace GooglePlayGames.BasicApi
+{
+    public class PlayGamesClientConfiguration
+    {
+        public bool EnableSavedGames { get; private set; }
+
+        public class Builder
+        {
+            bool m_SavedGames;
+            public Builder EnableSavedGames() { m_SavedGames = true; return this; }
+            public PlayGamesClientConfiguration Build() { return new PlayGamesClientConfiguration { EnableSavedGames = m_SavedGames }; }
+        }
+    }
+}
+
+namespace GooglePlayGames
+{
+    using GooglePlayGames.BasicApi;
+
+    public class PlayGamesPlatform : Local
+    {
+        static PlayGamesPlatform s_Instance;
+        public static bool DebugLogEnabled;
+
+        public PlayGamesClientConfiguration Configuration { get; private set; }
+
+        public static PlayGamesPlatform Instance { get { return s_Instance ?? (s_Instance = new PlayGamesPlatform { Configuration = new PlayGamesClientConfiguration.Builder().Build() }); } }
+
+        public static void InitializeInstance(PlayGamesClientConfiguration configuration) { if (s_Instance == null) s_Instance = new PlayGamesPlatform { Configuration = configuration }; }
+
+        public static PlayGamesPlatform Activate() { Social.Active = Instance; return Instance; }
+
+        protected override void Log(string s) { if (DebugLogEnabled) Debug.Log("[Play Games] " + s); }
+
+        public bool IsAuthenticated() { return authenticated; }
+
+        public void SignOut() { authenticated = false; Log("signed out"); }
+    }
+}

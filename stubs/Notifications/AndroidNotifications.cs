@@ -1,0 +1,47 @@
+// Stand-in for the Area730 Android notifications plugin: no device here, a scheduled notification is logged and kept in Scheduled.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Area730.Notifications
+{
+    public class Notification
+    {
+        public int id, defaults;
+        public string title, body, ticker, color, smallIcon, largeIcon;
+        public bool alertOnlyOnce, repeating, autoCancel;
+        public long delay, interval;
+
+        internal Notification Copy() { return (Notification)MemberwiseClone(); }
+    }
+
+    public class NotificationBuilder
+    {
+        readonly Notification m_N = new Notification();
+
+        public NotificationBuilder(int id, string title, string body) { m_N.id = id; m_N.title = title; m_N.body = body; }
+
+        public NotificationBuilder setTicker(string ticker) { m_N.ticker = ticker; return this; }
+        public NotificationBuilder setDefaults(int flags) { m_N.defaults = flags; return this; }
+        public NotificationBuilder setAlertOnlyOnce(bool flag) { m_N.alertOnlyOnce = flag; return this; }
+        public NotificationBuilder setDelay(long delayMs) { m_N.delay = delayMs; return this; }
+        public NotificationBuilder setRepeating(bool isRepeating) { m_N.repeating = isRepeating; return this; }
+        public NotificationBuilder setAutoCancel(bool flag) { m_N.autoCancel = flag; return this; }
+        public NotificationBuilder setColor(string color) { m_N.color = color; return this; }
+        public NotificationBuilder setInterval(long intervalMs) { m_N.interval = intervalMs; return this; }
+        public NotificationBuilder setSmallIcon(string icon) { m_N.smallIcon = icon; return this; }
+        public NotificationBuilder setLargeIcon(string icon) { m_N.largeIcon = icon; return this; }
+
+        public Notification build() { return m_N.Copy(); }
+    }
+
+    public static class AndroidNotifications
+    {
+        public static readonly List<Notification> Scheduled = new List<Notification>();
+
+        public static void scheduleNotification(Notification n)
+        {
+            Scheduled.Add(n);
+            Debug.Log("[Notifications] #" + n.id + " \"" + n.title + "\": " + n.body + " in " + n.delay / 1000 + " s" + (n.repeating ? " every " + n.interval / 1000 + " s" : ""));
+        }
+    }
+}

@@ -1,0 +1,127 @@
+// Stand-in for Unity IAP (UnityEngine.Purchasing): a store that lists the configured products with a price and answers every purchase unpaid (PaymentDeclined) on a later frame; only a test can set FakeStore.PayNextPurchase.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.Purchasing
+{
+    public enum ProductType { Consumable, NonConsumable, Subscription }
+    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
+
+    public interface IPurchasingModule { }
+    public interface IExtensionProvider { }
+
+    public interface IStoreListener
+    {
+        void OnInitialized(IStoreController controller, IExtensionProvider extensions);
+        void OnInitializeFailed(InitializationFailureReason error);
+        PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
+        void OnPurchaseFailed(Product product, PurchaseFailureReason reason);
+    }
+
+    public interface IStoreController
+    {
+        ProductCollection products { get; }
+        void InitiatePurchase(Product product);
+        void InitiatePurchase(string productId);
+        void ConfirmPendingPurchase(Product product);
+    }
+
+    public class StandardPurchasingModule : IPurchasingModule
+    {
+        public static StandardPurchasingModule Instance() { return new StandardPurchasingModule(); }
+    }
+
+    public class ConfigurationBuilder
+    {
+        internal readonly List<ProductDefinition> m_Products = new List<ProductDefinition>();
+
+        public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) { return new ConfigurationBuilder(); }
+
+        public ConfigurationBuilder AddProduct(string id, ProductType type)
+        {
+            m_Products.Add(new ProductDefinition { id = id, storeSpecificId = id, type = type });
+            return this;
+        }
+    }
+
+    public class ProductDefinition
+    {
+        public string id, storeSpecificId;
+        public ProductType type;
+    }
+
+    public class ProductMetadata
+    {
+        public string localizedPriceString, localizedTitle, localizedDescription, isoCurrencyCode;
+        public decimal localizedPrice;
+    }
+
+    public class Product
+    {
+        public ProductDefinition definition;
+        public ProductMetadata metadata;
+        public bool availableToPurchase = true, hasReceipt;
+        public string receipt, transactionID;
+    }
+
+    public class ProductCollection
+    {
+        public Product[] all;
+        public Product WithID(string id) { return all.FirstOrDefault(p => p.definition.id == id); }
+    }
+
+    public class PurchaseEventArgs
+    {
+        public Product purchasedProduct;
+    }
+
+    public static class FakeStore
+    {
+        public static bool PayNextPurchase;
+        public static readonly List<string> Purchases = new List<string>();
+    }
+
+    public static class UnityPurchasing
+    {
+        class Store : IStoreController, IExtensionProvider
+        {
+            public IStoreListener listener;
+            public ProductCollection products { get; set; }
+
+            public void InitiatePurchase(string productId) { InitiatePurchase(products.WithID(productId)); }
+
+            public void InitiatePurchase(Product product)
+            {
+                Debug.Log("[Store] purchase " + (product == null ? "unknown product" : product.definition.id));
+                PluginLater.Run(0, () =>
+                {
+                    if (product == null || !product.availableToPurchase) listener.OnPurchaseFailed(product, PurchaseFailureReason.ProductUnavailable);
+                    else if (!FakeStore.PayNextPurchase) listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+                    else
+                    {
+                        FakeStore.PayNextPurchase = false;
+                        FakeStore.Purchases.Add(product.definition.id);
+                        product.hasReceipt = true;
+                        product.transactionID = "fake-" + FakeStore.Purchases.Count;
+                        listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
+                    }
+                });
+            }
+
+            public void ConfirmPendingPurchase(Product product) { Debug.Log("[Store] confirmed " + product.definition.id); }
+        }
+
+        public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
+        {
+            Store store = new Store { listener = listener };
+            store.products = new ProductCollection
+            {
+                all = builder.m_Products.Select(d => new Product { definition = d, metadata = new ProductMetadata { localizedPriceString = "$0.99", localizedPrice = 0.99m, isoCurrencyCode = "USD", localizedTitle = d.id, localizedDescription = d.id } }).ToArray()
+            };
+            PluginLater.Run(0, () => listener.OnInitialized(store, store));
+        }
+    }
+}
