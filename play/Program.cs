@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
-static class Program
+public static class Program
 {
     static Vector2 Center { get { return new Vector2(Screen.width / 2f, Screen.height / 2f); } }
 
@@ -38,7 +38,7 @@ static class Program
         return Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy && c.name == name);
     }
 
-    static void Do(string[] w)
+    public static void Do(params string[] w)
     {
         switch (w[0])
         {

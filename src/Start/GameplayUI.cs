@@ -161,6 +161,7 @@ public static class GameplayUI
                     select.CostumesInUI.Add(cc);
                 }
                 Carousel carousel = select.CharacterCarousel;
+                carousel.m_ScrollRect.onValueChanged.AddListener(v => select.UpdateUI());
                 Kit.Btn("Next", t, () => carousel.SnapToNext());
                 Kit.Btn("Previous", t, () => carousel.SnapToPrevious());
                 select.m_BuyEquipButton = Kit.Label("EquipText", Kit.Btn("Equip", t, () => select.TryValidateCharacterSelection()).transform, "");
@@ -327,6 +328,7 @@ public static class GameplayUI
         c.m_CarouselCenter = Kit.Ui<RectTransform>("Center", c.transform);
         c.m_ElementName = Kit.Label("ElementName", c.transform, "");
         c.SnapToClosest = true;
+        c.m_ScrollRect.onValueChanged.AddListener(c.OnValueChanged);
         return c;
     }
 

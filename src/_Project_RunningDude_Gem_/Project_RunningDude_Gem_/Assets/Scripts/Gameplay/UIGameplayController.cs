@@ -214,10 +214,10 @@ public class UIGameplayController : MonoBehaviour
         // Disable the current screen
         if (CurrentlyDisplayedScreen >= 0 && CurrentlyDisplayedScreen < m_Screens.Count)
         {
-            disabledScreenIndex = CurrentlyDisplayedScreen;
+            int hiddenScreen = disabledScreenIndex = CurrentlyDisplayedScreen;
             LeanTween.moveLocal(m_Screens[CurrentlyDisplayedScreen].gameObject, new Vector2(UICanvasWidth * offsetX, 0), AnimationDuration).setEase(m_PanelEaseOnShow).setOnComplete((w) =>
             {
-                m_Screens[disabledScreenIndex].gameObject.SetActive(false);
+                m_Screens[hiddenScreen].gameObject.SetActive(false);
             });
         }
 
