@@ -124,8 +124,7 @@ namespace UnityEngine
         public static IEnumerable<Object> Find(Type type)
         {
             foreach (GameObject go in Objects.ToArray())
-                if (go.activeInHierarchy)
-                    foreach (Component c in go.m_Components) if (type.IsInstanceOfType(c) && !c.m_Destroyed) yield return c;
+                foreach (Component c in go.m_Components) if (type.IsInstanceOfType(c) && !c.m_Destroyed && go.activeInHierarchy) yield return c;
         }
 
         public static void FlushDestroys()

@@ -38,6 +38,7 @@ namespace UnityEngine
         {
             var c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = this;
+            if (c is Collider col) Physics.s_All.Add(col);
             if (c is Transform t && m_Components.Count > 0)
             {
                 var old = transform;

@@ -43,13 +43,13 @@ namespace UnityEngine
 
     public static class Physics
     {
+        internal static readonly List<Collider> s_All = new List<Collider>();
         static HashSet<(Collider, Collider)> s_Touching = new HashSet<(Collider, Collider)>();
 
         static List<Collider> Colliders()
         {
-            var l = new List<Collider>();
-            foreach (Object o in Lifecycle.Find(typeof(Collider))) if (((Collider)o).Live) l.Add((Collider)o);
-            return l;
+            s_All.RemoveAll(c => c.m_Destroyed);
+            return s_All.FindAll(c => c.Live);
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
@@ -83,17 +83,18 @@ namespace UnityEngine
         internal static void CheckTriggers()
         {
             var cols = Colliders();
-            var boxes = new List<(Collider c, Vector3 min, Vector3 max)>();
-            foreach (Collider c in cols) if (c.WorldBox(out Vector3 min, out Vector3 max)) boxes.Add((c, min, max));
+            var boxes = new List<(Collider c, Vector3 min, Vector3 max, int k)>();
+            foreach (Collider c in cols) if (c.WorldBox(out Vector3 min, out Vector3 max)) boxes.Add((c, min, max, boxes.Count));
             var now = new HashSet<(Collider, Collider)>();
+            boxes.Sort((p, q) => p.min.x != q.min.x ? p.min.x.CompareTo(q.min.x) : p.k.CompareTo(q.k));
             for (int i = 0; i < boxes.Count; i++)
-                for (int j = i + 1; j < boxes.Count; j++)
+                for (int j = i + 1; j < boxes.Count && boxes[j].min.x <= boxes[i].max.x; j++)
                 {
                     var a = boxes[i];
                     var b = boxes[j];
                     if (!a.c.isTrigger && !b.c.isTrigger || a.c.gameObject == b.c.gameObject) continue;
-                    if (a.min.x > b.max.x || b.min.x > a.max.x || a.min.y > b.max.y || b.min.y > a.max.y || a.min.z > b.max.z || b.min.z > a.max.z) continue;
-                    now.Add((a.c, b.c));
+                    if (a.min.y > b.max.y || b.min.y > a.max.y || a.min.z > b.max.z || b.min.z > a.max.z) continue;
+                    now.Add(a.k < b.k ? (a.c, b.c) : (b.c, a.c));
                 }
             var entered = new List<(Collider, Collider)>();
             foreach (var p in now) if (!s_Touching.Contains(p)) entered.Add(p);
