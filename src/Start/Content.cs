@@ -43,6 +43,10 @@ public static class Content
     static readonly string[] Plain = {
         ".........", ".........", ".........", ".........", ".........",
         ".........", ".........", ".........", ".........", "........." };
+    // a proving ground for the gameplay tests: patrols beside water, a bush and open ground; still guards (statue, armored, watchtower); the traps; blocked and raised cases
+    static readonly string[] Proving = {
+        ".........", "E...~....", "E...b....", "E........", ".........",
+        ".....TCW.", ".acfs....", ".........", "#o H.....", "........." };
 
     public static void Register()
     {
@@ -53,7 +57,9 @@ public static class Content
         Asset("PICKABLES/Orb Score", Orb(Kit.Root("Orb Score"), 1, 10));
         GameObject bomb = Kit.Root("Bomb");
         Kit.Make<ParticleSystem>("Explosion", bomb.transform);
-        bomb.AddComponent<Bomb>().BlastRadius = 2;
+        Bomb b = bomb.AddComponent<Bomb>();
+        b.BlastRadius = 2;
+        b.BombLoudness = SoundLoudness.MEDIUM;
         Asset("Bomb", bomb);
         Asset("Patrol Step", Step(Kit.Root("Patrol Step"), false));
         Asset("Temporary Patrol Step", Step(Kit.Root("Temporary Patrol Step"), true));
@@ -117,12 +123,13 @@ public static class Content
                 typeof(MapSectionCollection).GetField("Transition" + (SectionType)(d - 1) + "to" + type).SetValue(Collection, t);
             }
         }
+        Section("SECTIONS/SPECIAL SECTIONS/", "Proving Ground", SectionType.EASY, Proving);
 
         // the tutorial and the mission packs (the second locked by keys)
         TutorialMission = MissionPrefab("MISSIONS/Tutorial", "tutorial", new[] {
             new[] { ".........", "1........", ".........", "..#...#..", "2##.#.##.", ".........", "3........", "..b......", ".........", "4........" },
             new[] { "5........", ".........", "....E....", "....b....", ".........", "6........", "...~~~...", ".........", ".........", "ZZZZZZZZZ" } });
-        string[] mission = { ".........", "..b...#..", "E...*....", "....b....", "..~~~....", ".........", "....T....", ".........", "....K....", "........." };
+        string[] mission = { ".........", "..b...#..", "C...b....", "....*....", "..~~~....", ".........", ".T.......", ".........", "....K....", "........." };
         for (int p = 1; p <= 2; p++)
         {
             MissionPack pack = ScriptableObject.CreateInstance<MissionPack>();
@@ -203,7 +210,7 @@ public static class Content
                     case 'B': Wall(t, pos); break;
                     case '*': Orb(Kit.Go("Orb", pickables, pos), 1, 10); break;
                     case '$': Trigger<Pickable_Chest>("Chest", pickables, pos); break;
-                    case 'd': Trigger<Pickable_DailyReward>("Magic Chest", pickables, pos); break;
+                    case 'd': Trigger<Pickable_DailyReward>("Magic Chest", pickables, pos).Orb_IfUnavailableGO = Kit.Go("Orb If Unavailable", pickables, pos); break;
                     case 'K': Trigger<MissionKey>("Mission Key", t, pos); break;
                     case 'P':
                         PowerUpPlaceHolder pu = Trigger<PowerUpPlaceHolder>("Power Up", t, pos);
@@ -365,7 +372,7 @@ public static class Content
         if (!missionMode)
         {
             GameObject teleport = Kit.Go("TELEPORT", sections, Case(0, 10));
-            first.Add(Build(teleport, SectionType.EASY, Plain));
+            first.Add(Build(teleport, SectionType.EASY, new[] { ".........", ".........", "......d..", ".........", ".........", ".........", ".........", ".........", ".........", "........." }));
             Entrance<TeleportEntrancePlaceHolder>(teleport.transform, 5);
         }
         foreach (MapSection s in first)

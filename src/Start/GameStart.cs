@@ -29,6 +29,7 @@ public static class GameStart
         Kit.Make<SEC_AdManager>("SEC_AdManager", services.transform);
         Kit.Make<ShareImage>("ShareImage", services.transform);
         Kit.Make<NotificationManager>("NotificationManager", services.transform);
+        Kit.Make<GoogleAnalyticsV3>("GoogleAnalyticsV3", services.transform);
 
         GameObject scene = new GameObject("LOADER");
         BackgroundSceneLoader bsl = Kit.Ui<BackgroundSceneLoader>("Canvas", scene.transform);

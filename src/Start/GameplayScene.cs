@@ -4,15 +4,20 @@ using UnityEngine;
 // "Gameplay_Seamless" (endless run) and "Gameplay_Mission" (tutorial and missions): managers, map, player, camera and UI.
 public static class GameplayScene
 {
+    public static MissionPack LaunchedPack; // the pack whose mission the mission select launched
+
     public static void Build(bool missionMode)
     {
         GameObject managers = new GameObject("MANAGERS");
         Transform m = managers.transform;
         Kit.Make<EventManager>("EventManager", m);
         Kit.Make<GameManager>("GameManager", m);
+        ChallengesManager.Instance.enabled = true; // made once, kept across scenes (DontDestroyOnLoad): its challenges count from the first run
         Kit.Go("SoundManager", m, typeof(AudioSource), typeof(SoundManager));
         Kit.Go("BackgroundMusicManager", m, typeof(AudioSource), typeof(BackgroundMusicManager));
-        Kit.Go("AmbiantSound", m, typeof(AudioSource), typeof(AmbiantSound));
+        AudioSource ambiance = Kit.Go("AmbiantSound", m, typeof(AudioSource), typeof(AmbiantSound)).GetComponent<AudioSource>();
+        ambiance.clip = Kit.Clip("Ambiance");
+        ambiance.loop = true;
         Kit.Make<TimeManager>("TimeManager", m);
         Kit.Make<PowerUpManager>("PowerUpManager", m);
         LongRunManager longRun = Kit.Make<LongRunManager>("LongRunManager", m);
@@ -22,6 +27,8 @@ public static class GameplayScene
         }
         Kit.Make<PerformanceManager>("PerformanceManager", m);
         Kit.Make<DEBUG_KeyboardShortcuts>("DEBUG_KeyboardShortcuts", m);
+        Kit.Make<AWSTESTER>("AWSTESTER", m);
+        Kit.Make<DEBUG_ThemeEnforcer>("DEBUG_ThemeEnforcer", m);
 
         ThemeManager theme = Kit.Make<ThemeManager>("ThemeManager", m);
         for (int i = 0; i < 4; i++)
@@ -38,7 +45,7 @@ public static class GameplayScene
         MapManager mapManager = map.AddComponent<MapManager>();
         mapManager.MISSION_MODE = missionMode;
         mapManager.m_CollectionOfSections = Content.Collection;
-        mapManager.AllMissionsPack = Content.Collection.MissionPacks[0];
+        mapManager.AllMissionsPack = LaunchedPack ?? Content.Collection.MissionPacks[0];
         mapManager.CurrentMission = Content.TutorialMission;
         Transform sections = Kit.Go("SECTIONS", map.transform).transform;
         mapManager.FirstSections = Content.BuildFirstSections(sections, missionMode);
@@ -62,24 +69,43 @@ public static class GameplayScene
             costumes.Add(c);
         }
         pc.m_Costume = costumes[0];
-        SA_ThrowBomb ability = Kit.Make<SA_ThrowBomb>("SPECIAL ABILITY", player.transform);
-        ability.m_BombGameObject = Content.Prefab("Bomb");
-        Transform aim = Kit.Go("AVAILABLE CASES", ability.transform).transform;
-        for (int x = -2; x <= 2; x++)
+        // m_SpecialAbility is the inspector's and no code changes it: the scene gives the ability of the costume last used
+        SA_ThrowBomb bomb = Kit.Make<SA_ThrowBomb>("THROW BOMB", player.transform);
+        bomb.m_BombGameObject = Content.Prefab("Bomb");
+        SA_MorphBush bush = Kit.Make<SA_MorphBush>("MORPH BUSH", player.transform);
+        bush.morphDuration = 5;
+        SA_SlowTime slow = Kit.Make<SA_SlowTime>("SLOW TIME", player.transform);
+        slow.slowDuration = 5;
+        SA_MorphEnemy morph = Kit.Make<SA_MorphEnemy>("MORPH ENEMY", player.transform);
+        morph.morphDuration = 5;
+        morph.m_SelfGameObject = morph.gameObject;
+        morph.abilityBodyRoot = morph.transform;
+        morph.alternativeBody = Kit.Go("ENEMY BODY", morph.transform);
+        SpecialAbility[] abilities = { bomb, bush, Kit.Make<SA_Teleport>("TELEPORT", player.transform), slow, morph };
+        foreach (SpecialAbility ability in abilities)
         {
-            for (int z = -2; z <= 2; z++)
+            ability.gameObject.SetActive(false);
+            TargetAbility target = ability as TargetAbility;
+            if (target == null)
             {
-                if ((x != 0 || z != 0) && Mathf.Abs(x) + Mathf.Abs(z) <= 2)
+                continue;
+            }
+            // the aim cases wake with the ability, before TargetAbility checks them
+            Transform aim = Kit.Go("AVAILABLE CASES", ability.transform).transform;
+            for (int x = -2; x <= 2; x++)
+            {
+                for (int z = -2; z <= 2; z++)
                 {
-                    AimCase a = Kit.Make<AimCase>("Aim " + x + " " + z, aim, GridElement.GetRealWorldPositionFromGridCase(x, 0, z));
-                    a.gameObject.AddComponent<BoxCollider>().size = new Vector3(9, 1, 9);
-                    ability.AimCases.Add(a);
+                    if ((x != 0 || z != 0) && Mathf.Abs(x) + Mathf.Abs(z) <= 2)
+                    {
+                        AimCase a = Kit.Make<AimCase>("Aim " + x + " " + z, aim, GridElement.GetRealWorldPositionFromGridCase(x, 0, z));
+                        a.gameObject.AddComponent<BoxCollider>().size = new Vector3(9, 1, 9);
+                        target.AimCases.Add(a);
+                    }
                 }
             }
         }
-        aim.gameObject.SetActive(false);
-        ability.gameObject.SetActive(false);
-        pc.m_SpecialAbility = ability;
+        pc.m_SpecialAbility = abilities[Mathf.Max(0, System.Array.IndexOf(Content.Costumes, PlayerPrefs.GetString("lastCostumeUsedId")))];
 
         // the camera following the player
         GameObject cam = new GameObject("Main Camera");

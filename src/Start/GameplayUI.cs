@@ -53,6 +53,8 @@ public static class GameplayUI
         FXManager fx = Kit.Ui<FXManager>("FX", root.transform);
         fx.GameCamera = camera;
         fx.heavyScreenshake = camera.gameObject.AddComponent<Animation>();
+        Kit.Ui<DEBUG_FPSWidget>("FPS", root.transform);
+        Kit.Ui<DEBUG_GridInformation>("GridInformation", root.transform).DEBUG_ShowDebugInfo = true;
         if (missionMode)
         {
             TutoManager tuto = Kit.Ui<TutoManager>("Tutorial", root.transform);
@@ -133,7 +135,7 @@ public static class GameplayUI
                 missions.MissionCarousel = Carousel("MissionCarousel", t);
                 for (int i = 0; i < 2; i++)
                 {
-                    CI_Mission ci = Kit.Btn<CI_Mission>("Mission" + (i + 1), missions.MissionCarousel.transform, c => c.StartMissionNow());
+                    CI_Mission ci = Kit.Btn<CI_Mission>("Mission" + (i + 1), missions.MissionCarousel.transform, c => { GameplayScene.LaunchedPack = missions.PackToDisplay; c.StartMissionNow(); });
                     ci.Name = "MISSION " + (i + 1);
                     missions.MissionCarousel.m_ElementsInCarousel.Add(ci);
                 }

@@ -11,6 +11,7 @@ public class NotificationManager : MonoBehaviour {
 
     public static void ScheduleNotification(string ticker, string body, int delayInSeconds)
     {
+        if (!UserConfig.Notifications) return;
         NotificationBuilder builder =
             new NotificationBuilder(id, title, body);
 

@@ -723,6 +723,7 @@ public class MovableObject : Interactable
 							continue;
 					ApplyInteractionRelative(interaction, 0, 0, 0, CaseType.FREE);
 				}
+				LeanTween.cancel(m_SelfGameObject);
 
 				CaseType destinationCaseType = MapManager.Instance.GetCaseType(ResultGridCase);
 

@@ -27,7 +27,7 @@ public class MissionKey : Pickable {
         LeanTween.moveLocalY(gameObject, 15, 0.2f).setOnComplete((ce) => { });
         LeanTween.scale(gameObject, new Vector3(1.5f, 1.5f, 1.5f), 0.1f).setLoopPingPong(2).setOnComplete((x) =>
         {
-            if (MoneyAddedOnPickup > 0)
+            if (ScoreAddedOnPickup > 0)
 			{
 				GameManager.Instance.AddScore (ScoreAddedOnPickup);
                 explosionScore.Play();

@@ -29,6 +29,8 @@ public class MissionPack : ScriptableObject
 
         foreach (string id in MissionIds)
         {
+            MissionResult r = UserCollection.Instance.GetMissionResult(id);
+            keys += (r.Completed ? 1 : 0) + (r.CompletedNoKill ? 1 : 0) + (r.CompletionTime != -1 && r.CompletionTime < MissionPerfectTimes[MissionIds.IndexOf(id)] ? 1 : 0);
         }
 
         return keys;

@@ -31,5 +31,7 @@ public class PU_Camo : PowerUp
 	{
 		SoundManager.Instance.Play (SoundManager.Instance.CamoEnd);
 		PlayerControl.Instance.StopEnemyCostume ();
+		CancelInvoke ("UpdateTimerDisplay");
+		PowerUpTimer.Instance.DisplayTime (-1);
 	}
 }

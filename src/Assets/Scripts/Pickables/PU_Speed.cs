@@ -39,8 +39,9 @@ public class PU_Speed : PowerUp
 		{			
 			alreadyElapsed = RunningChrono.remainingTime;
 			RunningChrono.StopChrono ();
-			RunningChrono = CurrentChrono;
+			RunningChrono.GetComponent<PU_Speed> ().CancelInvoke ("UpdateTimerDisplay");
 		}
+		RunningChrono = CurrentChrono;
 
 		CurrentChrono.Init (Duration + alreadyElapsed, ChronometerMode.REALTIME, CancelPowerUp);
 		CurrentChrono.StartChrono ();

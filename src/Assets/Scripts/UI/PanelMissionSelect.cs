@@ -30,7 +30,7 @@ public class PanelMissionSelect : Panel
 
         int i;
 
-        int KeysEarned = 0;
+        int KeysEarned = PackToDisplay.GetTotalKeysEarned();
         int KeysTotal = 0;
 
         for (i = 0; i < PackToDisplay.MissionPaths.Count; i++)
@@ -38,8 +38,7 @@ public class PanelMissionSelect : Panel
             MissionCarousel.m_ElementsInCarousel[i].gameObject.SetActive(true);
             CI_Mission CI_Mission = MissionCarousel.m_ElementsInCarousel[i].GetComponent<CI_Mission>();
 
-            CI_Mission.SetMissionAndDisplayissionInformations(i, MapManager.Instance.AllMissionsPack.MissionIds[i], MapManager.Instance.AllMissionsPack.MissionPerfectTimes[i]);
-            KeysEarned += 2;
+            CI_Mission.SetMissionAndDisplayissionInformations(i, PackToDisplay.MissionIds[i], PackToDisplay.MissionPerfectTimes[i]);
             KeysTotal += 3;
         }
 

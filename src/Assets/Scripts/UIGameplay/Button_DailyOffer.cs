@@ -15,8 +15,6 @@ public class Button_DailyOffer : MonoBehaviour {
     string pendingReward = string.Empty;
 
 	void Start () {
-        PlayerPrefs.DeleteKey("pending_completeRewardCode");
-
         CheckDailyRewardState();
 	}
     public void Action(){
@@ -92,7 +90,7 @@ public class Button_DailyOffer : MonoBehaviour {
     }
 
     public void CollectReward(){
-        if (string.IsNullOrEmpty(pendingReward) || UserCollection.Instance.HasDailyOfferBeenConsumed(pendingReward)){
+        if (string.IsNullOrEmpty(pendingReward) || UserCollection.Instance.HasDailyOfferBeenConsumed(pendingCompleteCode)){
             LOADING.SetActive(false);
             AVAILABLE.SetActive(false);
             COLLECTED.SetActive(false);

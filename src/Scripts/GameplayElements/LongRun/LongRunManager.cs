@@ -43,6 +43,8 @@ public class LongRunManager: MonoBehaviour
             GoogleAnalyticsV3.instance.LogEvent ("Upgrades", "Invest Orb", t.ToString(), (long)n);
 
 		LongRunProgression.AddToInvestedAmount(t,n);
+		LongRunProgression.Save();
+		Instance.CacheCurrentRewards();
 		UserCollection.Instance.RemoveMoney(n, t.ToString(), true);
 	}
 

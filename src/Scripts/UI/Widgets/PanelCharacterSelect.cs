@@ -43,6 +43,11 @@ public class PanelCharacterSelect : Panel
 		UserCollection.OnCollectionUpdate += UpdateLocks;
 	}
 
+	void OnDestroy()
+	{
+		UserCollection.OnCollectionUpdate -= UpdateLocks;
+	}
+
 	public void UpdateLocks()
 	{
 		foreach(var v in CostumesInUI)
@@ -75,7 +80,7 @@ public class PanelCharacterSelect : Panel
 			m_BuyEquipButton.transform.parent.gameObject.SetActive(true);
 			m_BuyEquipButton.text = LanguageManager.LocalizedText_Equip;
 		}
-		else if(costume.linkedCostume.BlockIAP)
+		else if(costume != null && costume.linkedCostume.BlockIAP)
 		{
 			m_BuyEquipButton.transform.parent.gameObject.SetActive(true);
 			m_BuyEquipButton.text = LanguageManager.LocalizedText_Get;

@@ -13,6 +13,13 @@ public class  EventManager : MonoBehaviour {
 	private bool shouldFlushList;
 
 	void Awake() {
+		Dictionary<EventType, List<EventAction>> kept = new Dictionary<EventType, List<EventAction>>();
+		if((object)Instance != null) {
+			Instance.FlushListenersToRemove();
+			foreach(var pair in Instance.eventMapping) {
+				kept[pair.Key] = pair.Value.FindAll(a => a.Target is Challenge); // the challenges live across scenes
+			}
+		}
 		if(Instance != null) {
 			Instance.eventMapping.Clear();
 			Destroy(Instance);
@@ -23,7 +30,7 @@ public class  EventManager : MonoBehaviour {
 		if(eventMapping != null) {
 			eventMapping.Clear();
 		}
-		eventMapping = new Dictionary<EventType, List<EventAction>>();
+		eventMapping = kept;
 		listenersToRemove = new List<KeyValuePair<EventType, EventAction>>();
 		shouldFlushList = true;
 
@@ -70,13 +77,12 @@ public class  EventManager : MonoBehaviour {
 		if(!eventMapping.ContainsKey(type)) {
 			return;
 		}
-		eventMapping[type].Remove(action);
+		MarkActionToRemove(type, action);
 	}
 
 	void MarkActionToRemove(EventType type, EventAction action) {
 		listenersToRemove.Add(new KeyValuePair<EventType, EventAction>(type, action));
 		shouldFlushList = true;
-		FlushListenersToRemove();
 	}
 
 	void FlushListenersToRemove() {

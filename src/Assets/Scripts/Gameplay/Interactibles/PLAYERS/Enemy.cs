@@ -86,6 +86,7 @@ public class Enemy : MovableObject
 		transform.position = new Vector3(transform.position.x, MapManager.Instance.GetCaseHeight(CurrentGridCase), transform.position.z);
 
 		Bomb.OnDetonation += OnBombDetonation;
+		GridSound.OnSoundPlay += OnSoundPlayed;
 
 		TryFindPathToNextPatrolStep();
 		UpdateFOV(true);
@@ -562,6 +563,7 @@ public class Enemy : MovableObject
 	}
 	public void PausePath() {
 		CancelInvoke("MoveToNextPathStep");
+		CancelInvoke("ArrivedAtCurrentDestination");
 	}
 
 	public void ResumePath() {

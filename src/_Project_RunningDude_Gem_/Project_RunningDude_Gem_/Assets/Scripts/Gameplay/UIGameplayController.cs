@@ -229,6 +229,7 @@ public class UIGameplayController : MonoBehaviour
         Analytics.CustomEvent(eventName, parameters);
 
         // Show new screen
+        LeanTween.cancel(m_Screens[n].gameObject);
         m_Screens[n].gameObject.SetActive(true);
         m_Screens[n].transform.localPosition = new Vector2(-UICanvasWidth * offsetX, 0);
         LeanTween.moveLocal(m_Screens[n].gameObject, Vector2.zero, AnimationDuration).setEase(m_PanelEaseOnShow).setOnComplete((w) =>

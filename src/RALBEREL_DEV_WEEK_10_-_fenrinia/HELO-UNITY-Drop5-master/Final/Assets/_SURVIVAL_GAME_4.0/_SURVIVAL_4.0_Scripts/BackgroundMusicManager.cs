@@ -27,7 +27,6 @@ public class BackgroundMusicManager : MonoBehaviour
 
     void Start()
     {
-        if (UserConfig.AmbiantSound)
         {
             currentMusic = UnityEngine.Random.Range(1, 3);
             if (skipIntro)

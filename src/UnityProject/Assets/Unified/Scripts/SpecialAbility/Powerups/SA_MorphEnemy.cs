@@ -12,6 +12,7 @@ public class SA_MorphEnemy : InstantAbility
     {
         chrono = gameObject.AddComponent<Chronometer>();
         chrono.Init(morphDuration, ChronometerMode.SCALED, StopMorphing);
+        chrono.StartChrono();
         StartMorphing();
     }
 

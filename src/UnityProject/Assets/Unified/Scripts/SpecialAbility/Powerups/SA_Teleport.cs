@@ -6,6 +6,6 @@ public class SA_Teleport : TargetAbility
     {
         DisableAimingMode();
         Vector3 realWorldPos = GridElement.GetRealWorldPositionFromGridCase(x, y, z);
-        PlayerControl.Instance.TryTeleportToCaseRelative(x, y, z);
+        PlayerControl.Instance.TryTeleportToCaseRelative(new Vector3(x, y, z) - PlayerControl.Instance.CurrentGridCase);
     }
 }

@@ -140,7 +140,7 @@ public class Challenge
 
     public virtual float GetProgression()
     {
-        return success ? 0f : 1f;
+        return success ? 1f : 0f;
     }
 
     public Reward CollectReward()

@@ -1,0 +1,321 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Area730.Notifications;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+// Issue 10: pickups, power-ups, special abilities, level shops and long-run bonuses (jobs 10-13 and 19) in "Gameplay_Seamless".
+// The map: START (gate at z4), TELEPORT (magic chest at (2, 12), teleport shop entrance at z15), then EASY sections from z20
+// (orb at (0, 21), guard at (-4, 23), chest at (0, 27), power-up at (-3, 28)).
+public class PickupTests
+{
+    static readonly string[] Reached = { "Reached_Medium", "Reached_Hard", "Reached_Extreme" };
+
+    // an endless run with its preconditions: the difficulties reached, the costume used (its special ability), the wallet
+    static void Load(int money = 0, int reached = 0, string costume = null)
+    {
+        PlayerPrefs.SetInt("TutoDone", 1);
+        GameConstants.InTutorial = false;
+        for (int i = 0; i < Reached.Length; i++)
+        {
+            if (i < reached) PlayerPrefs.SetInt(Reached[i], 1); else PlayerPrefs.DeleteKey(Reached[i]);
+        }
+        if (costume == null) PlayerPrefs.DeleteKey("lastCostumeUsedId"); else PlayerPrefs.SetString("lastCostumeUsedId", costume);
+        Game.Load("Gameplay_Seamless");
+        UserCollection.Instance.Reset();
+        UserCollection.Instance.AddMoney(money);
+    }
+
+    static void Walk(int taps)
+    {
+        for (int i = 0; i < taps; i++) Game.Do("tap");
+    }
+
+    // a shop section laid over the player's row: he stands in its entrance
+    static void Enter(string section)
+    {
+        Object.Instantiate(Resources.Load("SECTIONS/SPECIAL SECTIONS/" + section), GridElement.GetRealWorldPositionFromGridCase(0, 0, (int)Case.z - 5), Quaternion.identity);
+        Game.Do("wait", "1.5");
+    }
+
+    // a tap on the screen where the case is
+    static void TapCase(Vector3 c)
+    {
+        Vector2 p = Camera.main.WorldToScreenPoint(GridElement.GetRealWorldPositionFromGridCase(c));
+        Input.SetTouch(TouchPhase.Began, p, Vector2.zero);
+        EngineLoop.Step();
+        Input.SetTouch(TouchPhase.Ended, p, Vector2.zero);
+        Game.Do("wait", "1");
+    }
+
+    static Vector3 Case { get { return PlayerControl.CachedGridCase; } }
+    static int Screen { get { return UIGameplayController.Instance.CurrentlyDisplayedScreen; } }
+    static int Money { get { return UserCollection.Instance.CurrentMoney; } }
+    static PowerUp Stored { get { return PowerUpManager.Instance.AvailablePowerUp; } }
+    static Pickable_DailyReward MagicChest { get { return MapManager.Instance.FirstSections[1].GetComponentInChildren<Pickable_DailyReward>(true); } }
+
+    [Fact]
+    public void Job10_OrbsAddScoreAndMoneyThenFlyAway_AChestPaysItsOrbs()
+    {
+        Load();
+        Pickable orb = MapManager.Instance.EntireMap[2].GetComponentInChildren<Pickable>();
+        Walk(19);
+        int score = GameManager.Instance.CurrentScore;
+        Game.Do("tap");
+        Game.Do("wait", "1");
+        Assert.Equal(new Vector3(0, 0, 21), Case);
+        Assert.Equal(score + 1 + 10, GameManager.Instance.CurrentScore);
+        Assert.Equal(1, Money);
+        Assert.True(orb == null);
+
+        // a pickup worth score only still scores
+        Pickable scoreOnly = ((GameObject)Object.Instantiate(Resources.Load("PICKABLES/Orb Score"))).GetComponent<Pickable>();
+        scoreOnly.MoneyAddedOnPickup = 0;
+        scoreOnly.ApplyPickableEffect();
+        Game.Do("wait", "1");
+        Assert.Equal(score + 21, GameManager.Instance.CurrentScore);
+        Assert.Equal(1, Money);
+
+        // the EASY section's chest, shown, pays its orbs one by one
+        MapSection easy = MapManager.Instance.EntireMap[2];
+        Pickable_Chest chest = easy.GetComponentInChildren<Pickable_Chest>(true);
+        chest.gameObject.SetActive(true);
+        chest.OrbsInChest = Pickable_Chest.SetOrbCountFromDifficulty(easy);
+        chest.ApplyPickableEffect();
+        Game.Do("wait", "3");
+        Assert.Equal(1 + 5, Money);
+    }
+
+    [Fact]
+    public void ChestOrbsFollowTheSectionDifficulty()
+    {
+        Load();
+        int[] orbs = { 5, 10, 25, 50 };
+        for (int d = 0; d < 4; d++)
+        {
+            Assert.Equal(orbs[d], Pickable_Chest.SetOrbCountFromDifficulty(((GameObject)Resources.Load("SECTIONS/" + (SectionType)d + " 0")).GetComponent<MapSection>()));
+        }
+        Assert.Equal(5, Pickable_Chest.SetOrbCountFromDifficulty(null));
+    }
+
+    [Fact]
+    public void Job10_TheDailyMagicChestOpensOnce_ThenWaitsItsCooldownAndSchedulesItsNotification()
+    {
+        UserConfig.SetNotification(true);
+        Load();
+        Assert.False(MagicChest.gameObject.activeSelf); // never opened: full in 6 hours
+        MagicChest.NextRewardTime = DateTime.Now.AddSeconds(-1);
+        MagicChest.CheckCooldown();
+        Assert.Equal(200, MagicChest.OrbsInChest);
+
+        Walk(11);
+        Game.Do("swipe", "right");
+        Game.Do("swipe", "right");
+        Game.Do("wait", "3");
+        Assert.Equal(new Vector3(2, 0, 12), Case);
+        Assert.Equal(200, Money);
+        Assert.Equal(6 * 3600 * 1000L, AndroidNotifications.Scheduled.Last().delay);
+
+        Load();
+        Assert.False(MagicChest.gameObject.activeSelf);
+        Assert.True(MagicChest.Orb_IfUnavailableGO.activeSelf);
+        Assert.InRange(MagicChest.NextRewardTime, DateTime.Now.AddMinutes(355), DateTime.Now.AddMinutes(360));
+        PlayerPrefs.DeleteKey("UserConfig_Notifications");
+    }
+
+    [Fact]
+    public void Job11_APowerUpPickedInTheLevelIsStoredThenUsedByItsButton()
+    {
+        Load();
+        Walk(6);
+        PowerUp pu = Object.FindObjectsOfType<PowerUp>().First(); // the EASY section's, of a random kind
+        pu.transform.position = GridElement.GetRealWorldPositionFromGridCase(Case + Vector3.forward);
+        Game.Do("tap");
+        Game.Do("wait", "1");
+        Assert.Same(pu, Stored);
+
+        List<TrackingEvent> used = new List<TrackingEvent>();
+        EventManager.Instance.Listen(EventType.USE_POWER_UP, used.Add);
+        Game.Do("click", "PowerUp");
+        Assert.Null(Stored);
+        Assert.Single(used);
+    }
+
+    [Theory]
+    [InlineData("Camo")]
+    [InlineData("Clone")]
+    [InlineData("OrbRain")]
+    [InlineData("Pow")]
+    [InlineData("Speed")]
+    public void Job13_EachPowerUpBoughtInTheShopIsStored_Job11_ThenHasItsEffect(string name)
+    {
+        Load(100);
+        Walk(6);
+        Enter("ShopEASY");
+        Assert.Equal((int)PanelName.SpecialOfferPowerUp, Screen);
+        int orbs = Object.FindObjectsOfType<Pickable>().Length;
+        Game.Do("click", "Buy" + name);
+        Assert.Equal(0, Money);
+        Assert.EndsWith(name, Stored.GetType().Name);
+        Assert.Equal((int)PanelName.InGame, Screen);
+
+        Game.Do("click", "PowerUp");
+        PlayerControl pc = PlayerControl.Instance;
+        switch (name)
+        {
+            case "Camo": Assert.Equal(MovableState.HIDDEN, pc.CamouflageState); break;
+            case "Clone": Assert.IsType<PlayerClone>(pc); break;
+            case "OrbRain": Assert.True(Object.FindObjectsOfType<Pickable>().Length > orbs); break;
+            case "Pow": Assert.Contains(Object.FindObjectsOfType<Enemy>(), e => e.CurrentState == EnemyState.DEAD); break;
+            default: Assert.Equal(0.3f, pc.PowerUpMultiplier); Assert.True(Time.timeScale < 1); break;
+        }
+    }
+
+    [Fact]
+    public void AStoredPowerUpIsUsedOnlyWhenReady()
+    {
+        Load(100);
+        Walk(6);
+        Enter("ShopEASY");
+        Game.Do("click", "BuySpeed");
+        PowerUp speed = Stored;
+        Game.Do("click", "Ability"); // aiming the bomb slows time down: no speed power-up meanwhile
+        Game.Do("click", "PowerUp");
+        Assert.Same(speed, Stored);
+        Assert.Equal(1f, PlayerControl.Instance.PowerUpMultiplier);
+
+        Game.Do("click", "Ability"); // aiming off, time back to normal
+        Game.Do("click", "PowerUp");
+        Assert.Null(Stored);
+        Assert.Equal(0.3f, PlayerControl.Instance.PowerUpMultiplier);
+    }
+
+    [Theory]
+    [InlineData("Shino")]
+    [InlineData("Hood")]
+    [InlineData("Kunoichi")]
+    [InlineData("Samfi")]
+    [InlineData("Wolf")]
+    public void Job12_EachCostumeGivesItsSpecialAbility_TheAimedOnesTakeTheTappedCase(string costume)
+    {
+        Load(costume: costume);
+        Walk(6);
+        Vector3 target = Case + new Vector3(1, 0, 1);
+        List<Vector3> blasts = new List<Vector3>();
+        Bomb.BombDetonation blast = (x, y, z, r) => blasts.Add(new Vector3(x, y, z));
+        Bomb.OnDetonation += blast;
+        Game.Do("click", "Ability");
+        TapCase(target); // also a step forward
+        Bomb.OnDetonation -= blast;
+        PlayerControl pc = PlayerControl.Instance;
+        switch (costume)
+        {
+            case "Shino": Assert.Equal(new[] { target }, blasts); break;
+            case "Hood": Assert.Equal(MovableState.HIDDEN, pc.BushState); break;
+            case "Kunoichi": Assert.Equal(target + Vector3.forward, Case); break; // the teleport adds to the tap's step
+            case "Samfi": Assert.True(Time.timeScale < 1); break;
+            default: Assert.Equal(MovableState.HIDDEN, pc.CamouflageState); break;
+        }
+
+        Game.Do("wait", "6");
+        Assert.Equal(MovableState.NORMAL, pc.BushState);
+        Assert.Equal(MovableState.NORMAL, pc.CamouflageState);
+        Assert.Equal(1f, Time.timeScale);
+        PlayerPrefs.DeleteKey("lastCostumeUsedId");
+    }
+
+    [Fact]
+    public void Job13_ThePowerUpShopRefusesWithoutMoney_OffersHalfPriceOrAnAd_TheOrbShopGivesOrbsForAnAd()
+    {
+        Load();
+        Walk(6);
+        Enter("ShopEASY");
+        Game.Do("click", "BuyPow");
+        Assert.Null(Stored);
+        Assert.Equal((int)PanelName.BuyOrbs, Screen);
+        Game.Do("click", "Back");
+        Game.Do("click", "Leave");
+
+        // what the entrance opens past the ad's 75 %: the pow at half price
+        UserCollection.Instance.AddMoney(50);
+        PanelPowerUpShop.Instance.OpenPowerUpShopPanel(99, 3);
+        Game.Do("wait", "1");
+        Assert.Equal("50", Button_SpecialOfferPowerUp.Instance.PriceText.text);
+        Game.Do("click", "PowerUpOffer");
+        Assert.IsType<PU_Pow>(Stored);
+        Assert.Equal(0, Money);
+
+        // under 75 %: the clone for an ad
+        PanelPowerUpShop.Instance.OpenPowerUpShopPanel(0, 1);
+        Game.Do("wait", "1");
+        Game.Do("click", "PowerUpOffer");
+        Game.Do("wait", "1");
+        Assert.IsType<PU_Clone>(Stored);
+        Assert.Equal(0, Money);
+
+        Enter("OrbEASY");
+        Assert.Equal((int)PanelName.SpecialOfferOrbs, Screen);
+        Game.Do("click", "OrbOffer");
+        Game.Do("wait", "3");
+        Assert.Equal(100, Money);
+        Assert.Equal((int)PanelName.InGame, Screen);
+    }
+
+    [Fact]
+    public void Job13_TheTeleportShopNeedsTheDifficultyReachedAndMoney_ThenTeleportsAheadWithScore()
+    {
+        Load(0, 1);
+        Walk(14);
+        Assert.Equal((int)PanelName.SpecialOfferTeleport, Screen);
+        Assert.Equal(0, Button_SpecialOfferTeleport.OfferPowerUpType); // hard not reached: the offer stays on medium
+        Game.Do("click", "TeleportMedium");
+        Assert.Equal((int)PanelName.BuyOrbs, Screen);
+        Game.Do("click", "Back");
+
+        UserCollection.Instance.AddMoney(1000);
+        Game.Do("click", "TeleportHard");
+        Assert.Equal(1000, Money);
+        Game.Do("click", "TeleportMedium");
+        Game.Do("wait", "1");
+        Assert.Equal(750, Money);
+        Assert.Equal(GameConstants.SectionCountEASY * 10, GameManager.Instance.CurrentScore);
+        Assert.Equal(SectionType.MEDIUM, MapManager.Instance.GetMapSectionForZ((int)Case.z).m_SectionType);
+        foreach (string k in Reached) PlayerPrefs.DeleteKey(k);
+    }
+
+    [Fact]
+    public void Job19_InvestedOrbsGrowTheLongRunBonuses_WhichComeBackAfterARestart()
+    {
+        Load(40000);
+        try
+        {
+            // the start's bonuses: 1 % per 100 orbs up to 50 %, and up to 300 orbs more in the magic chest
+            LongRunManager.AddToInvestedAmount(LongRunBonusType.SPEED_BOOST, 1000);
+            Assert.Equal(10f, LongRunManager.Instance.GetCurrentRewardFromType(LongRunBonusType.SPEED_BOOST));
+            LongRunManager.AddToInvestedAmount(LongRunBonusType.SECOND_CHANCE, 5000);
+            LongRunManager.AddToInvestedAmount(LongRunBonusType.MAGIC_CHEST_BOOST, 30000);
+            Assert.Equal(4000, Money);
+
+            // a restart reads lrp.sec again
+            LongRunProgression.ProgressionLoaded = false;
+            LongRunProgression.InvestedAmounts = new List<LongRunProgression.LRIndividualProgression>();
+            Load();
+            Assert.Equal(0.002f * 90, PlayerControl.Instance.MovementAnimationDuration, 4);
+            MagicChest.NextRewardTime = DateTime.MinValue;
+            MagicChest.CheckCooldown();
+            Assert.Equal(200 + 300, MagicChest.OrbsInChest);
+            UnityEngine.Random.InitState(1); // the detection's roll: 25, within the 50 % second chance
+            PlayerControl.Instance.Detected();
+            Assert.False(GameManager.Instance.GameIsOver);
+            Assert.Equal(MovableState.HIDDEN, PlayerControl.Instance.CamouflageState);
+        }
+        finally
+        {
+            LongRunProgression.InvestedAmounts.Clear();
+            LongRunProgression.Save();
+            LongRunManager.Instance.CacheCurrentRewards();
+        }
+    }
+}
