@@ -1,6 +1,6 @@
 // Host example: does the host's part for the engine stand-in. It starts the game (GameStart.Boot), runs the
-// frame loop and turns typed commands into input: tap, swipe left|right|up|down, hold SECONDS, click NAME,
-// type NAME TEXT, key KEYCODE, wait SECONDS, look, quit.
+// frame loop and turns typed commands into input: tap [X Z], swipe left|right|up|down [SECONDS], hold SECONDS,
+// click NAME, type NAME TEXT, key KEYCODE, wait SECONDS, look, quit.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -15,7 +15,7 @@ public static class Program
     {
         GameStart.Boot();
         EngineLoop.Run(2f);
-        Console.WriteLine("> tap | swipe left|right|up|down | hold SECONDS | click NAME | type NAME TEXT | key KEYCODE | wait SECONDS | look | quit");
+        Console.WriteLine("> tap [X Z] | swipe left|right|up|down [SECONDS] | hold SECONDS | click NAME | type NAME TEXT | key KEYCODE | wait SECONDS | look | quit");
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -27,11 +27,13 @@ public static class Program
         }
     }
 
-    static void Touch(TouchPhase phase, Vector2 delta)
+    static void Touch(TouchPhase phase, Vector2 delta, Vector2 at)
     {
-        Input.SetTouch(phase, Center + delta, delta);
+        Input.SetTouch(phase, at + delta, delta);
         EngineLoop.Step();
     }
+
+    static void Touch(TouchPhase phase, Vector2 delta) { Touch(phase, delta, Center); }
 
     static T Active<T>(string name) where T : Component
     {
@@ -42,15 +44,18 @@ public static class Program
     {
         switch (w[0])
         {
-            case "tap":
-                Touch(TouchPhase.Began, Vector2.zero);
-                Touch(TouchPhase.Ended, Vector2.zero);
+            case "tap": // on the player's side of the screen, or on the grid case X Z
+                Vector2 at = w.Length < 3 ? Center : (Vector2)Camera.main.WorldToScreenPoint(GridElement.GetRealWorldPositionFromGridCase(
+                    new Vector3(int.Parse(w[1]), PlayerControl.CachedGridCase.y, int.Parse(w[2].Split(' ')[0]))));
+                Touch(TouchPhase.Began, Vector2.zero, at);
+                Touch(TouchPhase.Ended, Vector2.zero, at);
                 EngineLoop.Run(0.5f);
                 break;
             case "swipe":
                 Vector2 d = w[1] == "left" ? new Vector2(-80, 0) : w[1] == "right" ? new Vector2(80, 0) : w[1] == "up" ? new Vector2(0, 80) : new Vector2(0, -80);
                 Touch(TouchPhase.Began, Vector2.zero);
-                Touch(TouchPhase.Moved, d);
+                Touch(TouchPhase.Moved, w.Length > 2 ? d * 2 : d); // kept down: runs
+                for (float t = 0; w.Length > 2 && t < float.Parse(w[2]); t += EngineLoop.FrameTime) Touch(TouchPhase.Stationary, Vector2.zero);
                 Touch(TouchPhase.Ended, Vector2.zero);
                 EngineLoop.Run(0.5f);
                 break;

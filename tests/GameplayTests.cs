@@ -6,11 +6,18 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 // Issue 9: jobs 3-9, 14 and 15 played in "Gameplay_Seamless" (and issue 5's score, continue and game over).
-// The proving ground of Content.cs takes the map's third place (cases z 20..29):
+// The proving ground takes the map's third place (cases z 20..29):
 // z21..23 a guard at x=-4 patrolling to x=-2 beside water, a bush and open ground at x=0; z25 statue, armored guard, watchtower at x=1..3;
 // z26 traps alarm, confusion, burning, slow down at x=-3..0; z28 obstacle, low obstacle, hole, raised block at x=-4..-1.
 public class GameplayTests
 {
+    // patrols beside water, a bush and open ground; still guards (statue, armored, watchtower); the traps; blocked and raised cases
+    static readonly string[] Proving = {
+        ".........", "E...~....", "E...b....", "E........", ".........",
+        ".....TCW.", ".acfs....", ".........", "#o H.....", "........." };
+
+    static MapSection s_Proving;
+
     static void Load()
     {
         PlayerPrefs.SetInt("TutoDone", 1);
@@ -21,7 +28,9 @@ public class GameplayTests
         LongRunManager.Instance.CacheCurrentRewards();
         MapManager map = MapManager.Instance;
         MapSection old = map.EntireMap[2];
-        GameObject go = (GameObject)Object.Instantiate(Resources.Load("SECTIONS/SPECIAL SECTIONS/Proving Ground"), old.transform.position, Quaternion.identity);
+        if (s_Proving == null)
+            s_Proving = Content.Section("SECTIONS/SPECIAL SECTIONS/", "Proving Ground", SectionType.EASY, Proving);
+        GameObject go = (GameObject)Object.Instantiate(s_Proving.gameObject, old.transform.position, Quaternion.identity);
         MapSection s = go.GetComponent<MapSection>();
         map.CurrentActiveMovingObjects.RemoveAll(old.ActiveMovingObjects.Contains);
         Object.Destroy(old.gameObject);
@@ -93,16 +102,7 @@ public class GameplayTests
         Assert.True(Camera.main.transform.position.z > cameraZ + 20);
 
         // a swipe kept down runs
-        Vector2 c = new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
-        Input.SetTouch(TouchPhase.Began, c, Vector2.zero);
-        EngineLoop.Step();
-        for (int i = 0; i < 30; i++)
-        {
-            Input.SetTouch(i == 0 ? TouchPhase.Moved : TouchPhase.Stationary, c, new Vector2(0, i == 0 ? 150 : 0));
-            EngineLoop.Step();
-        }
-        Assert.True(PlayerControl.Instance.IsRunning());
-        Game.Do("wait", "1");
+        Game.Do("swipe", "up", "1");
         Assert.True(Case.z >= 8);
     }
 

@@ -40,16 +40,6 @@ public class PickupTests
         Game.Do("wait", "1.5");
     }
 
-    // a tap on the screen where the case is
-    static void TapCase(Vector3 c)
-    {
-        Vector2 p = Camera.main.WorldToScreenPoint(GridElement.GetRealWorldPositionFromGridCase(c));
-        Input.SetTouch(TouchPhase.Began, p, Vector2.zero);
-        EngineLoop.Step();
-        Input.SetTouch(TouchPhase.Ended, p, Vector2.zero);
-        Game.Do("wait", "1");
-    }
-
     static Vector3 Case { get { return PlayerControl.CachedGridCase; } }
     static int Screen { get { return UIGameplayController.Instance.CurrentlyDisplayedScreen; } }
     static int Money { get { return UserCollection.Instance.CurrentMoney; } }
@@ -207,7 +197,8 @@ public class PickupTests
         Bomb.BombDetonation blast = (x, y, z, r) => blasts.Add(new Vector3(x, y, z));
         Bomb.OnDetonation += blast;
         Game.Do("click", "Ability");
-        TapCase(target); // also a step forward
+        Game.Do("tap", target.x.ToString(), target.z.ToString()); // also a step forward
+        Game.Do("wait", "0.5");
         Bomb.OnDetonation -= blast;
         PlayerControl pc = PlayerControl.Instance;
         switch (costume)

@@ -43,11 +43,6 @@ public static class Content
     static readonly string[] Plain = {
         ".........", ".........", ".........", ".........", ".........",
         ".........", ".........", ".........", ".........", "........." };
-    // a proving ground for the gameplay tests: patrols beside water, a bush and open ground; still guards (statue, armored, watchtower); the traps; blocked and raised cases
-    static readonly string[] Proving = {
-        ".........", "E...~....", "E...b....", "E........", ".........",
-        ".....TCW.", ".acfs....", ".........", "#o H.....", "........." };
-
     public static void Register()
     {
         if (Collection != null)
@@ -123,7 +118,6 @@ public static class Content
                 typeof(MapSectionCollection).GetField("Transition" + (SectionType)(d - 1) + "to" + type).SetValue(Collection, t);
             }
         }
-        Section("SECTIONS/SPECIAL SECTIONS/", "Proving Ground", SectionType.EASY, Proving);
 
         // the tutorial and the mission packs (the second locked by keys)
         TutorialMission = MissionPrefab("MISSIONS/Tutorial", "tutorial", new[] {
@@ -155,7 +149,7 @@ public static class Content
     }
 
     // a section: GROUND blocks and its GroundLayout, the children of each cell, baked as the editor did (heights, case types, movables)
-    static MapSection Section(string folder, string name, SectionType type, string[] rows, Action<Transform> extra = null)
+    public static MapSection Section(string folder, string name, SectionType type, string[] rows, Action<Transform> extra = null)
     {
         GameObject go = Kit.Root(name);
         MapSection s = Build(go, type, rows);
