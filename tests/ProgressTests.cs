@@ -4,8 +4,15 @@ using UnityEngine;
 using Xunit;
 
 // Issue 11: tutorial, challenges, medals and missions (jobs 2 and 16-18).
-public class ProgressTests
+public class ProgressTests : IDisposable
 {
+    // the next tests start from the first launch's mission choice: none, from the first pack
+    public void Dispose()
+    {
+        GameConstants.MissionToLaunch = -1;
+        GameplayScene.LaunchedPack = null;
+    }
+
     static int Screen { get { return UIGameplayController.Instance.CurrentlyDisplayedScreen; } }
     static UserCollection Wallet { get { return UserCollection.Instance; } }
     static ChallengesManager Challenges { get { return ChallengesManager.Instance; } }

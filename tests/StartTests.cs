@@ -43,7 +43,7 @@ public class StartTests
             Assert.True(map.CurrentMapLength - PlayerControl.CachedGridCase.z >= 60, "sections spawn ahead");
             if (Screen != (int)PanelName.InGame && Screen != (int)PanelName.BeforeGame)
             {
-                Assert.Contains(Screen, new[] { (int)PanelName.SpecialOfferPowerUp, (int)PanelName.SpecialOfferOrbs });
+                Assert.Contains(Screen, new[] { (int)PanelName.SpecialOfferPowerUp, (int)PanelName.SpecialOfferOrbs, (int)PanelName.SpecialOfferTeleport });
                 Game.Do("click", "Leave");
             }
             if (transition == null)
