@@ -129,29 +129,10 @@ public class UserCollection
         CollectionUpdated();
     }
 
-    // Keys earned as Mission.KeysEarned counts them: completed, perfect time, no kill
+    // Keys earned in every mission pack: completed, perfect time, no kill (MissionPack.GetTotalKeysEarned)
     public int CurrentKeys
     {
-        get
-        {
-            MissionPack pack = MapManager.Instance != null ? MapManager.Instance.AllMissionsPack : null;
-            int keys = 0;
-
-            foreach (KeyValuePair<string, MissionResult> pair in m_MissionResults)
-            {
-                if (pair.Value.Completed)
-                    keys += 1;
-
-                if (pair.Value.CompletedNoKill)
-                    keys += 1;
-
-                int index = pack != null ? pack.MissionIds.IndexOf(pair.Key) : -1;
-                if (pair.Value.CompletionTime != -1 && index >= 0 && index < pack.MissionPerfectTimes.Count
-                    && pair.Value.CompletionTime < pack.MissionPerfectTimes[index])
-                    keys += 1;
-            }
-            return keys;
-        }
+        get { return MapManager.Instance != null ? MapManager.Instance.m_CollectionOfSections.GetTotalKeys() : 0; }
     }
     #endregion
 
