@@ -279,7 +279,7 @@ public class PickupTests
     [Fact]
     public void Job19_InvestedOrbsGrowTheLongRunBonuses_WhichComeBackAfterARestart()
     {
-        Load(40000);
+        Load(45000);
         try
         {
             // the start's bonuses: 1 % per 100 orbs up to 50 %, and up to 300 orbs more in the magic chest
@@ -287,6 +287,7 @@ public class PickupTests
             Assert.Equal(10f, LongRunManager.Instance.GetCurrentRewardFromType(LongRunBonusType.SPEED_BOOST));
             LongRunManager.AddToInvestedAmount(LongRunBonusType.SECOND_CHANCE, 5000);
             LongRunManager.AddToInvestedAmount(LongRunBonusType.MAGIC_CHEST_BOOST, 30000);
+            LongRunManager.AddToInvestedAmount(LongRunBonusType.CRITICAL_HIT, 5000);
             Assert.Equal(4000, Money);
 
             // a restart reads lrp.sec again
@@ -301,6 +302,16 @@ public class PickupTests
             PlayerControl.Instance.Detected();
             Assert.False(GameManager.Instance.GameIsOver);
             Assert.Equal(MovableState.HIDDEN, PlayerControl.Instance.CamouflageState);
+
+            // a kill may be a critical hit (50 %): a bomb goes off at the player
+            int blasts = 0;
+            Bomb.BombDetonation blast = (x, y, z, r) => blasts++;
+            Bomb.OnDetonation += blast;
+            UnityEngine.Random.InitState(1); // the kill's rolls fall within it
+            ((Enemy)Object.FindObjectOfType(typeof(Enemy))).TryKill(true);
+            Game.Do("wait", "1");
+            Bomb.OnDetonation -= blast;
+            Assert.Equal(1, blasts);
         }
         finally
         {
