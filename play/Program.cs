@@ -106,6 +106,8 @@ public static class Program
         }
         foreach (Text t in root != null ? root.GetComponentsInChildren<Text>() : Object.FindObjectsOfType<Text>())
             if (t.gameObject.activeInHierarchy && !string.IsNullOrEmpty(t.text)) Console.WriteLine("  " + t.name + ": " + t.text);
+        if (TutoManager.Instance != null && TutoManager.Instance.gameObject.activeInHierarchy)
+            Console.WriteLine("  hint: " + TutoManager.Instance.feedbackText.text);
         foreach (Button b in Object.FindObjectsOfType<Button>())
             if (b.gameObject.activeInHierarchy) Console.Write("[" + b.name + "] ");
         Console.WriteLine();
