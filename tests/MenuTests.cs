@@ -195,6 +195,8 @@ public class MenuTests
         Assert.Equal("kunoichi", PanelLottery.Instance.costumePanel.costumeNameText.text);
         Game.Do("click", "Back");
 
+        UserCollection.Instance = null; // a new launch reads the saved collection
+        UserCollection.Init();
         PanelCharacterSelect.Instance.TryUnlockCode("kunoichi"); // refused before asking the backend
         Assert.Equal("Error", PanelCharacterSelect.Instance.m_UseACodeField.text);
         Assert.Equal(1, Wallet.GetItemInCollectionFromId("kunoichi").Quantity);

@@ -165,7 +165,7 @@ public static class GameplayUI
                 Carousel carousel = select.CharacterCarousel;
                 carousel.m_ScrollRect.onValueChanged.AddListener(v => select.UpdateUI());
                 Kit.Btn("Next", t, () => carousel.SnapToNext());
-                Kit.Btn("Previous", t, () => carousel.SnapToPrevious());
+                Kit.Btn("Previous", t, () => { carousel.setScroll(carousel.m_ScrollRect.horizontalNormalizedPosition - 0.01f); carousel.SnapToPrevious(); }); // a short drag back
                 select.m_BuyEquipButton = Kit.Label("EquipText", Kit.Btn("Equip", t, () => select.TryValidateCharacterSelection()).transform, "");
                 select.m_UseACodeField = Kit.Ui<InputField>("Code", t);
                 select.m_UseACodeField.onEndEdit.AddListener(select.TryUnlockCode);

@@ -67,12 +67,12 @@ public class UserCollection
     #region Items
     public void AddItemToCollection(string id)
     {
-        AddItemToCollection(id, false);
+        AddItemToCollection(id, true);
     }
 
     public void AddItemToCollection(UnlockableInCollection unlockable)
     {
-        AddItemToCollection(unlockable.unlockableUniqueId, false);
+        AddItemToCollection(unlockable.unlockableUniqueId, true);
     }
 
     // save: writes the collection right away
@@ -149,6 +149,7 @@ public class UserCollection
             return;
 
         m_UsedCodes.Add(code.ToUpper());
+        Save();
         CollectionUpdated();
     }
 
@@ -163,6 +164,7 @@ public class UserCollection
             return;
 
         m_ConsumedDailyOffers.Add(offer);
+        Save();
         CollectionUpdated();
     }
     #endregion
