@@ -1,6 +1,6 @@
 // Host example: does the host's part for the engine stand-in. It starts the game (GameStart.Boot), runs the
 // frame loop and turns typed commands into input: tap [X Z], swipe left|right|up|down [SECONDS], hold SECONDS,
-// click NAME, type NAME TEXT, key KEYCODE, wait SECONDS, look, quit.
+// click NAME, type NAME TEXT, key KEYCODE[+KEYCODE], wait SECONDS, look, quit.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -79,7 +79,7 @@ public static class Program
                 EngineLoop.Run(1.5f);
                 break;
             case "key":
-                Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
+                foreach (string k in w[1].Split('+')) Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), k, true)); // e.g. LeftShift+UpArrow
                 EngineLoop.Step();
                 EngineLoop.Run(0.5f);
                 break;
