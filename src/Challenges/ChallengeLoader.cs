@@ -93,7 +93,7 @@ public class ChallengeLoader {
 	}
 
 
-	sealed class ChallengeSaveBinder : SerializationBinder {
+	internal sealed class ChallengeSaveBinder : SerializationBinder {
 		public override Type BindToType(string assemblyName, string typeName) {
 			Type type = Type.GetType(typeName + ", " + assemblyName, false);
 

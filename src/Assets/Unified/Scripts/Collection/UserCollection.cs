@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 // The player's saved wallet and collection: money, unlocked items, mission results, used codes and daily offers
@@ -224,7 +223,7 @@ public class UserCollection
         if (File.Exists(GetSaveFilePath()))
         {
             BinaryFormatter formatter = new BinaryFormatter();
-            formatter.Binder = new CollectionSaveBinder();
+            formatter.Binder = new ChallengeLoader.ChallengeSaveBinder(); // the game's own types only
             FileStream file = File.Open(GetSaveFilePath(), FileMode.Open);
 
             try
@@ -244,43 +243,6 @@ public class UserCollection
         }
 
         return collection;
-    }
-
-    // Only lets the game's own types, primitives, strings and generic collections of them be deserialized
-    sealed class CollectionSaveBinder : SerializationBinder
-    {
-        public override Type BindToType(string assemblyName, string typeName)
-        {
-            Type type = Type.GetType(typeName + ", " + assemblyName, false);
-
-            if (type == null || !IsAllowed(type))
-            {
-                throw new SerializationException("Unexpected type in collection save: " + typeName);
-            }
-
-            return type;
-        }
-
-        static bool IsAllowed(Type type)
-        {
-            if (type.IsArray)
-                return IsAllowed(type.GetElementType());
-
-            if (type.Assembly == typeof(UserCollection).Assembly || type.IsPrimitive || type == typeof(string))
-                return true;
-
-            if (type.IsGenericType && type.Namespace == "System.Collections.Generic")
-            {
-                foreach (Type arg in type.GetGenericArguments())
-                {
-                    if (!IsAllowed(arg))
-                        return false;
-                }
-                return true;
-            }
-
-            return false;
-        }
     }
     #endregion
 }
