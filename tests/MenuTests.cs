@@ -30,16 +30,6 @@ public class MenuTests
     static UIGameplayController Ui { get { return UIGameplayController.Instance; } }
     static UserCollection Wallet { get { return UserCollection.Instance; } }
 
-    // the endless scene after the tutorial, with a fresh collection holding the given orbs
-    static void Endless(int money = 0)
-    {
-        PlayerPrefs.SetInt("TutoDone", 1);
-        GameConstants.InTutorial = false;
-        Game.Load("Gameplay_Seamless");
-        Wallet.Reset();
-        Wallet.AddMoney(money);
-    }
-
     // frames go on while the backend answers on its own threads
     static bool RunUntil(Func<bool> done)
     {
@@ -86,7 +76,7 @@ public class MenuTests
     [Fact]
     public void LotteryParchmentGivesALockedCostumeThatIsThenEquipped()
     {
-        Endless(600);
+        Game.Endless(600);
         Game.Do("click", "Lottery");
         Game.Do("click", "BuyParchment");
         Assert.Equal(100, Wallet.CurrentMoney);
@@ -102,7 +92,7 @@ public class MenuTests
     [Fact]
     public void ParchmentCostsItsPriceAndSellsOnlyLockedCostumes()
     {
-        Endless(GameConstants.ParchmentPrice - 1);
+        Game.Endless(GameConstants.ParchmentPrice - 1);
         Game.Do("click", "Lottery");
         Game.Do("click", "BuyParchment");
         Assert.Equal(GameConstants.ParchmentPrice - 1, Wallet.CurrentMoney);
@@ -130,7 +120,7 @@ public class MenuTests
     public void CharacterSelectEquipsAnOwnedCostumeKeptAcrossLaunchesAndSellsNoneUnpaid()
     {
         PlayerPrefs.DeleteKey("lastCostumeUsedId");
-        Endless();
+        Game.Endless();
         Game.Do("click", "Characters");
         Game.Do("click", "Next");
         CharacterCostume hood = PanelCharacterSelect.Instance.CostumesInUI[1].linkedCostume;
@@ -159,7 +149,7 @@ public class MenuTests
     [Fact]
     public void OrbPackShowsTheStorePriceAndABuyStaysUnpaid()
     {
-        Endless(10);
+        Game.Endless(10);
         ShowOrbPacks();
         Button_BuyOrbPack pack = Ui.m_Screens[(int)PanelName.BuyOrbs].GetComponentsInChildren<Button_BuyOrbPack>()[1];
         string price = StoreManager.Instance.GetProductLocalizedPrice(GameConstants.IAP_ConsumableIds[1]);
@@ -175,7 +165,7 @@ public class MenuTests
     [Fact]
     public void TestPaidPurchaseAddsThePackOrbs()
     {
-        Endless(10);
+        Game.Endless(10);
         ShowOrbPacks();
         FakeStore.PayNextPurchase = true; // the test's own payment
         Game.Do("click", "OrbPack3");
@@ -185,7 +175,7 @@ public class MenuTests
     [Fact]
     public void PromoCodeUnlocksItsCostumeOnce()
     {
-        Endless();
+        Game.Endless();
         Game.Do("click", "Characters");
         Game.Do("type", "Code", "kunoichi"); // token KUNOICHI -> costume "kunoichi"
         Assert.True(RunUntil(() => Wallet.IsItemUnlocked("kunoichi")));
@@ -218,7 +208,7 @@ public class MenuTests
     public void DailyOfferIsCollectedOnce()
     {
         PlayerPrefs.DeleteKey("pending_completeRewardCode");
-        Endless();
+        Game.Endless();
         Button_DailyOffer offer = Find<Button_DailyOffer>();
         Assert.True(RunUntil(() => offer.AVAILABLE.activeSelf));
         string code = PlayerPrefs.GetString("pending_completeRewardCode");
@@ -264,7 +254,7 @@ public class MenuTests
         UserConfig.SetAmbiantSound(false);
         UserConfig.SetGamepadButtons(false);
         UserConfig.SetNotification(false);
-        Endless();
+        Game.Endless();
         AudioSource music = BackgroundMusicManager.Instance.GetComponent<AudioSource>();
         AudioSource ambient = AmbiantSound.Instance.GetComponent<AudioSource>();
         Assert.False(music.isPlaying);
@@ -319,23 +309,23 @@ public class MenuTests
         PlayerPrefs.SetInt("NumberOfSessions", 3);
         PlayerPrefs.SetInt("EndlessRunCount", 5);
         PlayerPrefs.DeleteKey("AlreadyRated");
-        Endless();
+        Game.Endless();
         Assert.Equal((int)PanelName.BeforeGame, Ui.CurrentlyDisplayedScreen);
 
         PlayerPrefs.SetInt("EndlessRunCount", 6);
-        Endless();
+        Game.Endless();
         Assert.Equal((int)PanelName.Rate, Ui.CurrentlyDisplayedScreen);
         Game.Do("click", "Later");
         Assert.Equal((int)PanelName.BeforeGame, Ui.CurrentlyDisplayedScreen);
-        Endless();
+        Game.Endless();
         Assert.Equal((int)PanelName.BeforeGame, Ui.CurrentlyDisplayedScreen);
 
         UserIntel.Instance.AskedRateToday = false;
-        Endless();
+        Game.Endless();
         Game.Do("click", "Star5");
         Assert.Equal((int)PanelName.BeforeGame, Ui.CurrentlyDisplayedScreen);
         Assert.Equal(1, PlayerPrefs.GetInt("AlreadyRated"));
-        Endless();
+        Game.Endless();
         Assert.Equal((int)PanelName.BeforeGame, Ui.CurrentlyDisplayedScreen);
         PlayerPrefs.DeleteKey("EndlessRunCount");
     }
@@ -343,7 +333,7 @@ public class MenuTests
     [Fact]
     public void SignInOutAndTheLeaderboardAnswer()
     {
-        Endless();
+        Game.Endless();
         Assert.True(PlayGamesPlatform.Instance.IsAuthenticated());
         Game.Do("click", "Settings");
         Game.Do("click", "GoogleSignIn");
@@ -364,7 +354,7 @@ public class MenuTests
     [Fact]
     public void ShareWritesTheRunPicture()
     {
-        Endless();
+        Game.Endless();
         GameManager.Instance.AddScore(42);
         GameManager.Instance.takeScreenShot();
         Assert.Equal("42", ScreenshotManager.Instance.ScoreText.text);
@@ -380,7 +370,7 @@ public class MenuTests
     [Fact]
     public void AwsTesterKeysReachTheBackend()
     {
-        Endless();
+        Game.Endless();
         Key(KeyCode.E); // scoreUpdate Ninja 250
         Key(KeyCode.P); // config.json
         Assert.True(RunUntil(() => ConfigManager.Instance.config != null));
@@ -397,7 +387,7 @@ public class MenuTests
     [Fact]
     public void BackgroundServicesRun()
     {
-        Endless();
+        Game.Endless();
         // a new launch counts a session; leaving the app adds its time
         int sessions = UserIntel.Instance.SessionCount;
         float spent = UserIntel.Instance.TotalTimeSpent;
@@ -426,7 +416,7 @@ public class MenuTests
     public void DebugToolsAct()
     {
         UserConfig.SetGamepadButtons(false);
-        Endless();
+        Game.Endless();
         Assert.Equal(0, QualitySettings.vSyncCount); // DEBUG_FPSWidget
         new GameObject("enforcer").AddComponent<DEBUG_ThemeEnforcer>().Theme = 2;
         Game.Do("wait", "0.1");

@@ -16,16 +16,12 @@ public class PickupTests
     // an endless run with its preconditions: the difficulties reached, the costume used (its special ability), the wallet
     static void Load(int money = 0, int reached = 0, string costume = null)
     {
-        PlayerPrefs.SetInt("TutoDone", 1);
-        GameConstants.InTutorial = false;
         for (int i = 0; i < Reached.Length; i++)
         {
             if (i < reached) PlayerPrefs.SetInt(Reached[i], 1); else PlayerPrefs.DeleteKey(Reached[i]);
         }
         if (costume == null) PlayerPrefs.DeleteKey("lastCostumeUsedId"); else PlayerPrefs.SetString("lastCostumeUsedId", costume);
-        Game.Load("Gameplay_Seamless");
-        UserCollection.Instance.Reset();
-        UserCollection.Instance.AddMoney(money);
+        Game.Endless(money);
     }
 
     static void Walk(int taps)

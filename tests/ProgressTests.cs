@@ -19,11 +19,8 @@ public class ProgressTests : IDisposable
 
     static void Endless()
     {
-        PlayerPrefs.SetInt("TutoDone", 1);
         PlayerPrefs.SetInt("EndlessRunCount", 0);
-        GameConstants.InTutorial = false;
-        Game.Load("Gameplay_Seamless");
-        Wallet.Reset();
+        Game.Endless();
     }
 
     static void Do(int times, params string[] command)

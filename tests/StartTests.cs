@@ -6,16 +6,10 @@ public class StartTests
 {
     static int Screen { get { return UIGameplayController.Instance.CurrentlyDisplayedScreen; } }
 
-    static void LoadEndless()
-    {
-        PlayerPrefs.SetInt("TutoDone", 1);
-        Game.Load("Gameplay_Seamless");
-    }
-
     [Fact]
     public void EachMenuOfBeforeGameOpensByItsButtonAndComesBack()
     {
-        LoadEndless();
+        Game.Endless();
         Assert.Equal((int)PanelName.BeforeGame, Screen);
         var menus = new (string, PanelName)[] {
             ("Characters", PanelName.CharacterSelectAndShop), ("Upgrades", PanelName.CharacterSelectAndShop),

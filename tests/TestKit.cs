@@ -18,5 +18,15 @@ static class Game
         EngineLoop.Run(1f);
     }
 
+    // the endless scene after the tutorial, with a fresh collection holding the given orbs
+    public static void Endless(int money = 0)
+    {
+        PlayerPrefs.SetInt("TutoDone", 1);
+        GameConstants.InTutorial = false;
+        Load("Gameplay_Seamless");
+        UserCollection.Instance.Reset();
+        UserCollection.Instance.AddMoney(money);
+    }
+
     public static void Do(params string[] command) { Program.Do(command); }
 }
