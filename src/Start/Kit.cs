@@ -88,21 +88,6 @@ public static class Kit
         return c;
     }
 
-    // sets a field by name, private [SerializeField] ones included
-    public static T Set<T>(T target, string field, object value)
-    {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null)
-            {
-                f.SetValue(target, value);
-                return target;
-            }
-        }
-        throw new MissingFieldException(target.GetType().Name, field);
-    }
-
     public static AudioClip Clip(string name)
     {
         return AudioClip.Create(name, 44100, 1, 44100, false);

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input (Unity engine): touches, mouse and keys, fed by the host one frame at a time.
+// Stand-in for UnityEngine.Input (Unity engine): touches and keys, fed by the host one frame at a time; the mouse follows the first touch.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -17,16 +17,14 @@ namespace UnityEngine
     {
         public static bool simulateMouseWithTouches = true;
         static Touch[] s_Touches = new Touch[0], s_NextTouches = new Touch[0];
-        static bool s_Mouse, s_WasMouse, s_NextMouse;
-        static Vector3 s_MousePosition, s_NextMousePosition;
+        static bool s_Mouse, s_WasMouse;
+        static Vector3 s_MousePosition;
         static HashSet<KeyCode> s_Keys = new HashSet<KeyCode>(), s_LastKeys = new HashSet<KeyCode>(), s_NextKeys = new HashSet<KeyCode>();
 
         public static void SetTouch(TouchPhase phase, Vector2 position, Vector2 deltaPosition)
         {
             s_NextTouches = new[] { new Touch { phase = phase, position = position, deltaPosition = deltaPosition } };
         }
-
-        public static void SetMouse(bool down, Vector3 position) { s_NextMouse = down; s_NextMousePosition = position; }
 
         public static void PressKey(KeyCode key) { s_NextKeys.Add(key); }
 
@@ -35,13 +33,11 @@ namespace UnityEngine
             s_Touches = s_NextTouches;
             s_NextTouches = new Touch[0];
             s_WasMouse = s_Mouse;
-            s_Mouse = s_NextMouse;
-            s_MousePosition = s_NextMousePosition;
-            s_NextMouse = false;
+            s_Mouse = false;
             if (simulateMouseWithTouches && s_Touches.Length > 0)
             {
                 s_Mouse = s_Touches[0].phase != TouchPhase.Ended && s_Touches[0].phase != TouchPhase.Canceled;
-                s_MousePosition = s_NextMousePosition = s_Touches[0].position;
+                s_MousePosition = s_Touches[0].position;
             }
             var k = s_LastKeys;
             s_LastKeys = s_Keys;
