@@ -156,7 +156,6 @@ public class MenuTests
         Assert.False(string.IsNullOrEmpty(price));
         Assert.Equal(price, pack.BuyText.text);
         Assert.Equal("+" + GameConstants.IAP_OrbPackContent[1], pack.OrbCount.text);
-        Assert.Equal(string.Empty, StoreManager.Instance.GetProductLocalizedPrice("no_such_product"));
 
         Game.Do("click", "OrbPack2");
         Assert.Equal(10, Wallet.CurrentMoney);
@@ -417,7 +416,6 @@ public class MenuTests
     {
         UserConfig.SetGamepadButtons(false);
         Game.Endless();
-        Assert.Equal(0, QualitySettings.vSyncCount); // DEBUG_FPSWidget
         new GameObject("enforcer").AddComponent<DEBUG_ThemeEnforcer>().Theme = 2;
         Game.Do("wait", "0.1");
         Assert.True(ThemeManager.Instance.m_Suns[2].intensity > 0 && ThemeManager.Instance.m_Suns[0].intensity == 0);

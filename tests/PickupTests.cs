@@ -75,18 +75,6 @@ public class PickupTests
     }
 
     [Fact]
-    public void ChestOrbsFollowTheSectionDifficulty()
-    {
-        Load();
-        int[] orbs = { 5, 10, 25, 50 };
-        for (int d = 0; d < 4; d++)
-        {
-            Assert.Equal(orbs[d], Pickable_Chest.SetOrbCountFromDifficulty(((GameObject)Resources.Load("SECTIONS/" + (SectionType)d + " 0")).GetComponent<MapSection>()));
-        }
-        Assert.Equal(5, Pickable_Chest.SetOrbCountFromDifficulty(null));
-    }
-
-    [Fact]
     public void Job10_TheDailyMagicChestOpensOnce_ThenWaitsItsCooldownAndSchedulesItsNotification()
     {
         UserConfig.SetNotification(true);

@@ -80,7 +80,7 @@ public class PanelCharacterSelect : Panel
 			m_BuyEquipButton.transform.parent.gameObject.SetActive(true);
 			m_BuyEquipButton.text = LanguageManager.LocalizedText_Equip;
 		}
-		else if(costume != null && costume.linkedCostume.BlockIAP)
+		else if(costume.linkedCostume.BlockIAP)
 		{
 			m_BuyEquipButton.transform.parent.gameObject.SetActive(true);
 			m_BuyEquipButton.text = LanguageManager.LocalizedText_Get;
