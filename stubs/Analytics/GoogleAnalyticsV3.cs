@@ -1,15 +1,13 @@
-// Stand-in for the Google Analytics V3 plugin: the component sets the static instance when it wakes; each hit is logged to the console and kept in Hits.
-using System.Collections.Generic;
+// Stand-in for the Google Analytics V3 plugin: the component sets the static instance when it wakes; each hit is logged to the console.
 using UnityEngine;
 
 public class GoogleAnalyticsV3 : MonoBehaviour
 {
     public static GoogleAnalyticsV3 instance;
-    public static readonly List<string> Hits = new List<string>();
 
     void Awake() { instance = this; }
 
-    static void Log(string hit) { Hits.Add(hit); Debug.Log("[Google Analytics] " + hit); }
+    static void Log(string hit) { Debug.Log("[Google Analytics] " + hit); }
 
     public void LogEvent(string eventCategory, string eventAction, string eventLabel, long value)
     {

@@ -35,11 +35,6 @@ namespace NinjaBackend
             Task.Run(Serve);
         }
 
-        public void Stop()
-        {
-            m_Listener.Close();
-        }
-
         async Task Serve()
         {
             while (true)

@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public static class Application
     {
-        public static bool HasQuit;
         public static int targetFrameRate = -1;
         public static bool isEditor { get { return false; } }
 
@@ -20,11 +19,7 @@ namespace UnityEngine
         public static void LoadLevel(string name) { SceneManager.LoadScene(name); }
         public static void OpenURL(string url) { Debug.Log("[Application] OpenURL " + url); }
 
-        public static void Quit()
-        {
-            HasQuit = true;
-            Debug.Log("[Application] Quit");
-        }
+        public static void Quit() { Debug.Log("[Application] Quit"); }
 
         public static void CaptureScreenshot(string filename, int superSize)
         {

@@ -32,8 +32,6 @@ namespace UnityEngine
             Lifecycle.SyncTree(this);
         }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         internal Component AddComponentRaw(Type type)
         {
             var c = (Component)Activator.CreateInstance(type, true);

@@ -6,13 +6,10 @@ namespace GooglePlayGames.BasicApi
 {
     public class PlayGamesClientConfiguration
     {
-        public bool EnableSavedGames { get; private set; }
-
         public class Builder
         {
-            bool m_SavedGames;
-            public Builder EnableSavedGames() { m_SavedGames = true; return this; }
-            public PlayGamesClientConfiguration Build() { return new PlayGamesClientConfiguration { EnableSavedGames = m_SavedGames }; }
+            public Builder EnableSavedGames() { return this; }
+            public PlayGamesClientConfiguration Build() { return new PlayGamesClientConfiguration(); }
         }
     }
 }
@@ -26,11 +23,9 @@ namespace GooglePlayGames
         static PlayGamesPlatform s_Instance;
         public static bool DebugLogEnabled;
 
-        public PlayGamesClientConfiguration Configuration { get; private set; }
+        public static PlayGamesPlatform Instance { get { return s_Instance ?? (s_Instance = new PlayGamesPlatform()); } }
 
-        public static PlayGamesPlatform Instance { get { return s_Instance ?? (s_Instance = new PlayGamesPlatform { Configuration = new PlayGamesClientConfiguration.Builder().Build() }); } }
-
-        public static void InitializeInstance(PlayGamesClientConfiguration configuration) { if (s_Instance == null) s_Instance = new PlayGamesPlatform { Configuration = configuration }; }
+        public static void InitializeInstance(PlayGamesClientConfiguration configuration) { if (s_Instance == null) s_Instance = new PlayGamesPlatform(); }
 
         public static PlayGamesPlatform Activate() { Social.Active = Instance; return Instance; }
 

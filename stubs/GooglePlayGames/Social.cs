@@ -28,11 +28,7 @@ namespace UnityEngine.SocialPlatforms
         void Authenticate(Action<bool> callback);
     }
 
-    public interface IAchievement
-    {
-        string id { get; }
-        double percentCompleted { get; }
-    }
+    public interface IAchievement { }
 
     public interface IScore
     {
@@ -59,7 +55,7 @@ namespace UnityEngine.SocialPlatforms
 
     public class Local : ISocialPlatform, ILocalUser
     {
-        class Achievement : IAchievement { public string id { get; set; } public double percentCompleted { get; set; } }
+        class Achievement : IAchievement { }
         class Score : IScore { public string leaderboardID { get; set; } public long value { get; set; } }
         class Leaderboard : ILeaderboard
         {
@@ -95,7 +91,7 @@ namespace UnityEngine.SocialPlatforms
 
         public void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
-            if (authenticated) m_Achievements[achievementID] = new Achievement { id = achievementID, percentCompleted = progress };
+            if (authenticated) m_Achievements[achievementID] = new Achievement();
             Log("progress " + achievementID + " " + progress + "%" + (authenticated ? "" : " refused: not signed in"));
             if (callback != null) callback(authenticated);
         }

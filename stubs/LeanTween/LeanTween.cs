@@ -24,7 +24,6 @@ public class LTDescr
     public LTDescr setEase(LeanTweenType ease) { m_Ease = ease; return this; }
     public LTDescr setOnComplete(Action a) { m_OnComplete = a; return this; }
     public LTDescr setOnComplete(Action<object> a) { m_OnComplete = () => a(null); return this; }
-    public LTDescr setLoopPingPong() { return setLoopPingPong(-1); }
     public LTDescr setLoopPingPong(int loops) { m_PingPong = true; m_Loops = loops <= 0 ? -1 : loops; return this; }
     public LTDescr setLoopOnce() { m_PingPong = false; m_Loops = 0; return this; }
     public LTDescr setRepeat(int repeat) { m_Loops = repeat; return this; }

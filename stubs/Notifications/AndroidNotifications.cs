@@ -6,9 +6,9 @@ namespace Area730.Notifications
 {
     public class Notification
     {
-        public int id, defaults;
-        public string title, body, ticker, color, smallIcon, largeIcon;
-        public bool alertOnlyOnce, repeating, autoCancel;
+        public int id;
+        public string title, body;
+        public bool repeating;
         public long delay, interval;
 
         internal Notification Copy() { return (Notification)MemberwiseClone(); }
@@ -20,16 +20,16 @@ namespace Area730.Notifications
 
         public NotificationBuilder(int id, string title, string body) { m_N.id = id; m_N.title = title; m_N.body = body; }
 
-        public NotificationBuilder setTicker(string ticker) { m_N.ticker = ticker; return this; }
-        public NotificationBuilder setDefaults(int flags) { m_N.defaults = flags; return this; }
-        public NotificationBuilder setAlertOnlyOnce(bool flag) { m_N.alertOnlyOnce = flag; return this; }
+        public NotificationBuilder setTicker(string ticker) { return this; }
+        public NotificationBuilder setDefaults(int flags) { return this; }
+        public NotificationBuilder setAlertOnlyOnce(bool flag) { return this; }
         public NotificationBuilder setDelay(long delayMs) { m_N.delay = delayMs; return this; }
         public NotificationBuilder setRepeating(bool isRepeating) { m_N.repeating = isRepeating; return this; }
-        public NotificationBuilder setAutoCancel(bool flag) { m_N.autoCancel = flag; return this; }
-        public NotificationBuilder setColor(string color) { m_N.color = color; return this; }
+        public NotificationBuilder setAutoCancel(bool flag) { return this; }
+        public NotificationBuilder setColor(string color) { return this; }
         public NotificationBuilder setInterval(long intervalMs) { m_N.interval = intervalMs; return this; }
-        public NotificationBuilder setSmallIcon(string icon) { m_N.smallIcon = icon; return this; }
-        public NotificationBuilder setLargeIcon(string icon) { m_N.largeIcon = icon; return this; }
+        public NotificationBuilder setSmallIcon(string icon) { return this; }
+        public NotificationBuilder setLargeIcon(string icon) { return this; }
 
         public Notification build() { return m_N.Copy(); }
     }

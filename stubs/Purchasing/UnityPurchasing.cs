@@ -26,7 +26,6 @@ namespace UnityEngine.Purchasing
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
         void InitiatePurchase(string productId);
-        void ConfirmPendingPurchase(Product product);
     }
 
     public class StandardPurchasingModule : IPurchasingModule
@@ -42,29 +41,25 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            m_Products.Add(new ProductDefinition { id = id, storeSpecificId = id, type = type });
+            m_Products.Add(new ProductDefinition { id = id });
             return this;
         }
     }
 
     public class ProductDefinition
     {
-        public string id, storeSpecificId;
-        public ProductType type;
+        public string id;
     }
 
     public class ProductMetadata
     {
-        public string localizedPriceString, localizedTitle, localizedDescription, isoCurrencyCode;
-        public decimal localizedPrice;
+        public string localizedPriceString;
     }
 
     public class Product
     {
         public ProductDefinition definition;
         public ProductMetadata metadata;
-        public bool availableToPurchase = true, hasReceipt;
-        public string receipt, transactionID;
     }
 
     public class ProductCollection
@@ -81,7 +76,6 @@ namespace UnityEngine.Purchasing
     public static class FakeStore
     {
         public static bool PayNextPurchase;
-        public static readonly List<string> Purchases = new List<string>();
     }
 
     public static class UnityPurchasing
@@ -98,20 +92,15 @@ namespace UnityEngine.Purchasing
                 Debug.Log("[Store] purchase " + (product == null ? "unknown product" : product.definition.id));
                 PluginLater.Run(0, () =>
                 {
-                    if (product == null || !product.availableToPurchase) listener.OnPurchaseFailed(product, PurchaseFailureReason.ProductUnavailable);
+                    if (product == null) listener.OnPurchaseFailed(product, PurchaseFailureReason.ProductUnavailable);
                     else if (!FakeStore.PayNextPurchase) listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
                     else
                     {
                         FakeStore.PayNextPurchase = false;
-                        FakeStore.Purchases.Add(product.definition.id);
-                        product.hasReceipt = true;
-                        product.transactionID = "fake-" + FakeStore.Purchases.Count;
                         listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
                     }
                 });
             }
-
-            public void ConfirmPendingPurchase(Product product) { Debug.Log("[Store] confirmed " + product.definition.id); }
         }
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
@@ -119,7 +108,7 @@ namespace UnityEngine.Purchasing
             Store store = new Store { listener = listener };
             store.products = new ProductCollection
             {
-                all = builder.m_Products.Select(d => new Product { definition = d, metadata = new ProductMetadata { localizedPriceString = "$0.99", localizedPrice = 0.99m, isoCurrencyCode = "USD", localizedTitle = d.id, localizedDescription = d.id } }).ToArray()
+                all = builder.m_Products.Select(d => new Product { definition = d, metadata = new ProductMetadata { localizedPriceString = "$0.99" } }).ToArray()
             };
             PluginLater.Run(0, () => listener.OnInitialized(store, store));
         }
