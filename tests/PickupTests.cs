@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Area730.Notifications;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -275,35 +276,46 @@ public class PickupTests
     [Fact]
     public void Job19_InvestedOrbsGrowTheLongRunBonuses_WhichComeBackAfterARestart()
     {
-        Load(45000);
+        Load(1300);
+        Func<string> speedText = () => UIGameplayController.Instance.m_Screens[6].GetComponentsInChildren<Text>(true).First(t => t.name == "SpeedReward").text;
         try
         {
-            // the start's bonuses: 1 % per 100 orbs up to 50 %, and up to 300 orbs more in the magic chest
-            LongRunManager.AddToInvestedAmount(LongRunBonusType.SPEED_BOOST, 1000);
-            Assert.Equal(10f, LongRunManager.Instance.GetCurrentRewardFromType(LongRunBonusType.SPEED_BOOST));
-            LongRunManager.AddToInvestedAmount(LongRunBonusType.SECOND_CHANCE, 5000);
-            LongRunManager.AddToInvestedAmount(LongRunBonusType.MAGIC_CHEST_BOOST, 30000);
-            LongRunManager.AddToInvestedAmount(LongRunBonusType.CRITICAL_HIT, 5000);
-            Assert.Equal(4000, Money);
+            // the start's bonuses: 1 % per 100 orbs up to 50 %, and up to 300 orbs more in the magic chest; a click on the upgrades invests 250 orbs
+            Game.Do("click", "Upgrades");
+            Game.Do("click", "InvestSpeed");
+            Game.Do("click", "InvestSpeed");
+            Assert.Equal(5f, LongRunManager.Instance.GetCurrentRewardFromType(LongRunBonusType.SPEED_BOOST));
+            Assert.Equal("5", speedText());
+            Game.Do("click", "InvestSecondChance");
+            Game.Do("click", "InvestMagicChest");
+            Game.Do("click", "InvestCriticalHit");
+            Assert.Equal(50, Money);
+            Game.Do("click", "InvestSpeed"); // short of orbs: the orb packs, nothing invested
+            Assert.Equal((int)PanelName.BuyOrbs, Screen);
+            Assert.Equal(50, Money);
+            Assert.Equal(500, LongRunManager.GetInvestedAmount(LongRunBonusType.SPEED_BOOST));
 
             // a restart reads lrp.sec again
             LongRunProgression.ProgressionLoaded = false;
             LongRunProgression.InvestedAmounts = new List<LongRunProgression.LRIndividualProgression>();
             Load();
-            Assert.Equal(0.002f * 90, PlayerControl.Instance.MovementAnimationDuration, 4);
+            Assert.Equal(0.002f * 95, PlayerControl.Instance.MovementAnimationDuration, 4);
+            Game.Do("click", "Upgrades");
+            Assert.Equal("5", speedText());
+            Game.Do("click", "Back");
             MagicChest.NextRewardTime = DateTime.MinValue;
             MagicChest.CheckCooldown();
-            Assert.Equal(200 + 300, MagicChest.OrbsInChest);
-            UnityEngine.Random.InitState(1); // the detection's roll: 25, within the 50 % second chance
+            Assert.Equal(200 + 2, MagicChest.OrbsInChest);
+            UnityEngine.Random.InitState(35); // the detection's roll: 2, within the 2.5 % second chance
             PlayerControl.Instance.Detected();
             Assert.False(GameManager.Instance.GameIsOver);
             Assert.Equal(MovableState.HIDDEN, PlayerControl.Instance.CamouflageState);
 
-            // a kill may be a critical hit (50 %): a bomb goes off at the player
+            // a kill may be a critical hit (2.5 %): a bomb goes off at the player
             int blasts = 0;
             Bomb.BombDetonation blast = (x, y, z, r) => blasts++;
             Bomb.OnDetonation += blast;
-            UnityEngine.Random.InitState(1); // the kill's rolls fall within it
+            UnityEngine.Random.InitState(49); // the kill's roll: 2, within it
             ((Enemy)Object.FindObjectOfType(typeof(Enemy))).TryKill(true);
             Game.Do("wait", "1");
             Bomb.OnDetonation -= blast;

@@ -169,6 +169,14 @@ public static class GameplayUI
                 select.m_BuyEquipButton = Kit.Label("EquipText", Kit.Btn("Equip", t, () => select.TryValidateCharacterSelection()).transform, "");
                 select.m_UseACodeField = Kit.Ui<InputField>("Code", t);
                 select.m_UseACodeField.onEndEdit.AddListener(select.TryUnlockCode);
+                string[] bonuses = { "Speed", "SecondChance", "MagicChest", "CriticalHit" };
+                for (int i = 0; i < bonuses.Length; i++)
+                {
+                    Button_InvestOrbs invest = Kit.Btn<Button_InvestOrbs>("Invest" + bonuses[i], t, b => b.TryInvest());
+                    invest.BonusType = (LongRunBonusType)i;
+                    invest.Amount = 250;
+                    invest.m_RewardText = Kit.Label(bonuses[i] + "Reward", t, "");
+                }
                 BackButton(t, p);
                 return select;
 
