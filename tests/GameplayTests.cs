@@ -18,7 +18,7 @@ public class GameplayTests
 
     static MapSection s_Proving;
 
-    static void Load()
+    static void Load(string section = null)
     {
         PlayerPrefs.SetInt("TutoDone", 1);
         PlayerPrefs.SetInt("EndlessRunCount", 0);
@@ -30,7 +30,7 @@ public class GameplayTests
         MapSection old = map.EntireMap[2];
         if (s_Proving == null)
             s_Proving = Content.Section("SECTIONS/SPECIAL SECTIONS/", "Proving Ground", SectionType.EASY, Proving);
-        GameObject go = (GameObject)Object.Instantiate(s_Proving.gameObject, old.transform.position, Quaternion.identity);
+        GameObject go = (GameObject)Object.Instantiate(section == null ? s_Proving.gameObject : Resources.Load("SECTIONS/" + section), old.transform.position, Quaternion.identity);
         MapSection s = go.GetComponent<MapSection>();
         map.CurrentActiveMovingObjects.RemoveAll(old.ActiveMovingObjects.Contains);
         Object.Destroy(old.gameObject);
@@ -192,6 +192,14 @@ public class GameplayTests
         PlayerControl.Instance.StartEnemyCostume();
         Game.Do("swipe", "up");
         Assert.True(Watched(Guard<Enemy>(23), 6));
+        Assert.False(GameManager.Instance.GameIsOver);
+
+        Load("MEDIUM 0"); // the level's water, in the armadillo's sight
+        GameManager.Instance.StartSession();
+        Put(-1, 23);
+        Game.Do("swipe", "down");
+        Assert.True(Watched(Guard<EnemyArmadillo>(22), 10));
+        Assert.Equal(MovableState.HIDDEN, PlayerControl.Instance.WaterState);
         Assert.False(GameManager.Instance.GameIsOver);
     }
 

@@ -81,7 +81,9 @@ public class PickupTests
         int[] orbs = { 5, 10, 25, 50 };
         for (int d = 0; d < 4; d++)
         {
-            Assert.Equal(orbs[d], Pickable_Chest.SetOrbCountFromDifficulty(((GameObject)Resources.Load("SECTIONS/" + (SectionType)d + " 0")).GetComponent<MapSection>()));
+            MapSection section = ((GameObject)Resources.Load("SECTIONS/" + (SectionType)d + " 0")).GetComponent<MapSection>();
+            Assert.NotNull(section.GetComponentInChildren<Pickable_Chest>(true)); // each difficulty's layout holds a chest
+            Assert.Equal(orbs[d], Pickable_Chest.SetOrbCountFromDifficulty(section));
         }
         Assert.Equal(5, Pickable_Chest.SetOrbCountFromDifficulty(null));
     }
