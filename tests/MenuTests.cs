@@ -11,6 +11,7 @@ using NinjaBackend;
 using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // Issues 12 and 6: menus and services (jobs 1, 20-30), StoreManager through the IAP stand-in, AWSManager through the
@@ -410,6 +411,7 @@ public class MenuTests
         Game.Do("wait", "4");
         EngineLoop.FrameTime = 1f / 30f;
         Assert.True(PlayerPrefs.GetInt("Quality") < 2);
+        Assert.Equal(PlayerPrefs.GetInt("Quality") == 0 ? LightShadows.None : LightShadows.Hard, ThemeManager.Instance.m_Suns[0].shadows); // the scene's lights
     }
 
     [Fact]
@@ -418,8 +420,9 @@ public class MenuTests
         UserConfig.SetGamepadButtons(false);
         Game.Endless();
         Assert.Equal(0, QualitySettings.vSyncCount); // DEBUG_FPSWidget
-        new GameObject("enforcer").AddComponent<DEBUG_ThemeEnforcer>().Theme = 2;
-        Game.Do("wait", "0.1");
+        SceneManager.RegisterScene("Gameplay_Seamless", () => { GameplayScene.Build(false); Find<DEBUG_ThemeEnforcer>().Theme = 2; }); // the scene's enforcer set as in the inspector
+        Game.Endless();
+        SceneManager.RegisterScene("Gameplay_Seamless", () => GameplayScene.Build(false));
         Assert.True(ThemeManager.Instance.m_Suns[2].intensity > 0 && ThemeManager.Instance.m_Suns[0].intensity == 0);
         Assert.Null(Find<DEBUG_GamepadWidget>()); // hidden out of gamepad mode
         DEBUG_GridInformation grid = Find<DEBUG_GridInformation>();

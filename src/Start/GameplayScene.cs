@@ -25,10 +25,9 @@ public static class GameplayScene
         {
             longRun.ExistingBonuses.Add(new LongRunBonus { Type = t, BaseReward = 0, RewardPerOrb = 0.01f, MaxReward = t == LongRunBonusType.MAGIC_CHEST_BOOST ? 300 : 50 });
         }
-        Kit.Make<PerformanceManager>("PerformanceManager", m);
+        PerformanceManager performance = Kit.Make<PerformanceManager>("PerformanceManager", m);
         Kit.Make<DEBUG_KeyboardShortcuts>("DEBUG_KeyboardShortcuts", m);
         Kit.Make<AWSTESTER>("AWSTESTER", m);
-        Kit.Make<DEBUG_ThemeEnforcer>("DEBUG_ThemeEnforcer", m);
 
         ThemeManager theme = Kit.Make<ThemeManager>("ThemeManager", m);
         for (int i = 0; i < 4; i++)
@@ -39,6 +38,7 @@ public static class GameplayScene
             theme.m_ParticleSystems.Add(Kit.Make<ParticleSystem>("Weather " + i, theme.transform));
             theme.m_BackgroundGO.Add(Kit.Go("Background " + i, theme.transform));
         }
+        performance.LightsInScene.AddRange(theme.m_Suns); // the scene's lights are the themes' suns
 
         // the map: first sections (start gate), the SECTIONS the endless run spawns into, the mission decors
         GameObject map = new GameObject("MAP");
@@ -49,6 +49,7 @@ public static class GameplayScene
         mapManager.CurrentMission = Content.TutorialMission;
         Transform sections = Kit.Go("SECTIONS", map.transform).transform;
         mapManager.FirstSections = Content.BuildFirstSections(sections, missionMode);
+        Kit.Make<DEBUG_ThemeEnforcer>("DEBUG_ThemeEnforcer", null); // after the map: its theme shows over MapManager's
 
         // the player with its body, costumes, special ability and effects
         GameObject player = new GameObject("PLAYER");
