@@ -25,6 +25,7 @@ public static class Program
             try { Do(w); }
             catch (Exception e) { Console.WriteLine("! " + e.Message); }
         }
+        EngineLoop.Focus(false); // the app is left: the engine tells the scripts they lost focus
     }
 
     static void Touch(TouchPhase phase, Vector2 delta, Vector2 at)
