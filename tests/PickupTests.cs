@@ -73,6 +73,8 @@ public class PickupTests
         chest.ApplyPickableEffect();
         Game.Do("wait", "3");
         Assert.Equal(1 + 5, Money);
+        for (int d = 0; d < 4; d++) // each difficulty's layout holds a chest
+            Assert.NotNull(((GameObject)Resources.Load("SECTIONS/" + (SectionType)d + " 0")).GetComponentInChildren<Pickable_Chest>(true));
     }
 
     [Fact]
