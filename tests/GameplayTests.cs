@@ -8,13 +8,13 @@ using Object = UnityEngine.Object;
 // Issue 9: jobs 3-9, 14 and 15 played in "Gameplay_Seamless" (and issue 5's score, continue and game over).
 // The proving ground takes the map's third place (cases z 20..29):
 // z21..23 a guard at x=-4 patrolling to x=-2 beside water, a bush and open ground at x=0; z25 statue, armored guard, watchtower at x=1..3;
-// z26 traps alarm, confusion, burning, slow down at x=-3..0; z28 obstacle, low obstacle, hole, raised block at x=-4..-1.
+// z26 traps alarm, confusion, burning, slow down at x=-3..0; z28 obstacle, low obstacle, hole, raised block at x=-4..-1; z29 an armadillo at x=-4, a water guard in water at x=0..2.
 public class GameplayTests
 {
     // patrols beside water, a bush and open ground; still guards (statue, armored, watchtower); the traps; blocked and raised cases
     static readonly string[] Proving = {
         ".........", "E...~....", "E...b....", "E........", ".........",
-        ".....TCW.", ".acfs....", ".........", "#o H.....", "........." };
+        ".....TCW.", ".acfs....", ".........", "#o H.....", "A...w~~.." };
 
     static MapSection s_Proving;
 
@@ -222,6 +222,7 @@ public class GameplayTests
         bomb.GetComponent<Bomb>().Detonate();
         Assert.True(armored.CurrentState == EnemyState.DEAD && tower.CurrentState == EnemyState.DEAD);
         Assert.Equal(EnemyState.SUSPICIOUS, Guard<Enemy>(22).CurrentState);
+        Assert.Equal(EnemyState.SUSPICIOUS, Guard<EnemyArmadillo>(29).CurrentState);
     }
 
     [Fact]
@@ -230,6 +231,11 @@ public class GameplayTests
         Load();
         GameManager.Instance.StartSession();
         List<TrackingEvent> dashes = Listen(EventType.DASH);
+        Game.Do("tap");
+        Game.Do("tap");
+        Game.Do("tap"); // the start gate breaks
+        Game.Do("hold", "1.5"); // from the broken gate's case
+        Assert.Equal(new Vector3(0, 0, 6), Case);
         Put(4, 20);
         Game.Do("hold", "0.5"); // too short: a step
         Assert.Equal(new Vector3(4, 0, 21), Case);
@@ -243,7 +249,7 @@ public class GameplayTests
         Put(-4, 27);
         Game.Do("hold", "1.5"); // an obstacle ahead
         Assert.Equal(new Vector3(-4, 0, 27), Case);
-        Assert.Equal(3, dashes.Count);
+        Assert.Equal(4, dashes.Count);
     }
 
     [Fact]
@@ -278,6 +284,14 @@ public class GameplayTests
         }
         Game.Do("wait", "1");
         Assert.False(Enemy.OnAlert);
+
+        Load();
+        GameManager.Instance.StartSession();
+        Put(-3, 25);
+        Game.Do("tap");
+        Game.Do("click", "Pause");
+        Game.Do("click", "Retry");
+        Assert.False(Enemy.OnAlert); // the alarm ends with its run
     }
 
     [Fact]

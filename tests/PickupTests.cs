@@ -188,12 +188,13 @@ public class PickupTests
     {
         Load(costume: costume);
         Walk(6);
-        Vector3 target = Case + new Vector3(1, 0, 1);
+        Game.Do("swipe", "left"); // the ninja turned, the case aimed left of x=0
+        Vector3 target = Case + new Vector3(-1, 0, 1);
         List<Vector3> blasts = new List<Vector3>();
         Bomb.BombDetonation blast = (x, y, z, r) => blasts.Add(new Vector3(x, y, z));
         Bomb.OnDetonation += blast;
         Game.Do("click", "Ability");
-        Game.Do("tap", target.x.ToString(), target.z.ToString()); // also a step forward
+        Game.Do("tap", target.x.ToString(), target.z.ToString());
         Game.Do("wait", "0.5");
         Bomb.OnDetonation -= blast;
         PlayerControl pc = PlayerControl.Instance;
@@ -201,7 +202,7 @@ public class PickupTests
         {
             case "Shino": Assert.Equal(new[] { target }, blasts); break;
             case "Hood": Assert.Equal(MovableState.HIDDEN, pc.BushState); break;
-            case "Kunoichi": Assert.Equal(target + Vector3.forward, Case); break; // the teleport adds to the tap's step
+            case "Kunoichi": Assert.Equal(target, Case); break;
             case "Samfi": Assert.True(Time.timeScale < 1); break;
             default: Assert.Equal(MovableState.HIDDEN, pc.CamouflageState); break;
         }

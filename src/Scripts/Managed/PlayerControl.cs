@@ -106,6 +106,10 @@ public class PlayerControl : MovableObject
             }
         }
 
+        if (m_SpecialAbility.Targeting)
+        {
+            return;
+        }
         MobileControls();
     }
 
@@ -193,6 +197,7 @@ public class PlayerControl : MovableObject
             case ActorType.BREAKABLE:
 
                 interactWith.GetComponent<Breakable>().Break();
+                destinationCaseType = CaseType.FREE;
                 ApplyMovementRelative(x, y, z, destinationCaseType);
                 FXManager.Instance.PlayEnemyKillParticles(interactWith.transform.position);
 

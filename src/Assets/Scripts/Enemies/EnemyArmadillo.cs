@@ -38,6 +38,7 @@ public class EnemyArmadillo : Enemy {
         transform.position = new Vector3(transform.position.x, MapManager.Instance.GetCaseHeight(CurrentGridCase), transform.position.z);
         
         Bomb.OnDetonation += OnBombDetonation;
+        GridSound.OnSoundPlay += OnSoundPlayed;
         
         TryFindPathToNextPatrolStep();
         UpdateFOV(true);

@@ -41,6 +41,7 @@ public class EnemyChest : Enemy {
         transform.position = new Vector3(transform.position.x, MapManager.Instance.GetCaseHeight(CurrentGridCase), transform.position.z);
         
         Bomb.OnDetonation += OnBombDetonation;
+        GridSound.OnSoundPlay += OnSoundPlayed;
         
         TryFindPathToNextPatrolStep();
         UpdateFOV(true);
@@ -62,6 +63,7 @@ public class EnemyChest : Enemy {
         PlayerControl.OnPlayerMovement      -= UpdateLidAndFOV;
         
         Bomb.OnDetonation -= OnBombDetonation;
+        GridSound.OnSoundPlay -= OnSoundPlayed;
 
         CancelInvoke("MoveToNextPathStep");
         CancelInvoke("UpdateFOV");

@@ -41,6 +41,7 @@ public class EnemyStatue : Enemy
         transform.position = new Vector3(transform.position.x, MapManager.Instance.GetCaseHeight(CurrentGridCase), transform.position.z);
 
         Bomb.OnDetonation += OnBombDetonation;
+        GridSound.OnSoundPlay += OnSoundPlayed;
 
         TryFindPathToNextPatrolStep();
         UpdateFOV(true);
@@ -59,6 +60,7 @@ public class EnemyStatue : Enemy
     void OnDestroy()
     {
         Bomb.OnDetonation -= OnBombDetonation;
+        GridSound.OnSoundPlay -= OnSoundPlayed;
         PlayerClone.OnCloneMovement -= UpdateFOV;
         PlayerControl.OnPlayerMovement -= UpdateFOV;
         PlayerControl.OnPlayerMovement -= MoveToNextPathStep;

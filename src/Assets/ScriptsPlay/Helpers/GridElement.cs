@@ -33,7 +33,7 @@ public class GridElement : NetworkBehaviour {
 	}
 
 	public static Vector3 GetGridCaseFromRealWorldPosition(Vector3 gridCase) {
-		return (new Vector3 ((int)(gridCase.x * CaseScaleInv.x), (int)(gridCase.y * CaseScaleInv.y), (int)(gridCase.z * CaseScaleInv.z )));
+		return (new Vector3 (Mathf.RoundToInt (gridCase.x * CaseScaleInv.x), Mathf.RoundToInt (gridCase.y * CaseScaleInv.y), Mathf.RoundToInt (gridCase.z * CaseScaleInv.z )));
 	}
 
 	public Vector3 CurrentGridCase {

@@ -38,6 +38,7 @@ public class Enemy : MovableObject
 
 	public static void ClearEventListeners() {
 		OnEnemyKilled = null;
+		OnAlert = false;
 	}
 
 	public override float MovementMultiplier {
@@ -257,7 +258,7 @@ public class Enemy : MovableObject
 
 	#endregion
 
-	private void OnSoundPlayed(SoundLoudness loudness, int x, int y, int z) {
+	protected void OnSoundPlayed(SoundLoudness loudness, int x, int y, int z) {
 		int distanceFromGridCase = DistanceFromGridCase(x, y, z);
 		if (distanceFromGridCase <= (int)loudness) {
 			BecomeSuspicious();
