@@ -85,17 +85,18 @@ public class ProgressTests : IDisposable
         }
     }
 
-    // Job 16: events advance a challenge, its completion pops in game, its chest pays once, and it goes on after a retry.
+    // Job 16: runs advance "Play 5 sessions", its completion at a run's start pops in game, its chest pays once, and it
+    // goes on after a retry.
     [Fact]
     public void ChallengeAdvancesPopsInGamePaysItsChestAndGoesOnAfterARetry()
     {
         Endless();
-        SetInPlay(Make(ChallengeType.CollectXOrbs, 0), Make(ChallengeType.BlinkXTimes, 0), Make(ChallengeType.KnockOutXEnemies, 7));
+        SetInPlay(Make(ChallengeType.RetryXTimes, 0), Make(ChallengeType.BlinkXTimes, 0), Make(ChallengeType.KnockOutXEnemies, 7));
+        Game.Load("Gameplay_Seamless"); // as at a launch, the scene is loaded with the challenges in play
+        Fire(EventType.LEVEL_START, 4);
+        Assert.Equal(0.8f, Challenges.Daily1.GetProgression(), 3);
         Do(4, "tap");
         Assert.Equal((int)PanelName.InGame, Screen);
-        Fire(EventType.PICKUP_ITEM, 19);
-        Assert.Equal(0.95f, Challenges.Daily1.GetProgression(), 3);
-        Fire(EventType.PICKUP_ITEM, 1);
         Game.Do("wait", "0.6");
         ChallengeDisplayer shown = PanelInGame.Instance.m_ChallengeDisplayer;
         Assert.True(shown.ChestGO.activeSelf);

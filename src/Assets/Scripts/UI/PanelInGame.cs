@@ -15,14 +15,10 @@ public class PanelInGame : Panel
 
     public RectMask2D Mask;
 
+    // Awake, not Start: the panel listens from the scene's load, before the run's start shows it and fires LEVEL_START
     void Awake()
     {
         Instance = this;
-    }
-
-    // Use this for initialization
-    void Start()
-    {
         HideWidgetInstantly();
 
         if (ChallengesManager.Instance.ChallengesAreReady)
@@ -61,6 +57,13 @@ public class PanelInGame : Panel
         {
             Debug.LogError("No Weekly to listen to.");
         }
+    }
+
+    void OnDestroy()
+    {
+        ChallengesManager.Instance.Daily1.OnChallengeComplete -= DisplayWidget1;
+        ChallengesManager.Instance.Daily2.OnChallengeComplete -= DisplayWidget2;
+        ChallengesManager.Instance.Weekly.OnChallengeComplete -= DisplayWidget3;
     }
 
     public void HideWidgetInstantly()
