@@ -172,10 +172,12 @@ public class ProgressTests : IDisposable
         Assert.Equal(0.05f, second.GetProgression(), 3);
     }
 
-    // Job 17: the run starts the session medals; five moves without scoring earn "Forgot Something" (UNLOCK_MEDAL).
+    // Job 17: the run starts the session medals; five moves without scoring earn "Forgot Something" (UNLOCK_MEDAL), reaching
+    // MEDIUM earns "Moving Forward 2".
     [Fact]
     public void SessionMedalIsEarnedFromTheRunsEvents()
     {
+        PlayerPrefs.SetInt("Reached_Medium", 1); // the teleport shop offers MEDIUM
         Endless();
         List<string> earned = new List<string>();
         EventManager.Instance.Listen(EventType.UNLOCK_MEDAL, e => earned.Add(e.GetData<string>("medal_name")));
@@ -188,6 +190,17 @@ public class ProgressTests : IDisposable
         Game.Do("swipe", "left");
         Assert.Contains("Forgot Something", earned);
         Assert.Contains(MedalsManager.Instance.obtainedMedals, m => m.name == "Forgot Something");
+
+        // teleported to MEDIUM, the run has reached the second difficulty: "Moving Forward 2", once
+        Game.Do("swipe", "right");
+        Do(9, "tap");
+        Wallet.AddMoney(250);
+        Game.Do("click", "TeleportMedium");
+        Game.Do("wait", "1");
+        Do(2, "tap");
+        Assert.Single(earned, "Moving Forward 2");
+        Assert.DoesNotContain("Moving Forward 3", earned);
+        PlayerPrefs.DeleteKey("Reached_Medium");
     }
 
     // Job 18: a mission chosen from its pack is played to its key; its result shows with its medals, is kept, and the
