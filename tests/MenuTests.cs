@@ -207,7 +207,6 @@ public class MenuTests
     [Fact]
     public void DailyOfferIsCollectedOnce()
     {
-        PlayerPrefs.DeleteKey("pending_completeRewardCode");
         Game.Endless();
         Button_DailyOffer offer = Find<Button_DailyOffer>();
         Assert.True(RunUntil(() => offer.AVAILABLE.activeSelf));
@@ -218,16 +217,15 @@ public class MenuTests
         Assert.True(Wallet.HasDailyOfferBeenConsumed(code));
         BreakParchment();
         Assert.True(GameConstants.RewardCodeIsUnlockable(reward) ? Wallet.IsItemUnlocked(reward) : Wallet.CurrentMoney == GameConstants.GetRewardOrbAmount(reward));
+
+        // a relaunch asks the backend for the day's offer, not one an earlier day left stored; consumed, it is refused
+        PlayerPrefs.SetString("pending_completeRewardCode", "daily_20200101_orb_50");
+        UserCollection.Instance = null; // a new launch reads the saved collection
+        UserCollection.Init();
         Game.Load("Gameplay_Seamless");
         offer = Find<Button_DailyOffer>();
         Assert.True(RunUntil(() => offer.UNAVAILABLE.activeSelf));
-
-        // the offer a launch stored is shown as it is; once consumed meanwhile, a click is refused
-        PlayerPrefs.SetString("pending_completeRewardCode", "daily_20200101_orb_50");
-        Game.Load("Gameplay_Seamless");
-        offer = Find<Button_DailyOffer>();
-        Assert.True(offer.AVAILABLE.activeSelf);
-        Wallet.DailyOfferConsumed("daily_20200101_orb_50");
+        Assert.Equal(code, PlayerPrefs.GetString("pending_completeRewardCode"));
         Game.Do("click", "DailyOffer");
         Assert.True(offer.UNAVAILABLE.activeSelf);
         Assert.Equal((int)PanelName.BeforeGame, Ui.CurrentlyDisplayedScreen);

@@ -15,6 +15,8 @@ public class Button_DailyOffer : MonoBehaviour {
     string pendingReward = string.Empty;
 
 	void Start () {
+        PlayerPrefs.DeleteKey("pending_completeRewardCode");
+
         CheckDailyRewardState();
 	}
     public void Action(){
