@@ -56,8 +56,12 @@ namespace NinjaBackend
                 context.Response.StatusCode = reply == null ? 404 : 200;
                 byte[] bytes = Encoding.UTF8.GetBytes(reply ?? Error("Not found: " + context.Request.Url.AbsolutePath));
                 context.Response.ContentType = "application/json";
-                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                context.Response.Close();
+                try
+                {
+                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    context.Response.Close();
+                }
+                catch (Exception) { context.Response.Abort(); } // the client went away before reading its reply: serve the next
             }
         }
 
