@@ -85,17 +85,18 @@ public class ProgressTests : IDisposable
         }
     }
 
-    // Job 16: events advance a challenge, its completion pops in game, its chest pays once, and it goes on after a retry.
+    // Job 16: runs advance "Play 5 sessions", its completion at a run's start pops in game, its chest pays once, and it
+    // goes on after a retry.
     [Fact]
     public void ChallengeAdvancesPopsInGamePaysItsChestAndGoesOnAfterARetry()
     {
         Endless();
-        SetInPlay(Make(ChallengeType.CollectXOrbs, 0), Make(ChallengeType.BlinkXTimes, 0), Make(ChallengeType.KnockOutXEnemies, 7));
+        SetInPlay(Make(ChallengeType.RetryXTimes, 0), Make(ChallengeType.BlinkXTimes, 0), Make(ChallengeType.KnockOutXEnemies, 7));
+        Game.Load("Gameplay_Seamless"); // as at a launch, the scene is loaded with the challenges in play
+        Fire(EventType.LEVEL_START, 4);
+        Assert.Equal(0.8f, Challenges.Daily1.GetProgression(), 3);
         Do(4, "tap");
         Assert.Equal((int)PanelName.InGame, Screen);
-        Fire(EventType.PICKUP_ITEM, 19);
-        Assert.Equal(0.95f, Challenges.Daily1.GetProgression(), 3);
-        Fire(EventType.PICKUP_ITEM, 1);
         Game.Do("wait", "0.6");
         ChallengeDisplayer shown = PanelInGame.Instance.m_ChallengeDisplayer;
         Assert.True(shown.ChestGO.activeSelf);
@@ -171,10 +172,12 @@ public class ProgressTests : IDisposable
         Assert.Equal(0.05f, second.GetProgression(), 3);
     }
 
-    // Job 17: the run starts the session medals; five moves without scoring earn "Forgot Something" (UNLOCK_MEDAL).
+    // Job 17: the run starts the session medals; five moves without scoring earn "Forgot Something" (UNLOCK_MEDAL), reaching
+    // MEDIUM earns "Moving Forward 2".
     [Fact]
     public void SessionMedalIsEarnedFromTheRunsEvents()
     {
+        PlayerPrefs.SetInt("Reached_Medium", 1); // the teleport shop offers MEDIUM
         Endless();
         List<string> earned = new List<string>();
         EventManager.Instance.Listen(EventType.UNLOCK_MEDAL, e => earned.Add(e.GetData<string>("medal_name")));
@@ -187,6 +190,17 @@ public class ProgressTests : IDisposable
         Game.Do("swipe", "left");
         Assert.Contains("Forgot Something", earned);
         Assert.Contains(MedalsManager.Instance.obtainedMedals, m => m.name == "Forgot Something");
+
+        // teleported to MEDIUM, the run has reached the second difficulty: "Moving Forward 2", once
+        Game.Do("swipe", "right");
+        Do(9, "tap");
+        Wallet.AddMoney(250);
+        Game.Do("click", "TeleportMedium");
+        Game.Do("wait", "1");
+        Do(2, "tap");
+        Assert.Single(earned, "Moving Forward 2");
+        Assert.DoesNotContain("Moving Forward 3", earned);
+        PlayerPrefs.DeleteKey("Reached_Medium");
     }
 
     // Job 18: a mission chosen from its pack is played to its key; its result shows with its medals, is kept, and the
