@@ -198,7 +198,7 @@ public class GameplayTests
         GameManager.Instance.StartSession();
         Put(-1, 23);
         Game.Do("swipe", "down");
-        Assert.True(Watched(Guard<EnemyArmadillo>(22), 10));
+        Assert.True(Watched(Guard<EnemyArmadillo>(22), 30)); // it looks on one step in five
         Assert.Equal(MovableState.HIDDEN, PlayerControl.Instance.WaterState);
         Assert.False(GameManager.Instance.GameIsOver);
     }

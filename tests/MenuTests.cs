@@ -220,8 +220,10 @@ public class MenuTests
 
         // a relaunch asks the backend for the day's offer, not one an earlier day left stored; consumed, it is refused
         PlayerPrefs.SetString("pending_completeRewardCode", "daily_20200101_orb_50");
+        int money = Wallet.CurrentMoney;
         UserCollection.Instance = null; // a new launch reads the saved collection
         UserCollection.Init();
+        Assert.Equal(money, Wallet.CurrentMoney); // the parchment's orbs were saved
         Game.Load("Gameplay_Seamless");
         offer = Find<Button_DailyOffer>();
         Assert.True(RunUntil(() => offer.UNAVAILABLE.activeSelf));

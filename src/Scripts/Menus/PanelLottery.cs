@@ -123,6 +123,7 @@ public class PanelLottery : Panel {
 		lastOrbFXTime = Time.time;
 
 		UserCollection.Instance.AddMoney(1);
+		UserCollection.Instance.Save();
 	}
 	
 	public void ShowMoneyPanel()
