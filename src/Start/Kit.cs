@@ -105,8 +105,8 @@ public static class Kit
     static object Art(Type t, string name, Transform owner)
     {
         if (t == typeof(AudioClip)) return Clip(name);
-        if (t == typeof(Sprite)) return new Sprite();
-        if (t == typeof(Material)) return new Material();
+        if (t == typeof(Sprite)) return Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
+        if (t == typeof(Material)) return new Material(Shader.Find("Standard"));
         if (t == typeof(Texture2D)) return new Texture2D(4, 4);
         bool ui = owner.GetComponent<RectTransform>() != null;
         GameObject go = Go(name, owner);
