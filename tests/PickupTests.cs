@@ -240,6 +240,16 @@ public class PickupTests
         Game.Do("wait", "3");
         Assert.Equal(100, Money);
         Assert.Equal((int)PanelName.InGame, Screen);
+
+        // a money ad's callback is for that ad alone: the next ad does not call it again
+        int finished = 0;
+        SEC_AdManager.Instance.ShowAdForVirtualMoney(() => finished++);
+        Game.Do("wait", "2");
+        PanelPowerUpShop.Instance.OpenPowerUpShopPanel(0, 1);
+        Game.Do("wait", "1");
+        Game.Do("click", "PowerUpOffer");
+        Game.Do("wait", "1");
+        Assert.Equal(1, finished);
     }
 
     [Fact]

@@ -204,6 +204,7 @@ public class SEC_AdManager : MonoBehaviour {
         if (m_FinishedCallback != null)
         {
             m_threadFinishCallback = m_FinishedCallback;
+            m_FinishedCallback = null;
         }
 
     }
