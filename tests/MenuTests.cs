@@ -349,6 +349,10 @@ public class MenuTests
         int events = Analytics.Events.Count;
         Game.Do("click", "Leaderboard");
         Assert.Contains(Analytics.Events.Skip(events), e => e.StartsWith("Try Show Leaderboard"));
+
+        PlayGamesPlatform.Instance.SignOut();
+        SocialManager.Instance.ShowLeaderboard(); // signed out: signs in
+        Assert.True(PlayGamesPlatform.Instance.IsAuthenticated());
     }
 
     [Fact]
@@ -365,6 +369,7 @@ public class MenuTests
         Game.Do("click", "ShareReward");
         Assert.Equal(pictures + 1, Directory.GetFiles(Application.persistentDataPath, "*.png").Length);
         Assert.Contains(AndroidJavaObject.Calls, c => c.EndsWith("startActivity(android.content.Intent)"));
+        Assert.Contains(AndroidJavaObject.Calls, c => c.StartsWith("androidx.core.content.FileProvider.getUriForFile("));
     }
 
     [Fact]
@@ -411,6 +416,11 @@ public class MenuTests
         EngineLoop.FrameTime = 1f / 30f;
         Assert.True(PlayerPrefs.GetInt("Quality") < 2);
         Assert.Equal(PlayerPrefs.GetInt("Quality") == 0 ? LightShadows.None : LightShadows.Hard, ThemeManager.Instance.m_Suns[0].shadows); // the scene's lights
+        // back in the app: the saved quality and its frame rate stay
+        int quality = PlayerPrefs.GetInt("Quality");
+        EngineLoop.Focus(true);
+        Assert.Equal(quality, PlayerPrefs.GetInt("Quality"));
+        Assert.Equal(45, Application.targetFrameRate);
     }
 
     [Fact]

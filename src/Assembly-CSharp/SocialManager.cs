@@ -108,6 +108,7 @@ public class SocialManager : MonoBehaviour
         else
         {
             Instance.Initiate();
+            Instance.Authenticate();
             PlayerPrefs.SetInt("GooglePlayGames_Connection", 1);
         }
     }

@@ -28,10 +28,12 @@ public class PerformanceManager : MonoBehaviour
 
         if (focusStatus)
         {
-            SetQualityLevel(2);
+            SetQualityLevel(PlayerPrefs.GetInt("Quality", 2));
         }
-
-        Application.targetFrameRate = 30;
+        else
+        {
+            Application.targetFrameRate = 30;
+        }
     }
 
     void Update()
