@@ -7,6 +7,7 @@ public class SoundManager : MonoBehaviour
     public static SoundManager Instance;
 
     AudioSource MenuSoundAudioSource;
+    float m_Pitch = 1f;
 
     // add your sounds in the three groups.
     #region Sound Management
@@ -55,12 +56,12 @@ public class SoundManager : MonoBehaviour
 
     public void SetPitch(float p)
     {
-        MenuSoundAudioSource.pitch = p;
+        m_Pitch = p;
     }
 
     void Update()
     {
-        MenuSoundAudioSource.pitch = Time.timeScale;
+        MenuSoundAudioSource.pitch = m_Pitch * Time.timeScale;
     }
 
     public void Play(AudioClip clip)
@@ -101,12 +102,9 @@ public class SoundManager : MonoBehaviour
         {
             return;
         }
-        float oldVolume = MenuSoundAudioSource.volume;
-        MenuSoundAudioSource.volume = volume;
         if (MenuSoundAudioSource != null && clip != null)
         {
-            MenuSoundAudioSource.PlayOneShot(clip);
+            MenuSoundAudioSource.PlayOneShot(clip, volume);
         }
-        MenuSoundAudioSource.volume = oldVolume;
     }
 }

@@ -39,6 +39,8 @@ namespace UnityEngine
             if (c != null && enabled) m_OneShotEnd = Mathf.Max(m_OneShotEnd, Now + Duration(c));
         }
 
+        public void PlayOneShot(AudioClip c, float volumeScale) { PlayOneShot(c); }
+
         public void Stop() { m_End = m_OneShotEnd = -1f; }
 
         // Nothing resumes a pause here (no UnPause caller), so it ends the playback.

@@ -102,7 +102,10 @@ public class AWSTESTER : MonoBehaviour
 
     static Action<Config> getConfigCallback = delegate (Config config)
     {
-        Debug.Log(config.version);
+        if (config != null)
+        {
+            Debug.Log(config.version);
+        }
     };
     public void TestConfig()
     {
