@@ -203,6 +203,28 @@ public class ProgressTests : IDisposable
         PlayerPrefs.DeleteKey("Reached_Medium");
     }
 
+    // A timed medal or challenge counts only its window: every score or kill older than it leaves at once.
+    [Fact]
+    public void TimedMedalAndChallengeDropEveryEntryOlderThanTheirWindow()
+    {
+        Endless();
+        List<string> earned = new List<string>();
+        EventManager.Instance.Listen(EventType.UNLOCK_MEDAL, e => earned.Add(e.GetData<string>("medal_name")));
+        new M_ScoreXInLessThanYSeconds("Quick 50", 50, 5f);
+        Challenge quick = ChallengeFactory.CreateNewChallenge(ChallengeType.KillXEnemiesInLessThanTseconds, 0);
+        for (int i = 0; i < 40; i++)
+        {
+            GameManager.Instance.AddScore(1);
+        }
+        Fire(EventType.KILL_ENEMY, 2);
+        Game.Do("wait", "6");
+        GameManager.Instance.AddScore(20);
+        Assert.DoesNotContain("Quick 50", earned);
+        Assert.Equal(0f, quick.GetProgression());
+        GameManager.Instance.AddScore(30);
+        Assert.Contains("Quick 50", earned);
+    }
+
     // Job 18: a mission chosen from its pack is played to its key; its result shows with its medals, is kept, and the
     // next mission of the pack is offered.
     [Fact]

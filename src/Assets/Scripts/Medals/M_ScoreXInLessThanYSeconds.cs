@@ -42,12 +42,8 @@ public class M_ScoreXInLessThanYSeconds : Medal {
 
 
   public void CheckScore(float currentTime) {
-    foreach (var p in this.scoresWindow) {
-      if ((currentTime - p.Key) > this.timeOffset) {
-        this.sum -= p.Value;
-        this.scoresWindow.Dequeue();
-        break;
-      }
+    while (this.scoresWindow.Count > 0 && (currentTime - this.scoresWindow.Peek().Key) > this.timeOffset) {
+      this.sum -= this.scoresWindow.Dequeue().Value;
     }
   }
 

@@ -41,12 +41,9 @@ public class M_SpeedKiller : Medal {
   }
 
   public void CheckScore(float currentTime) {
-    foreach (float p in this.killingWindow) {
-      if ((currentTime - p) > this.timeOffset) {
-        this.sum -= 1;
-        this.killingWindow.Dequeue();
-        break;
-      }
+    while (this.killingWindow.Count > 0 && (currentTime - this.killingWindow.Peek()) > this.timeOffset) {
+      this.sum -= 1;
+      this.killingWindow.Dequeue();
     }
   }
 

@@ -42,12 +42,9 @@ public class M_SpeadStealer : Medal {
 
 
   public void CheckScore(float currentTime) {
-    foreach (float p in this.stealingWindow) {
-      if ((currentTime - p) > this.timeOffset) {
-        this.sum -= 1;
-        this.stealingWindow.Dequeue();
-        break;
-      }
+    while (this.stealingWindow.Count > 0 && (currentTime - this.stealingWindow.Peek()) > this.timeOffset) {
+      this.sum -= 1;
+      this.stealingWindow.Dequeue();
     }
   }
 

@@ -39,14 +39,10 @@ public class C_KillXEnnemiesInLessThanTSeconds : Challenge
 
     public void CheckScore(float currentTime)
     {
-        foreach (float time in killingWindow)
+        while (killingWindow.Count > 0 && currentTime - killingWindow.Peek() > timeOffset)
         {
-            if (currentTime - time > timeOffset)
-            {
-                --sum;
-                killingWindow.Dequeue();
-                break;
-            }
+            --sum;
+            killingWindow.Dequeue();
         }
     }
 
