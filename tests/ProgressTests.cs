@@ -250,6 +250,18 @@ public class ProgressTests : IDisposable
         Assert.Equal((int)PanelName.BeforeGame, Screen);
     }
 
+    // An item's displayer, wired as the start wires a screen, shows the item's count when the collection updates.
+    [Fact]
+    public void ItemDisplayerShowsTheItemsCountWhenTheCollectionUpdates()
+    {
+        Endless();
+        ItemInCollectionDisplayer shown = Kit.Fill(new GameObject("Item").AddComponent<ItemInCollectionDisplayer>());
+        shown.UniqueItemIdToDisplay = "shown_item";
+        EngineLoop.Step();
+        Wallet.AddItemToCollection("shown_item", false);
+        Assert.Equal("1", shown.GetComponentInChildren<UnityEngine.UI.Text>().text);
+    }
+
     static void Result(string id, float time, bool noKill)
     {
         MissionResult r = new MissionResult(id);

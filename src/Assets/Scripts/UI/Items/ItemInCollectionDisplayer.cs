@@ -6,13 +6,21 @@ public class ItemInCollectionDisplayer : MonoBehaviour
     public string UniqueItemIdToDisplay;
 
     private ItemInCollection m_ToDisplay;
+    [SerializeField]
     private GameObject m_ItemCountDisplayer;
+    [SerializeField]
     private Text m_ItemCount;
+    [SerializeField]
     private GameObject m_SellButtonGO;
 
     void Start()
     {
         UserCollection.OnCollectionUpdate += HandleOnCollectionUpdate;
+    }
+
+    void OnDestroy()
+    {
+        UserCollection.OnCollectionUpdate -= HandleOnCollectionUpdate;
     }
 
     void HandleOnCollectionUpdate()
