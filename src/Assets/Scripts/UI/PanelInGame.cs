@@ -61,9 +61,19 @@ public class PanelInGame : Panel
 
     void OnDestroy()
     {
-        ChallengesManager.Instance.Daily1.OnChallengeComplete -= DisplayWidget1;
-        ChallengesManager.Instance.Daily2.OnChallengeComplete -= DisplayWidget2;
-        ChallengesManager.Instance.Weekly.OnChallengeComplete -= DisplayWidget3;
+        EventManager.Instance.Forget(EventType.CHALLENGES_READY, RegisterListeners);
+        if (ChallengesManager.Instance.Daily1 != null)
+        {
+            ChallengesManager.Instance.Daily1.OnChallengeComplete -= DisplayWidget1;
+        }
+        if (ChallengesManager.Instance.Daily2 != null)
+        {
+            ChallengesManager.Instance.Daily2.OnChallengeComplete -= DisplayWidget2;
+        }
+        if (ChallengesManager.Instance.Weekly != null)
+        {
+            ChallengesManager.Instance.Weekly.OnChallengeComplete -= DisplayWidget3;
+        }
     }
 
     public void HideWidgetInstantly()
