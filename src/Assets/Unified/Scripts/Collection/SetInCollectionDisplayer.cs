@@ -11,16 +11,21 @@ public class SetInCollectionDisplayer : MonoBehaviour {
         UserCollection.OnCollectionUpdateLate += UserCollection_OnCollectionUpdateLate;
     }
 
+    void OnDestroy () {
+        UserCollection.OnCollectionUpdateLate -= UserCollection_OnCollectionUpdateLate;
+    }
+
     void UserCollection_OnCollectionUpdateLate()
     {
         foreach (string uniqueId in m_UniqueIdsInSet)
         {
             ItemInCollection itemInCollection = UserCollection.Instance.GetItemInCollectionFromId(uniqueId);
-            if(itemInCollection != null && itemInCollection.Quantity > 0)
+            if(itemInCollection == null || itemInCollection.Quantity <= 0)
             {
-                TryUnlockReward();
+                return;
             }
         }
+        TryUnlockReward();
     }
 
     void TryUnlockReward()
