@@ -92,14 +92,17 @@ public class ChallengesManager : MonoBehaviour {
 	#region Daily Challenges
 	public void DeleteExpiredChallenges() {
 		if(m_Daily1 != null && m_Daily1.ExpirationDate < System.DateTime.Now) {
+			Forget(m_Daily1);
 			m_Daily1 = null;
 		}
 		
 		if(m_Daily2 != null && m_Daily2.ExpirationDate < System.DateTime.Now) {
+			Forget(m_Daily2);
 			m_Daily2 = null;
 		}
 		
 		if(m_Weekly != null && m_Weekly.ExpirationDate < System.DateTime.Now) {
+			Forget(m_Weekly);
 			m_Weekly = null;
 		}
 	}
