@@ -35,6 +35,9 @@ public class ChallengeLoader {
 		challengeState.Daily1 = challengeManager.Daily1;
 		challengeState.Daily2 = challengeManager.Daily2;
 		challengeState.Weekly = challengeManager.Weekly;
+		foreach(Challenge challenge in challengeManager.runningChallenges) {
+			challengeState.AddChallenge(challenge);
+		}
 
 		try{
 			formatter.Serialize(file, challengeState);
@@ -46,7 +49,7 @@ public class ChallengeLoader {
 
 		file.Close();
 
-		EventManager.Instance.FireEvent(EventType.CHALLENGES_LOADED, new Hashtable() { {"success", success}, {"message", message} });
+		EventManager.Instance.FireEvent(EventType.CHALLENGES_SAVED, new Hashtable() { {"success", success}, {"message", message} });
 	}
 
 	public void LoadAllChallenges() {
