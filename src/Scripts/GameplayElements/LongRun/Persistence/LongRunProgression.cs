@@ -98,8 +98,12 @@ public class LongRunProgression
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Binder = new ProgressionSaveBinder();
 			FileStream fs = File.Open(GetSaveFilePath(), FileMode.Open);
-			LongRunProgressionManager lrpm = (LongRunProgressionManager)bf.Deserialize(fs);
-			fs.Close();
+			LongRunProgressionManager lrpm;
+			try {
+				lrpm = (LongRunProgressionManager)bf.Deserialize(fs);
+			} finally {
+				fs.Close();
+			}
 			
 			InvestedAmounts = lrpm.IndividualProgressions;
 		} else
