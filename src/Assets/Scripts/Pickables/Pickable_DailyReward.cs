@@ -161,6 +161,7 @@ public class Pickable_DailyReward : Pickable
 		} catch (Exception e) {
 			success = false;
 			logInfos = "Unable to serialize Daily Reward: "+e;
+			Debug.Log (logInfos);
 		}
 		file.Close ();
 	}
