@@ -53,7 +53,7 @@ public class C_FrightenXBirds : Challenge {
 		"Effraie X oiseaux",
 		"asustar X pájaros",
 		"Spaventare X uccelli",
-		"erschrecken x vögel"
+		"erschrecken X vögel"
 		);
 
 

@@ -6,7 +6,7 @@ public class C_KillXEnemiesFromHidingSpot : Challenge
     static ChallengeLocalizedDescription m_DescriptionLocalized;
     int nbEnemiesToKillHiding;
     int enemyKilled;
-    private static ChallengeLocalizedDescription MDescriptionLocalized => m_DescriptionLocalized ?? (m_DescriptionLocalized = new ChallengeLocalizedDescription("Attack X enemies from bushes", "Attaque X ennemis depuis les buissons", "atacar X enemigos de arbustos", "Attaccare X nemici da cespugli", "Angriff x feinde von buschen"));
+    private static ChallengeLocalizedDescription MDescriptionLocalized => m_DescriptionLocalized ?? (m_DescriptionLocalized = new ChallengeLocalizedDescription("Attack X enemies from bushes", "Attaque X ennemis depuis les buissons", "atacar X enemigos de arbustos", "Attaccare X nemici da cespugli", "Angriff X feinde von buschen"));
 
     public override void Init()
     {

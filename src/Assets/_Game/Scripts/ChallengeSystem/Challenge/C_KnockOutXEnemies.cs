@@ -7,7 +7,7 @@ public class C_KnockOutXEnemies : Challenge
 	int nbKilledEnemy;
 
 	static ChallengeLocalizedDescription m_DescriptionLocalized;
-	private static ChallengeLocalizedDescription MDescriptionLocalized => m_DescriptionLocalized ?? (m_DescriptionLocalized = new ChallengeLocalizedDescription("Attack X enemies", "Attaque X ennemis", "atacar X enemigos", "Attaccare X nemici", "Angriff x feinde"));
+	private static ChallengeLocalizedDescription MDescriptionLocalized => m_DescriptionLocalized ?? (m_DescriptionLocalized = new ChallengeLocalizedDescription("Attack X enemies", "Attaque X ennemis", "atacar X enemigos", "Attaccare X nemici", "Angriff X feinde"));
 
 	public override void Init()
 	{
