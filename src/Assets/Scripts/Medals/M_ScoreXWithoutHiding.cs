@@ -28,7 +28,7 @@ public class M_ScoreXWithoutHiding : Medal {
     int pointScored = evt.GetData<int>("point_scored");
     this.scoreTillLastHiding += pointScored;
 
-    if (this.scoreTillLastHiding > this.scoreToEarn) {
+    if (this.scoreTillLastHiding >= this.scoreToEarn) {
       Earn();
     }
   }

@@ -32,7 +32,7 @@ public class M_ScoreXWithoutKilling : Medal {
     int pointScored = evt.GetData<int>("point_scored");
     this.scoreTillLastKill += pointScored;
 
-    if (this.scoreTillLastKill > this.scoreToEarn) {
+    if (this.scoreTillLastKill >= this.scoreToEarn) {
       Earn();
     }
   }

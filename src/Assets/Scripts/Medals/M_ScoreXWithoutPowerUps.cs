@@ -28,7 +28,7 @@ public class M_ScoreXWithoutPowerUps : Medal {
     int pointScored = evt.GetData<int>("point_scored");
     this.scoreTillLastPowerUpUse += pointScored;
 
-    if (this.scoreTillLastPowerUpUse > this.scoreToEarn) {
+    if (this.scoreTillLastPowerUpUse >= this.scoreToEarn) {
       Earn();
     }
   }

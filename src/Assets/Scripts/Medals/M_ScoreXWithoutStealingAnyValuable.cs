@@ -28,7 +28,7 @@ public class M_ScoreXWithoutStealingAnyValuable : Medal {
     int pointScored = evt.GetData<int>("point_scored");
     this.scoreTillLastValuable += pointScored;
 
-    if (this.scoreTillLastValuable > this.scoreToEarn) {
+    if (this.scoreTillLastValuable >= this.scoreToEarn) {
       Earn();
     }
   }

@@ -28,7 +28,7 @@ public class M_ScoreXWithoutUnderwater : Medal {
     int pointScored = evt.GetData<int>("point_scored");
     this.scoreTillLastUnderwater += pointScored;
 
-    if (this.scoreTillLastUnderwater > this.scoreToEarn) {
+    if (this.scoreTillLastUnderwater >= this.scoreToEarn) {
       Earn();
     }
   }

@@ -28,7 +28,7 @@ public class M_SlowAndSteady : Medal {
     int pointScored = evt.GetData<int>("point_scored");
     this.scoreTillLastDash += pointScored;
 
-    if (this.scoreTillLastDash > this.scoreToEarn) {
+    if (this.scoreTillLastDash >= this.scoreToEarn) {
       Earn();
     }
   }
