@@ -149,6 +149,50 @@ public class GameplayTests
         Assert.Equal(1, PlayerPrefs.GetInt("Reached_Medium"));
     }
 
+    // a new run offers its shop and orb sections as soon as the first did, however far the run before went
+    [Fact]
+    public void Job4_EachRunOffersItsShopAndOrbSectionsAfterItsFirstSix()
+    {
+        int shops = GameConstants.ShopPercentage, orbs = GameConstants.OrbShopPercentage;
+        GameConstants.ShopPercentage = GameConstants.OrbShopPercentage = 100; // one wherever one may stand
+        try
+        {
+            for (int run = 0; run < 2; run++)
+            {
+                Load();
+                for (int i = 0; i < 3; i++)
+                    MapManager.Instance.SpawnNewSection(); // 8 sections spawned
+                List<string> names = MapManager.Instance.EntireMap.Select(s => s.name).ToList();
+                Assert.Contains(names, n => n.StartsWith("ShopEASY"));
+                Assert.Contains(names, n => n.StartsWith("OrbEASY"));
+                MapManager.Instance.SpawnMultipleSections(); // far on, as a teleport does
+            }
+        }
+        finally
+        {
+            GameConstants.ShopPercentage = shops;
+            GameConstants.OrbShopPercentage = orbs;
+        }
+    }
+
+    // a bush, a wall, a water case and a ground block lapping one case over a section's start are left out of its maps
+    [Fact]
+    public void Job4_WhatLapsOverASectionsStartIsLeftOutOfItsMaps()
+    {
+        Load();
+        MapSection s = Content.Section("SECTIONS/SPECIAL SECTIONS/", "Lapping", SectionType.EASY, Proving, t =>
+        {
+            Vector3 before = new Vector3(0, 0, -9);
+            Kit.Make<HidingPlace>("Bush", t, before);
+            Kit.Make<Breakable>("Wall", t, before + new Vector3(9, 0, 0));
+            Kit.Make<WaterCase>("Water", t, before);
+            Kit.Go("Block", t.Find("GROUND"), before + new Vector3(0, -9, 0));
+        });
+        Assert.Equal(CaseType.FREE, s.GetCaseType(0, 0, 0));
+        Assert.Equal(CaseType.HIDING_SPOT, s.GetCaseType(0, 0, 2));
+        Assert.Equal(0f, s.GetCaseHeight(0, 0, 0));
+    }
+
     [Fact]
     public void Job5_AGuardPatrolsAndSeesThePlayer_TheCageFalls_DecliningTheContinueShowsTheGameOver()
     {

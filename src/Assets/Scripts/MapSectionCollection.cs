@@ -71,6 +71,8 @@ public class MapSectionCollection : ScriptableObject {
   public void InitSpawnPattern() {
     spawnedSections = 0;
     lastSpawned = null;
+    lastShopSection = 0;
+    lastOrbSection = 0;
 
     this.EASY.Clear();
     this.MEDIUM.Clear();
@@ -160,6 +162,8 @@ public class MapSectionCollection : ScriptableObject {
           break;
 
       }
+      spawnedSections++;
+      lastSpawned = candidate;
       return SpecialSectionPath + candidate.name;
     }
     else if (SEC_AdManager.Instance.AdAvailableFreeMoney && spawnedSections > (lastOrbSection + 5) && UnityEngine.Random.Range(0, 100) <= GameConstants.OrbShopPercentage) {
@@ -184,6 +188,8 @@ public class MapSectionCollection : ScriptableObject {
           break;
 
       }
+      spawnedSections++;
+      lastSpawned = candidate;
       return SpecialSectionPath + candidate.name;
     }
 
