@@ -227,7 +227,7 @@ public class MapSection : Snappable
             {
                 pos = new Vector3(sccase.x, sccase.y, sccase.z - GlobalMapOffset / GridElement.CaseScale.z);
 
-                if (pos.x < -AmplitudeX / 2 || pos.x > AmplitudeX / 2 || pos.z >= SectionLength)
+                if (pos.x < -AmplitudeX / 2 || pos.x > AmplitudeX / 2 || pos.z < 0 || pos.z >= SectionLength)
                 {
                     continue;
                 }
@@ -256,7 +256,7 @@ public class MapSection : Snappable
         {
             pos = new Vector3(bc.CurrentGridCase.x, bc.CurrentGridCase.y, bc.CurrentGridCase.z - GlobalMapOffset / GridElement.CaseScale.z);
 
-            if (pos.x < -AmplitudeX / 2 || pos.x > AmplitudeX / 2 || pos.z >= SectionLength)
+            if (pos.x < -AmplitudeX / 2 || pos.x > AmplitudeX / 2 || pos.z < 0 || pos.z >= SectionLength)
             {
                 continue;
             }
@@ -302,7 +302,7 @@ public class MapSection : Snappable
             gridcase = GetGridCaseFromRealWorldPositionInSection(child.position);
 
 
-            if (gridcase.x < -AmplitudeX / 2 || gridcase.x > AmplitudeX / 2 || gridcase.z >= SectionLength)
+            if (gridcase.x < -AmplitudeX / 2 || gridcase.x > AmplitudeX / 2 || gridcase.z < 0 || gridcase.z >= SectionLength)
             {
                 continue;
             }
@@ -325,7 +325,7 @@ public class MapSection : Snappable
         {
             gridcase = GetGridCaseFromRealWorldPositionInSection(t.transform.position);
 
-            if (gridcase.x < -AmplitudeX / 2 || gridcase.x > AmplitudeX / 2 || gridcase.z >= SectionLength)
+            if (gridcase.x < -AmplitudeX / 2 || gridcase.x > AmplitudeX / 2 || gridcase.z < 0 || gridcase.z >= SectionLength)
             {
                 continue;
             }
@@ -340,7 +340,7 @@ public class MapSection : Snappable
         {
             gridcase = GetGridCaseFromRealWorldPositionInSection(t.transform.position);
 
-            if (gridcase.x < -AmplitudeX / 2 || gridcase.x > AmplitudeX / 2 || gridcase.z >= SectionLength)
+            if (gridcase.x < -AmplitudeX / 2 || gridcase.x > AmplitudeX / 2 || gridcase.z < 0 || gridcase.z >= SectionLength)
             {
                 continue;
             }
@@ -424,6 +424,7 @@ public class MapSection : Snappable
                             tmp = (GameObject)Instantiate(Resources.Load(GetGroundBlockNameFromTheme(m_SectionTheme) + " Dark"), pos, Quaternion.identity);
                         }
                         tmp.transform.parent = GROUND;
+                        m_GroundLayoutDone[i, j] = tmp;
 
                         if (i == rows - 1)
                         {
@@ -431,7 +432,6 @@ public class MapSection : Snappable
                             tmp.transform.parent = GROUND;
                         }
 
-                        m_GroundLayoutDone[i, j] = tmp;
                         break;
 
                     case GroundType.X:
@@ -583,6 +583,7 @@ public class MapSection : Snappable
         {
             for (int i = 0; i < x; i++)
             {
+                alreadyOptimized.Clear();
                 TryOptimizeSquare(0, j, i, availables, alreadyOptimized);
             }
         }
@@ -664,12 +665,12 @@ public class MapSection : Snappable
                 else // not valid, use precedent if there was one
                 {
 
-                    if (currentSquareSizePlus > 0)
+                    if (currentSquareSize > 0)
                     {
                         toBeOptimized.Add(m_GroundLayoutDone[x, z]);
                         availbleToOptimize.Remove(m_GroundLayoutDone[x, z]);
 
-                        ApplyGroundOptimization(currentSquareSizePlus, x, z, toBeOptimized);
+                        ApplyGroundOptimization(currentSquareSize, x, z, toBeOptimized);
 
                     }
                     else
