@@ -67,6 +67,11 @@ public class ThemeTransition : MonoBehaviour
         
     }
 
+    void OnDestroy()
+    {
+        PlayerControl.Instance.OnMovableAboutToMove -= PlayerControl_Instance_OnMovableAboutToMove;
+    }
+
     private void PlayerControl_Instance_OnMovableAboutToMove(Vector3 destinationRealWorld, float duration)
     {
         if (destinationRealWorld.z < transitionStartZ ||
