@@ -77,7 +77,7 @@ public class MapManager : NetworkBehaviour
     }
 
 
-    void OnStartLocalPlayer()
+    public override void OnStartLocalPlayer()
     {
         Debug.LogError("STARTING LOCAL PLAYER");
 
@@ -85,6 +85,8 @@ public class MapManager : NetworkBehaviour
         {
             Destroy(EntireMap[i].gameObject);
         }
+        EntireMap.RemoveRange(FirstSections.Count, EntireMap.Count - FirstSections.Count);
+        MapSectionLengths.RemoveRange(FirstSections.Count, MapSectionLengths.Count - FirstSections.Count);
     }
 
     public void ClearSectionsBeforePlayer()
