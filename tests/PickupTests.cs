@@ -169,6 +169,18 @@ public class PickupTests
         Assert.Equal(0.3f, PlayerControl.Instance.PowerUpMultiplier);
     }
 
+    [Fact]
+    public void Job11_APowerUpIsStillStoredOnceItsButtonIsGone()
+    {
+        Load(100);
+        Walk(6);
+        Object.Destroy(Button_AvailablePowerUp.Instance.gameObject);
+        Enter("ShopEASY");
+        Game.Do("click", "BuySpeed");
+        Assert.IsType<PU_Speed>(Stored);
+        Assert.Equal((int)PanelName.InGame, Screen);
+    }
+
     [Theory]
     [InlineData("Shino")]
     [InlineData("Hood")]

@@ -35,6 +35,10 @@ public class Button_AvailablePowerUp : MonoBehaviour {
         UpdateButtonState();
         PowerUpManager.OnPowerUpChange += UpdateButtonState;
 	}
+
+    void OnDestroy(){
+        PowerUpManager.OnPowerUpChange -= UpdateButtonState;
+    }
     
     int tweenshake = 0;
     public float ShakeDuration = 0.05f;
