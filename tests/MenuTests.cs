@@ -91,6 +91,19 @@ public class MenuTests
     }
 
     [Fact]
+    public void LotteryParchmentOfANewColourShowsTheCostumeInIt()
+    {
+        Game.Endless();
+        CarouselCharacterCostume kunoichi = PanelLottery.Instance.costumePanel.costumes[2];
+        Material colour = new Material();
+        kunoichi.linkedCostume.m_AvailableColorSchemes.AddRange(new[] { new Material(), colour });
+        Game.Do("click", "Lottery");
+        PanelLottery.Instance.ShowParchment(new Reward(new UnlockableInCollection(kunoichi.linkedCostume.GetColorSchemePrefix() + 1)));
+        BreakParchment();
+        Assert.Same(colour, kunoichi.uiCostume.GetComponentInChildren<MeshRenderer>().material);
+    }
+
+    [Fact]
     public void ParchmentCostsItsPriceAndSellsOnlyLockedCostumes()
     {
         Game.Endless(GameConstants.ParchmentPrice - 1);

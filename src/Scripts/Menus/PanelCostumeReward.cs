@@ -58,8 +58,12 @@ public class PanelCostumeReward : MonoBehaviour {
 		
 		DisplayButtonRewardingShare();
 		
-		if(currentDisplayedCharacterColor != null)
-			currentDisplayedCostume.uiCostume.ApplyMaterialToBodyRenderers(currentDisplayedCharacterColor.material);
+		int colorScheme;
+		if(int.TryParse(colorSchemeId.Replace(currentDisplayedCostume.linkedCostume.GetColorSchemePrefix(), string.Empty), out colorScheme))
+			currentDisplayedCostume.uiCostume.m_MainMaterial = currentDisplayedCostume.linkedCostume.m_AvailableColorSchemes[colorScheme];
+		else
+			currentDisplayedCostume.uiCostume.m_MainMaterial = currentDisplayedCostume.linkedCostume.m_MainMaterial;
+		currentDisplayedCostume.uiCostume.GetRenderersAndApplyMainMaterial();
 		
 	}
 	
