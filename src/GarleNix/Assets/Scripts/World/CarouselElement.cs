@@ -26,7 +26,7 @@ public class CarouselElement:MonoBehaviour{
 
 
     void Update(){
-        float s = HighlightedScale - (Mathf.Min (Mathf.Abs (this.transform.position.x - m_CarouselCenter.position.x) / MaxDistance, 1f) * (NormalScale));
+        float s = HighlightedScale - (Mathf.Min (Mathf.Abs (this.transform.position.x - m_CarouselCenter.position.x) / MaxDistance, 1f) * (HighlightedScale - NormalScale));
 		this.transform.localScale = new Vector3 (s, s, s);
         if (UpdateLocalY) {
             float newY = Mathf.Min(Mathf.Abs(this.transform.position.x - m_CarouselCenter.position.x) / MaxDistance, 1f) * 1f + HighlightedY;
