@@ -107,6 +107,7 @@ public class UIGameplayController : MonoBehaviour
                 returnScreen = LastDisplayedScreens.Pop();
             }
             
+            lastPreviousTime = Time.time;
             ShowScreen(returnScreen, false, false, callback);
         }
     }
@@ -134,7 +135,7 @@ public class UIGameplayController : MonoBehaviour
 
                 if(m_Screens[i].ShowMoneyWidget)
                 {
-                    if(m_Screens[i].ShowMoneyWidget)
+                    if(m_Screens[i].OffsetMoneyWidget)
                     {
                         m_Overlays[0].gameObject.SetActive(true);            
                         m_Overlays[0].transform.localPosition = new Vector2(105, 0);
