@@ -42,6 +42,7 @@ public class Button_DailyOffer : MonoBehaviour {
     public void GetRewardCode(CharacterScoreManager.ValidateTokenResult v){
         if (!string.IsNullOrEmpty(v.errorMessage)){
             Debug.Log("Token Error message : " + v.errorMessage + " reward : " + v.reward);
+            DisplayStateFromRealCode(string.Empty);
         } else {
             PlayerPrefs.SetString("pending_completeRewardCode", v.reward);
             DisplayStateFromRealCode(v.reward);
@@ -78,7 +79,7 @@ public class Button_DailyOffer : MonoBehaviour {
                     LeanTween.scale(AVAILABLE, Vector3.one, 0.25f).setOnComplete((object x) =>
                         {
                             LeanTween.moveLocalX(AVAILABLE, 
-                                transform.localPosition.x + 5f, 0.1f)
+                                AVAILABLE.transform.localPosition.x + 5f, 0.1f)
                                 .setLoopPingPong(5);
                         });
                     pendingReward = c;
