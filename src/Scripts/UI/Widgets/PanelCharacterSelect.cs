@@ -80,12 +80,12 @@ public class PanelCharacterSelect : Panel
 			m_BuyEquipButton.transform.parent.gameObject.SetActive(true);
 			m_BuyEquipButton.text = LanguageManager.LocalizedText_Equip;
 		}
-		else if(costume.linkedCostume.BlockIAP)
+		else if(costume != null && costume.linkedCostume.BlockIAP)
 		{
 			m_BuyEquipButton.transform.parent.gameObject.SetActive(true);
 			m_BuyEquipButton.text = LanguageManager.LocalizedText_Get;
 		}
-		else
+		else if(costume != null)
 		{
 			m_BuyEquipButton.transform.parent.gameObject.SetActive(true);
 			string price = StoreManager.Instance.GetProductLocalizedPrice(costume.linkedCostume.ItemRealId);
@@ -150,7 +150,7 @@ public class PanelCharacterSelect : Panel
 			
 			FXManager.Instance.PlayFeedbackText("Can't be bought");
 		}
-		else
+		else if(costume != null)
 		{
 			
 			if(GoogleAnalyticsV3.instance != null)
@@ -234,7 +234,7 @@ public class PanelCharacterSelect : Panel
 			if(!LeanTween.isTweening(m_UseACodeField.gameObject))
 			{
 				LeanTween.moveLocalX(m_UseACodeField.gameObject, 
-				                     this.transform.localPosition.x + 5, 
+				                     m_UseACodeField.transform.localPosition.x + 5, 
 				                     0.05f)
 					.setLoopPingPong(3)
 						.setOnComplete(delegate(object w)
@@ -292,7 +292,7 @@ public class PanelCharacterSelect : Panel
 				if(!LeanTween.isTweening(m_UseACodeField.gameObject))
 				{
 					LeanTween.moveLocalX(m_UseACodeField.gameObject, 
-					                     this.transform.localPosition.x + 5, 
+					                     m_UseACodeField.transform.localPosition.x + 5, 
 					                     0.05f)
 						.setLoopPingPong(3)
 							.setOnComplete(delegate(object w)
@@ -310,7 +310,7 @@ public class PanelCharacterSelect : Panel
 			if(!LeanTween.isTweening(m_UseACodeField.gameObject))
 			{
 				LeanTween.moveLocalX(m_UseACodeField.gameObject, 
-				                     this.transform.localPosition.x + 5, 
+				                     m_UseACodeField.transform.localPosition.x + 5, 
 				                     0.05f)
 					.setLoopPingPong(3)
 						.setOnComplete(delegate(object w)
