@@ -34,7 +34,7 @@ public class PanelRateThisGame : Panel
 
     protected void OpenMail()
     {
-        Application.OpenURL("mailto:" + mailto + "?subject=" + subject + "&body=" + body);
+        Application.OpenURL("mailto:" + mailto + "?subject=" + System.Uri.EscapeDataString(subject) + "&body=" + System.Uri.EscapeDataString(body));
         if (UIGameplayController.Instance.CurrentlyDisplayedScreen == UIScreen.Mission_Rate)
             UIGameplayController.Instance.ShowPreviousScreen();
     }
