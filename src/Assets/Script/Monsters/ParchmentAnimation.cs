@@ -26,6 +26,7 @@ public class ParchmentAnimation : MonoBehaviour
     public float ShakeDuration = 0.05f;
 
     public float intensity = 10f;
+    float startIntensity;
 
     Vector3 defaultPos;
 
@@ -36,6 +37,7 @@ public class ParchmentAnimation : MonoBehaviour
     {
         m_SelfGameObject = gameObject;
         Instance = this;
+        startIntensity = intensity;
     }
 
     // Use this for initialization
@@ -66,7 +68,7 @@ public class ParchmentAnimation : MonoBehaviour
     {
         SoundManager.Instance.Play(ShakeSounds[Random.Range(0, ShakeSounds.Count)]);
 
-        Vector3 randomVec = new Vector3(Random.Range(-intensity, intensity), Random.Range(-intensity, intensity), transform.localPosition.z);
+        Vector3 randomVec = new Vector3(Random.Range(-intensity, intensity), Random.Range(-intensity, intensity), 0);
 
         tweenshake = LeanTween.moveLocal(gameObject, defaultPos + randomVec, ShakeDuration)
             .setLoopPingPong(3).setOnComplete((x) =>
@@ -137,6 +139,7 @@ public class ParchmentAnimation : MonoBehaviour
     public void ShowNewParchment(int hits)
     {
         HitsToBreak = hits;
+        intensity = startIntensity;
 
         SoundManager.Instance.Play(ShowParchmentSound);
 
