@@ -172,6 +172,22 @@ public class GameplayTests
         Assert.Equal((int)PanelName.GameOver, Screen);
         Assert.Equal("1", PanelGameOver.Instance.m_ScoreDisplayer.text);
         Assert.Equal("7", PanelGameOver.Instance.m_MoneyDisplayer.text);
+
+        Load();
+        Game.Do("wait", "0.5");
+        EnemyArmadillo armadillo = Guard<EnemyArmadillo>(29);
+        Random.InitState(4786); // its next try for a patrol step takes the pause (one in five): it stands and looks
+        armadillo.TryFindPathToNextPatrolStep();
+        Assert.True(armadillo.m_FieldOfDetection.gameObject.activeSelf);
+
+        Game.Do("key", "O"); // the player far off: a key opens no armored guard's lid
+        Assert.False(Guard<EnemyChest>(25).m_Open_Head.activeSelf);
+
+        EnemyStatue statue = Guard<EnemyStatue>(25); // turned a little west of north, it looks north
+        statue.transform.rotation = Quaternion.Euler(0, -10, 0);
+        statue.UpdateFOV(true);
+        DetectionFieldCase first = statue.m_FieldOfDetection.FirstRow[0];
+        Assert.Equal(new Vector2(1, 26), new Vector2(first.OPTIM_CurrentGridCaseX, first.OPTIM_CurrentGridCaseZ));
     }
 
     [Fact]

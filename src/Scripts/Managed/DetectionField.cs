@@ -79,7 +79,7 @@ public class DetectionField : MonoBehaviour
     {
         float yAngle = transform.eulerAngles.y;
 
-        if (yAngle < 45)
+        if (yAngle < 45 || yAngle >= 315)
         {
             CurrentOrientation = new Vector2(0, 1);
         }

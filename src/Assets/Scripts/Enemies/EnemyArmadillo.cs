@@ -69,7 +69,6 @@ public class EnemyArmadillo : Enemy {
         if (m_MainPath != null) 
         {
             MoveToNextPathStep();
-            DisableDetectionField();
         }
         else
         {

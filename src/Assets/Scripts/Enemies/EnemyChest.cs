@@ -96,12 +96,12 @@ public class EnemyChest : Enemy {
     }
 
     void Update () {
-        if (Input.GetKeyDown(KeyCode.O))
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.O))
         {
             OpenLid();
         }
         
-        if (Input.GetKeyDown(KeyCode.C))
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.C))
         {
            CloseLid();
         }
