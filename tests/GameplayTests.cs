@@ -117,6 +117,15 @@ public class GameplayTests
             Assert.Equal(x == -1 ? 28 : 27, Case.z);
         }
         Assert.Equal(4f, PlayerControl.Instance.transform.position.y);
+
+        // a bump from the raised case hops above it
+        float low = 9;
+        System.Action watch = () => low = Mathf.Min(low, PlayerControl.Instance.transform.position.y);
+        EngineLoop.OnFrame += watch;
+        Game.Do("swipe", "left"); // the hole
+        EngineLoop.OnFrame -= watch;
+        Assert.Equal(new Vector3(-1, 0, 28), Case);
+        Assert.True(low >= 4f);
     }
 
     [Fact]

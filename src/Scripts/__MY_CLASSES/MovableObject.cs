@@ -1035,7 +1035,7 @@ public class MovableObject : Interactable
 		RotateTowards(x, y, z);
 		Vector3 destinationGridCase = CurrentGridCase + new Vector3(x, y, z);
 		m_NextMovement = Vector3.zero;
-		float height = MovementJumpHeight;
+		float height = transform.position.y + MovementJumpHeight;
 		Vector3 destinationWorldSpaceHeight = (GridElement.GetRealWorldPositionFromGridCase(CurrentGridCase) + GridElement.GetRealWorldPositionFromGridCase(destinationGridCase)) / 2f;
 		destinationWorldSpaceHeight = new Vector3(destinationWorldSpaceHeight.x, height, destinationWorldSpaceHeight.z);
 		LeanTween.move(m_SelfGameObject, destinationWorldSpaceHeight, MovementAnimationDuration * MovementMultiplier / 2f).setLoopPingPong(1).setOnComplete(SendMovementEvent);
