@@ -202,6 +202,17 @@ public class PickupTests
         Assert.Equal(MovableState.NORMAL, pc.BushState);
         Assert.Equal(MovableState.NORMAL, pc.CamouflageState);
         Assert.Equal(1f, Time.timeScale);
+
+        if (pc.m_SpecialAbility is InstantAbility)
+        {
+            pc.TriggerSpecialAbility(); // used again, then cancelled: it ends at once, and for good
+            pc.CancelSpecialAbility();
+            Game.Do("wait", "1");
+            Assert.Equal(MovableState.NORMAL, pc.BushState);
+            Assert.Equal(MovableState.NORMAL, pc.CamouflageState);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Null(pc.m_SpecialAbility.GetComponent<Chronometer>());
+        }
         PlayerPrefs.DeleteKey("lastCostumeUsedId");
     }
 

@@ -35,11 +35,16 @@ public class SA_MorphBush : InstantAbility
         CancelAbility();
     }
 
-    public void CancelAbility()
+    public override void CancelAbility()
     {
+        if (chrono != null && chrono.running)
+        {
+            StopMorphing(); // stops the chrono, then comes back here to destroy it
+        }
         if (chrono != null)
         {
             Destroy(chrono);
+            chrono = null;
         }
     }
 }

@@ -40,11 +40,16 @@ public class SA_SlowTime : InstantAbility
         gameObject.SetActive(false);
     }
 
-    public void CancelAbility()
+    public override void CancelAbility()
     {
+        if (chrono != null && chrono.running)
+        {
+            StopSlowTime(); // stops the chrono, then comes back here to destroy it
+        }
         if (chrono != null)
         {
             Destroy(chrono);
+            chrono = null;
         }
     }
 }
