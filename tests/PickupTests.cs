@@ -251,6 +251,14 @@ public class PickupTests
         Game.Do("wait", "3");
         Assert.Equal(100, Money);
         Assert.Equal((int)PanelName.InGame, Screen);
+
+        // a bonus shown while a parchment's still counts down counts down itself
+        FXManager.Instance.ShowOrbBonus(300, 3f);
+        Enter("OrbEASY");
+        Game.Do("click", "OrbOffer");
+        Game.Do("wait", "1.5");
+        Assert.True(FXManager.Instance.OrbBonusWidget.activeSelf);
+        Assert.InRange(int.Parse(FXManager.Instance.OrbBonusText.text.Substring(2)), 1, 100);
     }
 
     [Fact]

@@ -278,9 +278,13 @@ public class FXManager : MonoBehaviour {
 	}
 
 	float dur;
+	int ltOrbBonusid = -1;
 	public void ShowOrbBonus(int n, float duration)
 	{
 		CancelInvoke("HideOrbBonus");
+		CancelInvoke("StartDecrementOrbBonus");
+		LeanTween.cancel(ltOrbBonusid);
+		LeanTween.cancel(OrbBonusWidget);
 
 		OrbBonusWidget.transform.localScale = Vector3.one;
 		OrbBonusWidget.SetActive(true);
@@ -293,9 +297,9 @@ public class FXManager : MonoBehaviour {
 
 	private void StartDecrementOrbBonus()
 	{
-		LeanTween.value(this.gameObject, UpdateOrbText, nUpdate, 0f, dur).setOnComplete(
+		ltOrbBonusid = LeanTween.value(this.gameObject, UpdateOrbText, nUpdate, 0f, dur).setOnComplete(
 			HideOrbBonus
-		);
+		).id;
 		orbBonusParticles.Play();
 	}
 
