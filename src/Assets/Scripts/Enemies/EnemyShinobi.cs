@@ -55,6 +55,7 @@ public class EnemyShinobi : Enemy
 
 		if (PatrolSteps[currentPathStepIndex].RemoveStepOnArrivel)
 		{
+			Destroy(PatrolSteps[currentPathStepIndex].gameObject);
 			PatrolSteps.RemoveAt(currentPathStepIndex);
 		}
 		else

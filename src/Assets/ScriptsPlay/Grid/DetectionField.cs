@@ -42,7 +42,6 @@ public class DetectionFieldCase : GridElement {
 
 		//I'm sure theres a better way to do this...
 		int rot = UnityEngine.Random.Range (0, 4);
-		UnityEngine.Random.seed = (int)System.DateTime.Now.Ticks;
 
 		if (rot == 0) { //deco RIGHT
 			transform.localEulerAngles = new Vector3 (0, -90, 0);

@@ -220,10 +220,10 @@ public class Enemy : MovableObject
 
 		TimeManager.Instance.StartSlowMoEffect (0.25f, 1);
 
-		int killCount = PlayerPrefs.GetInt("TotalGuardKiled", 0);
+		int killCount = PlayerPrefs.GetInt("TotalGuardKiled", 0) + 1;
 		float progression = Mathf.Clamp((1.0f * killCount) / 25 * 100, 0, 100);
 		Social.ReportProgress("ACHIEVEMENT_ID_PLACEHOLDER", progression, null);
-		PlayerPrefs.SetInt("TotalGuardKiled", killCount + 1);
+		PlayerPrefs.SetInt("TotalGuardKiled", killCount);
 
 		int criticalChance = (int)LongRunManager.Instance.GetCurrentRewardFromType(LongRunBonusType.CRITICAL_HIT);
 		if (Random.Range (1, 100) <= criticalChance && Time.time > lastCritical + 3) {
@@ -544,6 +544,7 @@ public class Enemy : MovableObject
 		}
 			else {
 			if (PatrolSteps[currentPathStepIndex].RemoveStepOnArrivel) {
+				Destroy(PatrolSteps[currentPathStepIndex].gameObject);
 				PatrolSteps.RemoveAt(currentPathStepIndex);
 			}
 			else {
