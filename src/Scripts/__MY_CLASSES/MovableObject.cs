@@ -835,7 +835,7 @@ public class MovableObject : Interactable
 	{
 		FOVisOff = state;
 
-		if(!state)
+		if(state)
 			HideFOV();
 	}
 
@@ -1328,7 +1328,6 @@ public class MovableObject : Interactable
 					WaterState = MovableState.NORMAL;
 					if(dashing)
 					{
-						SoundManager.Instance.Play(m_Dash);
 						LeanTween.scaleY(m_Body, 0, MovementAnimationDuration * MovementMultiplier * 0.2f).setEase(LeanTweenType.easeInOutCubic).setOnComplete(delegate(object part2)
 							{
 								LeanTween.scaleY(m_Body, 0f, MovementAnimationDuration

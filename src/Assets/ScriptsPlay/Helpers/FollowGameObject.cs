@@ -15,7 +15,7 @@ public class FollowGameObject : MonoBehaviour {
 
 	private Vector3 Offset;
 	private Transform m_SelfTransform;
-	private int selfTweenId;
+	private int selfTweenId = -1;
 	private Vector3 newPos;	//cache for optimization
 
 	public MovableObject CurrentlyFollowedMovable;
@@ -44,7 +44,7 @@ public class FollowGameObject : MonoBehaviour {
 			newPos.z = realWorldDestination.z - Offset.z;
 		}
 
-		if (selfTweenId != -1) {	// player is asking this camera to follow while a tween is currently currently playing, its because hE'S RUNNING!!!
+		if (LeanTween.isTweening(selfTweenId)) {	// player is asking this camera to follow while a tween is currently currently playing, its because hE'S RUNNING!!!
 
 			LeanTween.cancel (selfTweenId);
 			selfTweenId = LeanTween.move (m_SelfTransform.gameObject, newPos, duration * FollowDurationMultiplier * FollowRunningCatchupMultiplier).setEase (FollowEase).id;
