@@ -112,6 +112,10 @@ public class TimeManager : MonoBehaviour
     public void EnableSlowMo()
     {
         forceToggle = true;
+        if (m_TemporarySlowDown)
+        {
+            FXManager.Instance.HideVignetteKill();
+        }
         m_TemporarySlowDown = false;
         m_TransitionDuration = DefaultTransitionDuration;
         m_TransitionStartTime = Time.realtimeSinceStartup;
