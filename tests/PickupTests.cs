@@ -214,6 +214,17 @@ public class PickupTests
         Assert.Equal(MovableState.NORMAL, pc.BushState);
         Assert.Equal(MovableState.NORMAL, pc.CamouflageState);
         Assert.Equal(1f, Time.timeScale);
+
+        if (pc.m_SpecialAbility is InstantAbility)
+        {
+            pc.TriggerSpecialAbility(); // used again, then cancelled: it ends at once, and for good
+            pc.CancelSpecialAbility();
+            Game.Do("wait", "1");
+            Assert.Equal(MovableState.NORMAL, pc.BushState);
+            Assert.Equal(MovableState.NORMAL, pc.CamouflageState);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Null(pc.m_SpecialAbility.GetComponent<Chronometer>());
+        }
         PlayerPrefs.DeleteKey("lastCostumeUsedId");
     }
 
@@ -262,6 +273,14 @@ public class PickupTests
         Game.Do("click", "PowerUpOffer");
         Game.Do("wait", "1");
         Assert.Equal(1, finished);
+
+        // a bonus shown while a parchment's still counts down counts down itself
+        FXManager.Instance.ShowOrbBonus(300, 3f);
+        Enter("OrbEASY");
+        Game.Do("click", "OrbOffer");
+        Game.Do("wait", "1.5");
+        Assert.True(FXManager.Instance.OrbBonusWidget.activeSelf);
+        Assert.InRange(int.Parse(FXManager.Instance.OrbBonusText.text.Substring(2)), 1, 100);
     }
 
     [Fact]

@@ -835,7 +835,7 @@ public class MovableObject : Interactable
 	{
 		FOVisOff = state;
 
-		if(!state)
+		if(state)
 			HideFOV();
 	}
 
@@ -1035,7 +1035,7 @@ public class MovableObject : Interactable
 		RotateTowards(x, y, z);
 		Vector3 destinationGridCase = CurrentGridCase + new Vector3(x, y, z);
 		m_NextMovement = Vector3.zero;
-		float height = MovementJumpHeight;
+		float height = transform.position.y + MovementJumpHeight;
 		Vector3 destinationWorldSpaceHeight = (GridElement.GetRealWorldPositionFromGridCase(CurrentGridCase) + GridElement.GetRealWorldPositionFromGridCase(destinationGridCase)) / 2f;
 		destinationWorldSpaceHeight = new Vector3(destinationWorldSpaceHeight.x, height, destinationWorldSpaceHeight.z);
 		LeanTween.move(m_SelfGameObject, destinationWorldSpaceHeight, MovementAnimationDuration * MovementMultiplier / 2f).setLoopPingPong(1).setOnComplete(SendMovementEvent);
@@ -1328,7 +1328,6 @@ public class MovableObject : Interactable
 					WaterState = MovableState.NORMAL;
 					if(dashing)
 					{
-						SoundManager.Instance.Play(m_Dash);
 						LeanTween.scaleY(m_Body, 0, MovementAnimationDuration * MovementMultiplier * 0.2f).setEase(LeanTweenType.easeInOutCubic).setOnComplete(delegate(object part2)
 							{
 								LeanTween.scaleY(m_Body, 0f, MovementAnimationDuration
