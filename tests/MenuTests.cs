@@ -95,8 +95,8 @@ public class MenuTests
     {
         Game.Endless();
         CarouselCharacterCostume kunoichi = PanelLottery.Instance.costumePanel.costumes[2];
-        Material colour = new Material(Shader.Find("Standard"));
-        kunoichi.linkedCostume.m_AvailableColorSchemes.AddRange(new[] { new Material(Shader.Find("Standard")), colour });
+        Material colour = Kit.BlankMaterial();
+        kunoichi.linkedCostume.m_AvailableColorSchemes.AddRange(new[] { Kit.BlankMaterial(), colour });
         Game.Do("click", "Lottery");
         PanelLottery.Instance.ShowParchment(new Reward(new UnlockableInCollection(kunoichi.linkedCostume.GetColorSchemePrefix() + 1)));
         BreakParchment();

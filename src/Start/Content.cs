@@ -131,7 +131,7 @@ public static class Content
             pack.PackUniqueId = p.ToString();
             pack.PackName = "PACK " + p;
             pack.KeysToUnlock = (p - 1) * 3;
-            pack.PackArtwork = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
+            pack.PackArtwork = Kit.BlankSprite();
             for (int i = 0; i < 2; i++)
             {
                 pack.MissionIds.Add("pack_" + p + "_mission_" + i);

@@ -34,7 +34,7 @@ public static class GameplayScene
         {
             theme.m_Suns.Add(Kit.Make<Light>("Sun " + i, theme.transform));
             theme.m_SunsLightIntensity.Add(1f);
-            theme.m_BackgroundMaterials.Add(new Material(Shader.Find("Standard")));
+            theme.m_BackgroundMaterials.Add(Kit.BlankMaterial());
             theme.m_ParticleSystems.Add(Kit.Make<ParticleSystem>("Weather " + i, theme.transform));
             theme.m_BackgroundGO.Add(Kit.Go("Background " + i, theme.transform));
         }

@@ -93,6 +93,16 @@ public static class Kit
         return AudioClip.Create(name, 44100, 1, 44100, false);
     }
 
+    public static Sprite BlankSprite()
+    {
+        return Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
+    }
+
+    public static Material BlankMaterial()
+    {
+        return new Material(Shader.Find("Standard"));
+    }
+
     static readonly Type[] s_ArtComponents = { typeof(ParticleSystem), typeof(Light), typeof(LensFlare), typeof(AudioSource), typeof(Animation), typeof(Text), typeof(Image), typeof(Slider), typeof(InputField), typeof(RectMask2D), typeof(ScrollRect), typeof(GridLayoutGroup), typeof(MeshRenderer) };
 
     static bool IsArt(Type t)
@@ -105,8 +115,8 @@ public static class Kit
     static object Art(Type t, string name, Transform owner)
     {
         if (t == typeof(AudioClip)) return Clip(name);
-        if (t == typeof(Sprite)) return Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
-        if (t == typeof(Material)) return new Material(Shader.Find("Standard"));
+        if (t == typeof(Sprite)) return BlankSprite();
+        if (t == typeof(Material)) return BlankMaterial();
         if (t == typeof(Texture2D)) return new Texture2D(4, 4);
         bool ui = owner.GetComponent<RectTransform>() != null;
         GameObject go = Go(name, owner);
