@@ -1,5 +1,4 @@
 // The game's small shared types: enums, delegates and interfaces (global namespace; EventType shadows UnityEngine.EventType)
-global using ActorType = EnumActorType;
 
 // Kind of a grid case; FREE must be 0 (MapSection.CacheStaticMap), NORMAL and BASIC name the same plain walkable case
 public enum CaseType { FREE, OBSTACLE, LOW_OBSTACLE, WATER, HIDING_SPOT, WATER_HIDING_SPOT, BREAKABLE, NORMAL = FREE, BASIC = FREE }
@@ -51,7 +50,6 @@ public enum SoundLoudness { MEDIUM = 5 }
 
 public enum AbilityType { INSTANT, TARGET }
 
-// Also named ActorType (Interactable.ActorType)
-public enum EnumActorType { PLAYER, ENEMY, BREAKABLE }
+public enum ActorType { PLAYER, ENEMY, BREAKABLE }
 
 public delegate void EnemyKilled(Enemy enemy);

@@ -333,7 +333,7 @@ public class Enemy : MovableObject
 			return;
 		}
 
-		if (interaction.ActorType == EnumActorType.PLAYER) {
+		if (interaction.ActorType == ActorType.PLAYER) {
 			TryKill();
 		}
 	}
@@ -342,7 +342,7 @@ public class Enemy : MovableObject
 			return;
 		}
 
-		if (interaction.ActorType == EnumActorType.PLAYER) {
+		if (interaction.ActorType == ActorType.PLAYER) {
 			TryKill();
 		}
 	}
