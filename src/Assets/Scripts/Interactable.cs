@@ -7,8 +7,7 @@ public abstract class Interactable : Snappable {
     private void UNetVersion(){}
         
     public override bool OnSerialize (NetworkWriter writer, bool forceAll){
-        bool changed = base.OnSerialize(writer, forceAll);
-        return changed;
+        return base.OnSerialize(writer, forceAll);
     }
 
     public override void OnDeserialize (NetworkReader reader, bool initialState){

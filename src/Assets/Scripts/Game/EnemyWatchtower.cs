@@ -34,9 +34,7 @@ public class EnemyWatchtower : Enemy
     }
     public override bool OnSerialize(NetworkWriter writer, bool forceAll)
     {
-        bool flag = false;
-        bool flag2 = base.OnSerialize(writer, forceAll);
-        return flag || flag2;
+        return base.OnSerialize(writer, forceAll);
     }
 
     public override void OnDeserialize(NetworkReader reader, bool initialState)
