@@ -50,10 +50,10 @@ public class CharacterScoreManager : MonoBehaviour
 
         public static GetScoresResult CreateFromJSON(string jsonString)
         {
-            GetScoresResult pp = new GetScoresResult();
-            pp.scoresCharacters = new List<GetScoresCharacterResult>();
-            pp.scoresCharacters.AddRange(JsonHelper.WrapArrayFromJson<GetScoresCharacterResult>(jsonString));
-            return pp;
+            GetScoresResult result = new GetScoresResult();
+            result.scoresCharacters = new List<GetScoresCharacterResult>();
+            result.scoresCharacters.AddRange(JsonHelper.WrapArrayFromJson<GetScoresCharacterResult>(jsonString));
+            return result;
         }
     }
 
