@@ -58,7 +58,6 @@ public class ThemeTransition : MonoBehaviour
 
     public void TransitionToTheme()
     {
-        float l = EndLight.intensity;
         EndLight.intensity = 0;
         EndLight.gameObject.SetActive(true);
 
