@@ -110,7 +110,7 @@ public class Button_SpecialOfferPowerUp : MonoBehaviour
 		PowerUpManager.Instance.StorePowerUp(newPowerUp);
 		SoundManager.Instance.Play(SoundManager.Instance.PowerUpSound);
 
-		if(UIGameplayController.Instance.CurrentlyDisplayedScreen == 11)
+		if(UIGameplayController.Instance.CurrentlyDisplayedScreen == (int)PanelName.SpecialOfferPowerUp)
 			UIGameplayController.Instance.ShowPreviousScreen();
 		
 		if(GoogleAnalyticsV3.instance != null)

@@ -10,7 +10,7 @@ public class Button_StartEndless : MonoBehaviour
 		}
 		else
 		{
-			UIGameplayController.Instance.ShowScreen(12, loadlevel);
+			UIGameplayController.Instance.ShowScreen((int)PanelName.LoadScene, loadlevel);
 		}
 	}
 	

@@ -53,7 +53,7 @@ public class CI_Mission : CarouselElement
     public void StartMissionNow()
     {
         GameConstants.MissionToLaunch = index;
-        UIGameplayController.Instance.ShowScreen(12, loadlevel);
+        UIGameplayController.Instance.ShowScreen((int)PanelName.LoadScene, loadlevel);
     }
     
     protected void loadlevel()

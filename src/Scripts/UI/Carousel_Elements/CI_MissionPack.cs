@@ -59,7 +59,7 @@ public class CI_MissionPack : CarouselElement
 		{
 			PanelMissionSelect.Instance.PackToDisplay = MissionPack;
 			PanelMissionSelect.Instance.DisplayPackInformationsAndMissions();
-			UIGameplayController.Instance.ShowScreen(4);
+			UIGameplayController.Instance.ShowScreen((int)PanelName.MissionSelect);
 		}
 		else
 		{

@@ -29,7 +29,7 @@ public class OverlayMoneyWidget : Overlay
 				ShakeDuration)
 				.setLoopPingPong(3).setOnComplete(delegate(object w)
 				{
-                    if(!skipMoneyScreen)  UIGameplayController.Instance.ShowScreen(16);
+                    if(!skipMoneyScreen)  UIGameplayController.Instance.ShowScreen((int)PanelName.BuyOrbs);
 				}).id;
 		}
     }
