@@ -236,7 +236,7 @@ public class MapSection : Snappable
                 index = GetCacheIndexFromCasePosition(pos);
 
 
-                if (((int)m_CachedStaticObstacle[index]) == 0)
+                if (m_CachedStaticObstacle[index] == CaseType.FREE)
                 {
                     m_CachedStaticObstacle[index] = sc.CaseType;
                 }
@@ -602,7 +602,7 @@ public class MapSection : Snappable
 
         if (x + currentSquareSizePlus < xMax && z + currentSquareSizePlus < zMax)
         {
-            if (GetCaseHeight(x - AmplitudeX / 2, 0, z) == 0 && ((int)m_GroundLayoutToBuild.rows[x].cells[z]) == 0)
+            if (GetCaseHeight(x - AmplitudeX / 2, 0, z) == 0 && m_GroundLayoutToBuild.rows[x].cells[z] == GroundType.G)
             {
                 Debug.Log("Trying from x: " + x + " z: " + z + " \nXmax : " + xMax + " Zmax : " + zMax);
                 bool valid = true;
@@ -611,7 +611,7 @@ public class MapSection : Snappable
                 {
                     // we check for a south/north line
                     if (GetCaseHeight(x + i - AmplitudeX / 2, 0, z + currentSquareSizePlus) != 0
-                        || (int)m_GroundLayoutToBuild.rows[x + i].cells[z + currentSquareSizePlus] != 0
+                        || m_GroundLayoutToBuild.rows[x + i].cells[z + currentSquareSizePlus] != GroundType.G
                         || !availbleToOptimize.Contains(m_GroundLayoutDone[x + i, z + currentSquareSizePlus]))
                     {
                         Debug.LogError("1");
@@ -625,7 +625,7 @@ public class MapSection : Snappable
 
                     // we check for a east/west line
                     if (GetCaseHeight(x + currentSquareSizePlus - AmplitudeX / 2, 0, z + i) != 0
-                        || (int)m_GroundLayoutToBuild.rows[x + currentSquareSizePlus].cells[z + i] != 0
+                        || m_GroundLayoutToBuild.rows[x + currentSquareSizePlus].cells[z + i] != GroundType.G
                         || !availbleToOptimize.Contains(m_GroundLayoutDone[x + currentSquareSizePlus, z + i]))
                     {
                         Debug.LogError("2");
@@ -639,7 +639,7 @@ public class MapSection : Snappable
 
                 // we check for the end
                 if (GetCaseHeight(x + currentSquareSizePlus - AmplitudeX / 2, 0, z + currentSquareSizePlus) != 0
-                    || (int)m_GroundLayoutToBuild.rows[x + currentSquareSizePlus].cells[z + currentSquareSizePlus] != 0
+                    || m_GroundLayoutToBuild.rows[x + currentSquareSizePlus].cells[z + currentSquareSizePlus] != GroundType.G
                     || !availbleToOptimize.Contains(m_GroundLayoutDone[x + currentSquareSizePlus, z + currentSquareSizePlus]))
                 {
                     Debug.LogError("3");
