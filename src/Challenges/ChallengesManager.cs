@@ -222,7 +222,7 @@ public class ChallengesManager : MonoBehaviour {
 
 	public Challenge GenerateNewDailyChallenge(int level) {
 		int typeChallenge = Random.Range(0, challengeTypeList.Count);
-		ChallengeType type = (ChallengeType) challengeTypeList[typeChallenge];
+		ChallengeType type = challengeTypeList[typeChallenge];
 		Challenge challenge = ChallengeFactory.CreateNewChallenge(type, level);
 
 		return challenge;
