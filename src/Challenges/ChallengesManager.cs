@@ -223,9 +223,7 @@ public class ChallengesManager : MonoBehaviour {
 	public Challenge GenerateNewDailyChallenge(int level) {
 		int typeChallenge = Random.Range(0, challengeTypeList.Count);
 		ChallengeType type = challengeTypeList[typeChallenge];
-		Challenge challenge = ChallengeFactory.CreateNewChallenge(type, level);
-
-		return challenge;
+		return ChallengeFactory.CreateNewChallenge(type, level);
 	}
 
 	public Challenge GenerateDifferentDailyChallenge(ChallengeType t1, int level) {
