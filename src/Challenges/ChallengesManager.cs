@@ -173,7 +173,7 @@ public class ChallengesManager : MonoBehaviour {
 
 
 	public void Listen(Challenge challenge, EventType type, EventAction action) {
-		int id = EventManager.Instance.Listen(type, action);
+		EventManager.Instance.Listen(type, action);
 
 		if(!challengesListeners.ContainsKey(challenge)) {
 			challengesListeners.Add(challenge, new List<KeyValuePair<EventType, EventAction>>());
