@@ -123,9 +123,9 @@ public static class GameplayScene
         shots.ScreenshotCamera.targetTexture = new RenderTexture(512, 512, 24);
 
         LotteryManager lottery = Kit.Make<LotteryManager>("LotteryManager", m);
-        lottery.unlockables = new List<Unlockable>(costumes.GetRange(1, costumes.Count - 1).ToArray());
+        lottery.unlockables = new List<Unlockable>(costumes.GetRange(1, costumes.Count - 1));
 
-        GameObject ui = GameplayUI.Build(costumes, player.transform, camera, missionMode);
+        GameplayUI.Build(costumes, player.transform, camera, missionMode);
 
         Kit.FillAll(managers);
         Kit.FillAll(map);

@@ -185,7 +185,7 @@ public static class GameplayUI
                 t = lottery.transform;
                 lottery.ShowMoneyWidget = true;
                 lottery.BuyButtonGO = Kit.Btn("BuyParchment", t, () => lottery.TryBuyParchment()).gameObject;
-                ParchmentAnimation parchment = Kit.Btn<ParchmentAnimation>("Parchment", t, a => lottery.TryBreakParchment());
+                Kit.Btn<ParchmentAnimation>("Parchment", t, a => lottery.TryBreakParchment());
                 lottery.BackButtonGO = Kit.Btn("Back", t, () => lottery.BackButton()).gameObject;
                 lottery.moneyPanel = Kit.Ui<PanelMoneyReward>("MoneyReward", t);
                 lottery.costumePanel = Kit.Ui<PanelCostumeReward>("CostumeReward", t);
