@@ -7,7 +7,6 @@ using UnityEngine.EventSystems;
 // The gameplay scenes' canvas as UIGameplayController reads it: m_Screens in PanelName order, the money overlay, widgets and buttons.
 public static class GameplayUI
 {
-    static UIGameplayController ui;
     static List<CharacterCostume> costumes;
 
     static void Show(int n) { UIGameplayController.Instance.ShowScreen(n); }
@@ -23,7 +22,7 @@ public static class GameplayUI
         GameObject root = new GameObject("UI");
         RectTransform canvas = root.AddComponent<RectTransform>();
         canvas.sizeDelta = new Vector2(800, 1280);
-        ui = root.AddComponent<UIGameplayController>();
+        UIGameplayController ui = root.AddComponent<UIGameplayController>();
         ui.TransitionSoundFX.Add(Kit.Clip("Swipe"));
         ui.AnimationDuration = 0.5f;
         Kit.Make<EventSystem>("EventSystem", root.transform);
