@@ -108,12 +108,12 @@ public static class Content
             if (d > 0)
             {
                 // the transition into this difficulty: the theme fades over 20 cases, the teleport lands here
-                MapSection t = Section("SECTIONS/SPECIAL SECTIONS/", "Transition " + (SectionType)(d - 1) + " to " + type, type, Plain, s2 =>
+                MapSection t = Section("SECTIONS/SPECIAL SECTIONS/", "Transition " + (SectionType)(d - 1) + " to " + type, type, Plain, section =>
                 {
-                    ThemeTransition theme = Kit.Make<ThemeTransition>("THEME TRANSITION", s2);
+                    ThemeTransition theme = Kit.Make<ThemeTransition>("THEME TRANSITION", section);
                     theme.ThemeStart = d - 1;
                     theme.ThemeEnd = d;
-                    Kit.Make<TeleportEndPoint>("TELEPORT END POINT", s2, Case(0, 2)).DifficultyEndPoint = type;
+                    Kit.Make<TeleportEndPoint>("TELEPORT END POINT", section, Case(0, 2)).DifficultyEndPoint = type;
                 });
                 typeof(MapSectionCollection).GetField("Transition" + (SectionType)(d - 1) + "to" + type).SetValue(Collection, t);
             }
