@@ -173,7 +173,7 @@ public class ChallengesManager : MonoBehaviour {
 
 
 	public void Listen(Challenge challenge, EventType type, EventAction action) {
-		int id = EventManager.Instance.Listen(type, action);
+		EventManager.Instance.Listen(type, action);
 
 		if(!challengesListeners.ContainsKey(challenge)) {
 			challengesListeners.Add(challenge, new List<KeyValuePair<EventType, EventAction>>());
@@ -222,10 +222,8 @@ public class ChallengesManager : MonoBehaviour {
 
 	public Challenge GenerateNewDailyChallenge(int level) {
 		int typeChallenge = Random.Range(0, challengeTypeList.Count);
-		ChallengeType type = (ChallengeType) challengeTypeList[typeChallenge];
-		Challenge challenge = ChallengeFactory.CreateNewChallenge(type, level);
-
-		return challenge;
+		ChallengeType type = challengeTypeList[typeChallenge];
+		return ChallengeFactory.CreateNewChallenge(type, level);
 	}
 
 	public Challenge GenerateDifferentDailyChallenge(ChallengeType t1, int level) {
