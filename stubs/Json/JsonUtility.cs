@@ -35,9 +35,8 @@ namespace UnityEngine
                 {
                     if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsInitOnly || f.IsNotSerialized || !Serializable(f.FieldType)) continue;
                     JsonPropertyInfo p = info.CreateJsonPropertyInfo(f.FieldType, f.Name);
-                    FieldInfo field = f;
-                    p.Get = o => field.GetValue(o) ?? Blank(field.FieldType);
-                    p.Set = (o, v) => field.SetValue(o, v);
+                    p.Get = o => f.GetValue(o) ?? Blank(f.FieldType);
+                    p.Set = (o, v) => f.SetValue(o, v);
                     info.Properties.Insert(at++, p);
                 }
             }
