@@ -81,9 +81,8 @@ namespace UnityEngine
 
         internal static void CheckTriggers()
         {
-            var cols = Colliders();
             var boxes = new List<(Collider c, Vector3 min, Vector3 max, int k)>();
-            foreach (Collider c in cols) if (c.WorldBox(out Vector3 min, out Vector3 max)) boxes.Add((c, min, max, boxes.Count));
+            foreach (Collider c in Colliders()) if (c.WorldBox(out Vector3 min, out Vector3 max)) boxes.Add((c, min, max, boxes.Count));
             var now = new HashSet<(Collider, Collider)>();
             boxes.Sort((p, q) => p.min.x != q.min.x ? p.min.x.CompareTo(q.min.x) : p.k.CompareTo(q.k));
             for (int i = 0; i < boxes.Count; i++)
