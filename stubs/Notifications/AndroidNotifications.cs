@@ -16,22 +16,22 @@ namespace Area730.Notifications
 
     public class NotificationBuilder
     {
-        readonly Notification m_N = new Notification();
+        readonly Notification m_Notification = new Notification();
 
-        public NotificationBuilder(int id, string title, string body) { m_N.id = id; m_N.title = title; m_N.body = body; }
+        public NotificationBuilder(int id, string title, string body) { m_Notification.id = id; m_Notification.title = title; m_Notification.body = body; }
 
         public NotificationBuilder setTicker(string ticker) { return this; }
         public NotificationBuilder setDefaults(int flags) { return this; }
         public NotificationBuilder setAlertOnlyOnce(bool flag) { return this; }
-        public NotificationBuilder setDelay(long delayMs) { m_N.delay = delayMs; return this; }
-        public NotificationBuilder setRepeating(bool isRepeating) { m_N.repeating = isRepeating; return this; }
+        public NotificationBuilder setDelay(long delayMs) { m_Notification.delay = delayMs; return this; }
+        public NotificationBuilder setRepeating(bool isRepeating) { m_Notification.repeating = isRepeating; return this; }
         public NotificationBuilder setAutoCancel(bool flag) { return this; }
         public NotificationBuilder setColor(string color) { return this; }
-        public NotificationBuilder setInterval(long intervalMs) { m_N.interval = intervalMs; return this; }
+        public NotificationBuilder setInterval(long intervalMs) { m_Notification.interval = intervalMs; return this; }
         public NotificationBuilder setSmallIcon(string icon) { return this; }
         public NotificationBuilder setLargeIcon(string icon) { return this; }
 
-        public Notification build() { return m_N.Copy(); }
+        public Notification build() { return m_Notification.Copy(); }
     }
 
     public static class AndroidNotifications
