@@ -46,12 +46,12 @@ namespace UnityEngine
         public static bool Deferring;
         static readonly Dictionary<(Type, string), MethodInfo> s_Methods = new Dictionary<(Type, string), MethodInfo>();
 
-        public static MethodInfo FindMethod(Type type, string name, int args)
+        public static MethodInfo FindMethod(Type type, string name, int argCount)
         {
             if (s_Methods.TryGetValue((type, name), out var m)) return m;
             for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (MethodInfo mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (mi.Name == name && mi.GetParameters().Length == args) { m = mi; break; }
+                    if (mi.Name == name && mi.GetParameters().Length == argCount) { m = mi; break; }
             return s_Methods[(type, name)] = m;
         }
 
