@@ -1,4 +1,4 @@
-// Stand-in for Unity's player loop (Unity engine): fixed-step frames driving messages, invokes, triggers, destroys and scene loads.
+// Stand-in for Unity's player loop and UnityEngine.Time (Unity engine): fixed-step frames driving messages, invokes, triggers, destroys and scene loads.
 using System;
 using System.Collections.Generic;
 using System.Linq;
