@@ -136,9 +136,7 @@ public class MovableCaseSelector : Snappable
 
     public override bool OnSerialize(UnityEngine.Networking.NetworkWriter writer, bool forceAll)
     {
-        bool flag1 = false;
-        bool flag2 = base.OnSerialize(writer, forceAll);
-        return flag1 || flag2;
+        return base.OnSerialize(writer, forceAll);
     }
 
     public override void OnDeserialize(UnityEngine.Networking.NetworkReader reader, bool initialState)

@@ -15,9 +15,7 @@ public class Obstacle : SpecialCase
 
     public override bool OnSerialize(UnityEngine.Networking.NetworkWriter writer, bool forceAll)
     {
-        bool flag1 = false;
-        bool flag2 = base.OnSerialize(writer, forceAll);
-        return flag1 || flag2;
+        return base.OnSerialize(writer, forceAll);
     }
 
     public override void OnDeserialize(UnityEngine.Networking.NetworkReader reader, bool initialState)
