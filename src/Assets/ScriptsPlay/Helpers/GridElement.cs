@@ -32,8 +32,8 @@ public class GridElement : NetworkBehaviour {
 		return (new Vector3 (x * (int)CaseScale.x, y * (int)CaseScale.y, z * (int)CaseScale.z));
 	}
 
-	public static Vector3 GetGridCaseFromRealWorldPosition(Vector3 gridCase) {
-		return (new Vector3 (Mathf.RoundToInt (gridCase.x * CaseScaleInv.x), Mathf.RoundToInt (gridCase.y * CaseScaleInv.y), Mathf.RoundToInt (gridCase.z * CaseScaleInv.z )));
+	public static Vector3 GetGridCaseFromRealWorldPosition(Vector3 realWorldPosition) {
+		return (new Vector3 (Mathf.RoundToInt (realWorldPosition.x * CaseScaleInv.x), Mathf.RoundToInt (realWorldPosition.y * CaseScaleInv.y), Mathf.RoundToInt (realWorldPosition.z * CaseScaleInv.z )));
 	}
 
 	public Vector3 CurrentGridCase {
