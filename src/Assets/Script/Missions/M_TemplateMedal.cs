@@ -32,9 +32,9 @@ public class M_TemplateMedal : Medal
 
     public void OnEvent(TrackingEvent evt)
     {
-        var useless = evt.GetData<object>("data");
+        var data = evt.GetData<object>("data");
 
-        if (useless != null)
+        if (data != null)
         {
             counter++;
             if (counter >= objective)
