@@ -67,7 +67,7 @@ public class ScreenshotManager : MonoBehaviour {
 
 
         Vector3 realPos = PlayerControl.Instance.transform.position;
-        Vector3 realSelf = PlayerControl.Instance.transform.localEulerAngles;
+        Vector3 realRotation = PlayerControl.Instance.transform.localEulerAngles;
         PlayerControl.Instance.transform.position = PlayerPosition.transform.position;
         PlayerControl.Instance.CancelIdle();
         PlayerControl.Instance.m_Body.transform.localPosition = Vector3.zero;
@@ -75,7 +75,7 @@ public class ScreenshotManager : MonoBehaviour {
         PlayerControl.Instance.transform.localEulerAngles = PlayerPosition.transform.localEulerAngles;
         ScreenshotCamera.Render();
         PlayerControl.Instance.transform.position = realPos;
-        PlayerControl.Instance.transform.localEulerAngles = realSelf;
+        PlayerControl.Instance.transform.localEulerAngles = realRotation;
         PlayerControl.Instance.StartIdle();
     }
 
