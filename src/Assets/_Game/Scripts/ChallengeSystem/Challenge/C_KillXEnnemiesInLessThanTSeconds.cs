@@ -15,10 +15,10 @@ public class C_KillXEnnemiesInLessThanTSeconds : Challenge
         ChallengesManager.Instance.Listen(this, EventType.KILL_ENEMY, OnKill);
     }
 
-    public Challenge Config(int scoreToEarn, float timeOffset)
+    public Challenge Config(int nbEnemiesToKillToWin, float timeOffset)
     {
         killingWindow = new Queue<float>();
-        nbEnemiesToKillToWin = scoreToEarn;
+        this.nbEnemiesToKillToWin = nbEnemiesToKillToWin;
         this.timeOffset = timeOffset;
         return this;
     }
