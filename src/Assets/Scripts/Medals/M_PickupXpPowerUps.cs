@@ -12,7 +12,7 @@ public class M_PickupXpPowerUps : Medal {
   }
 
   public override void Init() {
-    EventManager.Instance.Listen(EventType.PICKUP_ITEM, OnEnemyKilled);
+    EventManager.Instance.Listen(EventType.PICKUP_ITEM, OnPickupItem);
   }
 
   public void Config(int nbPowerUpsPickedUpToWin) {
@@ -23,7 +23,7 @@ public class M_PickupXpPowerUps : Medal {
     this.nbPowerUpsPickedUp = 0;
   }
 
-  public void OnEnemyKilled(TrackingEvent evt) {
+  public void OnPickupItem(TrackingEvent evt) {
     this.nbPowerUpsPickedUp++;
     if (this.nbPowerUpsPickedUp >= this.nbPowerUpsPickedUpToWin) {
       Earn();
