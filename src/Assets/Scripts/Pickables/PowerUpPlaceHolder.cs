@@ -36,7 +36,7 @@ public class PowerUpPlaceHolder : Snappable
 		
 		PowerUpType puType = (PowerUpType)UnityEngine.Random.Range (0, 4);
 
-		ReplaceWithPowerUp (puType, 12);
+		ReplaceWithPowerUp (puType, GameConstants.PowerUpDuration);
 	}
 
 
