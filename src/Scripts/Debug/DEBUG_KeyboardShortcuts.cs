@@ -1,5 +1,4 @@
 using UnityEngine;
-using UI.Screen;
 
 public class DEBUG_KeyboardShortcuts : MonoBehaviour
 {
@@ -24,7 +23,7 @@ public class DEBUG_KeyboardShortcuts : MonoBehaviour
         
         if (Input.GetKeyDown(KeyCode.Escape) && !pressed)
         {
-            UIGameplayController.Instance.ShowScreen(ScreenType.TUTO_END);
+            UIGameplayController.Instance.ShowScreen((int)PanelName.TutorialEndScreen);
             return;
         }
 

@@ -5,7 +5,7 @@ using System;
 public class DEBUG_ButtonRetry:MonoBehaviour{
 	public void Action(){
 		LeanTween.cancelAll (false);
-		UIGameplayController.Instance.ShowScreen (GameScreen.LOADING, loadlevel);
+		UIGameplayController.Instance.ShowScreen ((int)PanelName.LoadScene, loadlevel);
 	}
 
 	protected void loadlevel(){
