@@ -23,7 +23,7 @@ public class TutoEndZone : MonoBehaviour
     }
 
     public void loadNextLevel() {
-        UIGameplayController.Instance.ShowScreen(12, loadlevel);
+        UIGameplayController.Instance.ShowScreen((int)PanelName.LoadScene, loadlevel);
     }
 
     protected void loadlevel()

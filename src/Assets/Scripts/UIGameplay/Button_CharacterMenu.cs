@@ -25,6 +25,6 @@ public class Button_CharacterMenu : MonoBehaviour {
 		
 		m_Image.material = null;
 		m_Image.color = DefaultColor;
-		UIGameplayController.Instance.ShowScreen(6);
+		UIGameplayController.Instance.ShowScreen((int)PanelName.CharacterSelectAndShop);
 	}
 }

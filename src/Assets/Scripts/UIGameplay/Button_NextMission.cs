@@ -12,11 +12,11 @@ public class Button_NextMission : MonoBehaviour {
         UpdateDisplay();
         if (NextMissionIndex > 0 && NextMissionIndex < MapManager.Instance.AllMissionsPack.MissionPaths.Count){
             GameConstants.MissionToLaunch = NextMissionIndex;
-            UIGameplayController.Instance.ShowScreen(12, loadlevel);
+            UIGameplayController.Instance.ShowScreen((int)PanelName.LoadScene, loadlevel);
         } else {
             PanelMissionSelect.Instance.PackToDisplay = MapManager.Instance.AllMissionsPack;
             PanelMissionSelect.Instance.DisplayPackInformationsAndMissions();
-            UIGameplayController.Instance.ShowScreen(4);
+            UIGameplayController.Instance.ShowScreen((int)PanelName.MissionSelect);
         }
     }
     

@@ -2,6 +2,6 @@ using UnityEngine;
 
 public class Button_ShowPanelBuyOrbs : MonoBehaviour {
     public void Action(){
-        UIGameplayController.Instance.ShowScreen(16);
+        UIGameplayController.Instance.ShowScreen((int)PanelName.BuyOrbs);
     }
 }
