@@ -7,8 +7,7 @@ public class MoneyWidget:MonoBehaviour{
 	public Vector3 WorldPosition{
 		get{ 
 			if(wp_cached == false){
-				Vector3 pos = this.GetComponent<RectTransform> ().TransformPoint (this.GetComponent<RectTransform>().rect.center);
-				m_WorldPosition = pos;
+				m_WorldPosition = this.GetComponent<RectTransform> ().TransformPoint (this.GetComponent<RectTransform>().rect.center);
 				wp_cached = true;
 			}
 			return m_WorldPosition;

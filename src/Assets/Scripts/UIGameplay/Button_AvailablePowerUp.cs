@@ -18,8 +18,7 @@ public class Button_AvailablePowerUp : MonoBehaviour {
         get{
             if (!wp_cached){
                 var tc = GetComponent<RectTransform>().rect.center;
-                var worldPos = GetComponent<RectTransform>().TransformPoint(tc);
-                m_WorldPosition = worldPos;
+                m_WorldPosition = GetComponent<RectTransform>().TransformPoint(tc);
                 wp_cached = true;
             }
             return m_WorldPosition;

@@ -23,8 +23,7 @@ public class KeysWidget : MonoBehaviour
         {
             if (!wp_cached)
             {
-                Vector3 worldPosition = transform.GetComponent<RectTransform>().TransformPoint(GetComponent<RectTransform>().rect.center);
-                m_WorldPosition = worldPosition;
+                m_WorldPosition = transform.GetComponent<RectTransform>().TransformPoint(GetComponent<RectTransform>().rect.center);
                 wp_cached = true;
             }
 
