@@ -45,32 +45,32 @@ public class PowerUpPlaceHolder : Snappable
 		switch (puType) 
 		{
 		case PowerUpType.PU_CAMO:
-			PowerUp po_camo = gameObject.AddComponent<PU_Camo> ();
-			po_camo.Appearance = this;
-			po_camo.Duration = duration;
+			PowerUp powerUp = gameObject.AddComponent<PU_Camo> ();
+			powerUp.Appearance = this;
+			powerUp.Duration = duration;
 			break;
 
 		case PowerUpType.PU_CLONE:
-			po_camo = gameObject.AddComponent<PU_Clone> ();
-			po_camo.Appearance = this;
-			po_camo.Duration = duration;
+			powerUp = gameObject.AddComponent<PU_Clone> ();
+			powerUp.Appearance = this;
+			powerUp.Duration = duration;
 			break;
 
 		case PowerUpType.PU_MAKE_IT_RAIN:
-			po_camo = gameObject.AddComponent<PU_OrbRain> ();
-			po_camo.Appearance = this;
+			powerUp = gameObject.AddComponent<PU_OrbRain> ();
+			powerUp.Appearance = this;
 			break;
 
 		case PowerUpType.PU_POW:
-			po_camo = gameObject.AddComponent<PU_Pow> ();
-			po_camo.Appearance = this;
+			powerUp = gameObject.AddComponent<PU_Pow> ();
+			powerUp.Appearance = this;
 			break;
 
 
 		case PowerUpType.PU_SPEED:
-			po_camo = gameObject.AddComponent<PU_Speed> ();
-			po_camo.Duration = duration;
-			po_camo.Appearance = this;
+			powerUp = gameObject.AddComponent<PU_Speed> ();
+			powerUp.Duration = duration;
+			powerUp.Appearance = this;
 			break;
 
 		default:
