@@ -111,7 +111,7 @@ public class Pickable_DailyReward : Pickable
 	public void PlanNextReward()
 	{
 		NextRewardTime = DateTime.Now + TimeSpan.FromMinutes (GameConstants.MagicChestMinutesCooldown);
-		NotificationManager.ScheduleNotification (LanguageManager.LocalizedText_MagicChestNotificationTicker, LanguageManager.LocalizedText_MagicChestNotificationText, (int)GameConstants.MagicChestMinutesCooldown * 60);
+		NotificationManager.ScheduleNotification (LanguageManager.LocalizedText_MagicChestNotificationTicker, LanguageManager.LocalizedText_MagicChestNotificationText, GameConstants.MagicChestMinutesCooldown * 60);
 		SaveDailyRewardInfo ();
 	}
 
