@@ -9,11 +9,11 @@ public class M_SpeedKiller : Medal {
   int sum = 0;
   Queue<float> killingWindow;
 
-  public M_SpeedKiller(int scoreToEarn, float timeOffset) : this("Speed Killer", scoreToEarn, timeOffset) {
+  public M_SpeedKiller(int nbEnemiesToKillToEarn, float timeOffset) : this("Speed Killer", nbEnemiesToKillToEarn, timeOffset) {
   }
 
-  public M_SpeedKiller(string name, int scoreToEarn, float timeOffset) : base(name) {
-    this.Config(scoreToEarn, timeOffset);
+  public M_SpeedKiller(string name, int nbEnemiesToKillToEarn, float timeOffset) : base(name) {
+    this.Config(nbEnemiesToKillToEarn, timeOffset);
 
     this.killingWindow = new Queue<float>();
   }
@@ -22,8 +22,8 @@ public class M_SpeedKiller : Medal {
     EventManager.Instance.Listen(EventType.KILL_ENEMY, OnKill);
   }
 
-  public void Config(int scoreToEarn, float timeOffset) {
-    this.nbEnemiesToKillToEarn = scoreToEarn;
+  public void Config(int nbEnemiesToKillToEarn, float timeOffset) {
+    this.nbEnemiesToKillToEarn = nbEnemiesToKillToEarn;
     this.timeOffset = timeOffset;
   }
 

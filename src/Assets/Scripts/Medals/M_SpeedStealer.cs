@@ -9,11 +9,11 @@ public class M_SpeadStealer : Medal {
   int sum = 0;
   Queue<float> stealingWindow;
 
-  public M_SpeadStealer(int scoreToEarn, float timeOffset) : this("Speed Stealer", scoreToEarn, timeOffset) {
+  public M_SpeadStealer(int nbValuableToStealToEarn, float timeOffset) : this("Speed Stealer", nbValuableToStealToEarn, timeOffset) {
   }
 
-  public M_SpeadStealer(string name, int scoreToEarn, float timeOffset) : base(name) {
-    this.Config(scoreToEarn, timeOffset);
+  public M_SpeadStealer(string name, int nbValuableToStealToEarn, float timeOffset) : base(name) {
+    this.Config(nbValuableToStealToEarn, timeOffset);
 
     this.stealingWindow = new Queue<float>();
   }
@@ -22,8 +22,8 @@ public class M_SpeadStealer : Medal {
     EventManager.Instance.Listen(EventType.STEAL_VALUABLE, OnSteal);
   }
 
-  public void Config(int scoreToEarn, float timeOffset) {
-    this.nbValuableToStealToEarn = scoreToEarn;
+  public void Config(int nbValuableToStealToEarn, float timeOffset) {
+    this.nbValuableToStealToEarn = nbValuableToStealToEarn;
     this.timeOffset = timeOffset;
   }
 
