@@ -1,4 +1,5 @@
 using UnityEngine;
+using UI.Screen;
 
 public class DEBUG_KeyboardShortcuts : MonoBehaviour
 {
@@ -23,7 +24,7 @@ public class DEBUG_KeyboardShortcuts : MonoBehaviour
         
         if (Input.GetKeyDown(KeyCode.Escape) && !pressed)
         {
-            UIGameplayController.Instance.ShowScreen((int)PanelName.TutorialEndScreen);
+            UIGameplayController.Instance.ShowScreen(ScreenType.TUTO_END);
             return;
         }
 

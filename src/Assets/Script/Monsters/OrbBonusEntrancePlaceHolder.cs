@@ -14,7 +14,7 @@ public class OrbBonusEntrancePlaceHolder : MonoBehaviour {
     {
         if (other.CompareTag("Player") && !ShopIsClosed)
         {
-            UIGameplayController.Instance.ShowScreen((int)PanelName.SpecialOfferOrbs);
+            UIGameplayController.Instance.ShowScreen(ScreenName.Shop_Help);
             LastEnteredShop = this;
         }
     }

@@ -5,7 +5,7 @@ using System;
 public class DEBUG_ButtonRetry:MonoBehaviour{
 	public void Action(){
 		LeanTween.cancelAll (false);
-		UIGameplayController.Instance.ShowScreen ((int)PanelName.LoadScene, loadlevel);
+		UIGameplayController.Instance.ShowScreen (GameScreen.LOADING, loadlevel);
 	}
 
 	protected void loadlevel(){

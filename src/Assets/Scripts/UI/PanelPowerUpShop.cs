@@ -27,6 +27,6 @@ public class PanelPowerUpShop : Panel
 
         Button_SpecialOfferPowerUp.OfferPowerUpType = type;
 
-        UIGameplayController.Instance.ShowScreen((int)PanelName.SpecialOfferPowerUp);
+        UIGameplayController.Instance.ShowScreen(UIScreen.PowerUp_Shop);
     }
 }

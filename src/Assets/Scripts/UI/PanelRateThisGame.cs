@@ -28,14 +28,14 @@ public class PanelRateThisGame : Panel
     protected void OpenStoreRating()
     {
         Application.OpenURL("market://details?" + googleAppId);
-        if (UIGameplayController.Instance.CurrentlyDisplayedScreen == (int)PanelName.Rate)
+        if (UIGameplayController.Instance.CurrentlyDisplayedScreen == UIScreen.Mission_Rate)
             UIGameplayController.Instance.ShowPreviousScreen();
     }
 
     protected void OpenMail()
     {
         Application.OpenURL("mailto:" + mailto + "?subject=" + System.Uri.EscapeDataString(subject) + "&body=" + System.Uri.EscapeDataString(body));
-        if (UIGameplayController.Instance.CurrentlyDisplayedScreen == (int)PanelName.Rate)
+        if (UIGameplayController.Instance.CurrentlyDisplayedScreen == UIScreen.Mission_Rate)
             UIGameplayController.Instance.ShowPreviousScreen();
     }
 
@@ -43,7 +43,7 @@ public class PanelRateThisGame : Panel
     {
         UserIntel.Instance.PlayerRatedGame();
 
-        if (UIGameplayController.Instance.CurrentlyDisplayedScreen == (int)PanelName.Rate)
+        if (UIGameplayController.Instance.CurrentlyDisplayedScreen == UIScreen.Mission_Rate)
             UIGameplayController.Instance.ShowPreviousScreen();
     }
 
@@ -51,7 +51,7 @@ public class PanelRateThisGame : Panel
     {
         UserIntel.Instance.AskedRateToday = true;
 
-        if (UIGameplayController.Instance.CurrentlyDisplayedScreen == (int)PanelName.Rate)
+        if (UIGameplayController.Instance.CurrentlyDisplayedScreen == UIScreen.Mission_Rate)
             UIGameplayController.Instance.ShowPreviousScreen();
     }
 }

@@ -38,6 +38,6 @@ public class PanelTeleportShop : Panel
 
         Button_SpecialOfferTeleport.OfferPowerUpType = Mathf.Min(type, maxPowerUpNumber);
 
-        UIGameplayController.Instance.ShowScreen((int)PanelName.SpecialOfferTeleport);
+        UIGameplayController.Instance.ShowScreen(UIScreen.Teleport_Shop);
     }
 }

@@ -47,7 +47,7 @@ public class button_ShowMissionSelect : MonoBehaviour
         PanelMissionSelect.Instance.PackToDisplay = MapManager.Instance.AllMissionsPack;
         PanelMissionSelect.Instance.DisplayPackInformationsAndMissions();
 
-        UIGameplayController.Instance.ShowScreen((int)PanelName.MissionSelect);
+        UIGameplayController.Instance.ShowScreen(UIScreen.Mission_Select);
 
         if (GoogleAnalyticsV3.instance != null)
         {

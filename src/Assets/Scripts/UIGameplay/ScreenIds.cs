@@ -1,4 +1,4 @@
-// Screen ids: the indexes of UIGameplayController.m_Screens
+// Screen ids: the indexes of UIGameplayController.m_Screens, and the other names the code gives them
 
 public enum PanelName
 {
@@ -20,4 +20,30 @@ public enum PanelName
     InGameSettings = 15,
     BuyOrbs = 16,
     TutorialEndScreen = 17
+}
+
+public static class UIScreen
+{
+    public const int Mission_Select = (int)PanelName.MissionSelect;
+    public const int Mission_Rate = (int)PanelName.Rate;
+    public const int PowerUp_Shop = (int)PanelName.SpecialOfferPowerUp;
+    public const int Teleport_Shop = (int)PanelName.SpecialOfferTeleport;
+}
+
+public static class ScreenName
+{
+    public const int Shop_Help = (int)PanelName.SpecialOfferOrbs;
+}
+
+public static class GameScreen
+{
+    public const int LOADING = (int)PanelName.LoadScene;
+}
+
+namespace UI.Screen
+{
+    public static class ScreenType
+    {
+        public const int TUTO_END = (int)PanelName.TutorialEndScreen;
+    }
 }
