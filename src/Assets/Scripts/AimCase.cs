@@ -42,9 +42,7 @@ public class AimCase : Snappable
 
     public override bool OnSerialize(NetworkWriter writer, bool forceAll)
     {
-        bool dirty = false;
-        dirty |= base.OnSerialize(writer, forceAll);
-        return dirty;
+        return base.OnSerialize(writer, forceAll);
     }
 
     public override void OnDeserialize(NetworkReader reader, bool initialState)

@@ -60,9 +60,7 @@ public class Breakable : Interactable
     private void UNetVersion() { }
 	public override bool OnSerialize(NetworkWriter writer, bool forceAll)
 	{
-		bool dirty = false;
-		dirty |= base.OnSerialize(writer, forceAll);
-		return dirty;
+		return base.OnSerialize(writer, forceAll);
 	}
 
 	public override void OnDeserialize(NetworkReader reader, bool initialState)

@@ -19,9 +19,7 @@ public class Cascade : Snappable
 
     public override bool OnSerialize(NetworkWriter writer, bool forceAll)
     {
-        bool dirty = false;
-        dirty |= base.OnSerialize(writer, forceAll);
-        return dirty;
+        return base.OnSerialize(writer, forceAll);
     }
 
     public override void OnDeserialize(NetworkReader reader, bool initialState)

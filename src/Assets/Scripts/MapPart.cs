@@ -24,9 +24,7 @@ void UNetVersion(){
 public override bool OnSerialize (NetworkWriter writer, bool forceAll)
 
 {
-        bool wroteSyncVar = false;
-        bool super = base.OnSerialize (writer, forceAll);
-        return wroteSyncVar || super;
+        return base.OnSerialize (writer, forceAll);
 }
 
 
