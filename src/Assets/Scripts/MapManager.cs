@@ -376,7 +376,7 @@ public class MapManager : NetworkBehaviour
 
             m_CollectionOfSections.InitSpawnPattern();
 
-            GameObject go = Instantiate(CurrentMission.gameObject, new Vector3(0, 0, CurrentMapLength * GridElement.CaseScale.z), Quaternion.identity) as GameObject;
+            GameObject go = Instantiate(CurrentMission.gameObject, new Vector3(0, 0, CurrentMapLength * GridElement.CaseScale.z), Quaternion.identity);
             Mission currMission = go.GetComponent<Mission>();
 
             go.transform.parent = transform;

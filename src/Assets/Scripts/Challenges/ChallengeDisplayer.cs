@@ -172,7 +172,7 @@ public class ChallengeDisplayer : MonoBehaviour
         SoundManager.Instance.Play(SoundManager.Instance.ChestOpenSound);
          LeanTween.rotateLocal(ChestTopLidGO, new Vector3(-90, 0, 0), .2f).setEase(LeanTweenType.easeOutCirc);
          LeanTween.value(ChestGO, updateLensFlareIntensity, 0, .45f, .2f);
-         float interval = 1.0f / ((float)OrbsInChest);
+         float interval = 1.0f / OrbsInChest;
          //Explosion FX
          explosionScore.Play();
 

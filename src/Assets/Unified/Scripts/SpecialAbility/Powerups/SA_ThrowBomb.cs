@@ -11,7 +11,7 @@ public class SA_ThrowBomb : TargetAbility
         Debug.LogError("TRHWOING");
 
         Debug.LogError("THROWING BOMB AT " + x + " " + y + " " + z);
-        GameObject bombGO = (GameObject)GameObject.Instantiate(m_BombGameObject, PlayerControl.Instance.transform.position, Quaternion.identity);
+        GameObject bombGO = GameObject.Instantiate(m_BombGameObject, PlayerControl.Instance.transform.position, Quaternion.identity);
 
         Vector3 realWorldPos = GridElement.GetRealWorldPositionFromGridCase(x, y, z);
         realWorldPos.y = MapManager.Instance.GetCaseHeight(x, y, z);
