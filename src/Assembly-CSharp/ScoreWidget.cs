@@ -16,8 +16,7 @@ public class ScoreWidget : MonoBehaviour
         {
             if (!wp_cached)
             {
-                Vector3 wp = this.GetComponent<RectTransform>().TransformPoint((Vector3)this.GetComponent<RectTransform>().rect.center);
-                m_WorldPosition = wp;
+                m_WorldPosition = this.GetComponent<RectTransform>().TransformPoint(this.GetComponent<RectTransform>().rect.center);
                 wp_cached = true;
             }
             return m_WorldPosition;
