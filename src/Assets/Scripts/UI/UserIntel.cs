@@ -136,8 +136,7 @@ public class UserIntel : MonoBehaviour {
     public int SessionCount {
         get {
             if (PlayerPrefs.HasKey(Key_NumberOfSessions)) {
-                int nOfSessions = PlayerPrefs.GetInt(Key_NumberOfSessions, 0);
-                return nOfSessions;
+                return PlayerPrefs.GetInt(Key_NumberOfSessions, 0);
             }
             return 0;
         }
@@ -154,8 +153,7 @@ public class UserIntel : MonoBehaviour {
         get {
             float totalTimeSpent = TotalTimeSpent;
             float sessions = SessionCount;
-            float result = totalTimeSpent / sessions;
-            return result;
+            return totalTimeSpent / sessions;
         }
     }
 
