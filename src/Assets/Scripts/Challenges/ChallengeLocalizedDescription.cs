@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Challenge localized description.
 /// Assign a text description for all languages, to display in a challenge UI.
-/// The index of each description matches the order that is used in the enum LoadOptions,
-/// thus the enum GetName function can be used to read the correct string in the Descriptions array.
+/// The index of each description matches the language order of LanguageManager (EN, FR, ES, IT, DE),
+/// thus LanguageManager.CurrentLanguage can be used to read the correct string in the Descriptions array.
 /// </summary>
 public class ChallengeLocalizedDescription
 {
