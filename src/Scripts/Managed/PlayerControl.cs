@@ -441,11 +441,7 @@ public class PlayerControl : MovableObject
 
     public override bool OnSerialize(NetworkWriter writer, bool forceAll)
     {
-        bool writen = false;
-
-        bool updateData = base.OnSerialize(writer, forceAll);
-
-        return writen || updateData;
+        return base.OnSerialize(writer, forceAll);
     }
 
     public override void OnDeserialize(NetworkReader reader, bool initialState)

@@ -16,11 +16,7 @@ public class EnemyCrow : Enemy {
 
     public override bool OnSerialize(NetworkWriter writer, bool forceAll)
     {
-        bool wroteSyncVar = false;
-
-        wroteSyncVar |= base.OnSerialize(writer, forceAll);
-        
-        return wroteSyncVar;
+        return base.OnSerialize(writer, forceAll);
     }
 
     public override void OnDeserialize(NetworkReader reader, bool initialState)

@@ -17,9 +17,7 @@ public class SpecialHeightBlock : GridElement
     #region SERIALIZE/DESERIALIZE
     public override bool OnSerialize(NetworkWriter writer, bool forceAll)
     {
-        bool wroteSomething = false;
-        bool toret = wroteSomething || base.OnSerialize(writer, forceAll);
-        return toret;
+        return base.OnSerialize(writer, forceAll);
     }
     // Called when a new entity enters scope (or when it configures for the first time)
     public override void OnDeserialize(NetworkReader reader, bool initialState)

@@ -17,11 +17,7 @@ public class Snappable : GridElement
 
     public override bool OnSerialize(NetworkWriter writer, bool forceAll)
     {
-        bool wroteSomething = false;
-
-        wroteSomething = base.OnSerialize(writer, forceAll) || wroteSomething;
-
-        return wroteSomething;
+        return base.OnSerialize(writer, forceAll);
     }
 
     public override void OnDeserialize(NetworkReader reader, bool initialState)
