@@ -102,12 +102,12 @@ public class Button_DailyOffer : MonoBehaviour {
         }
         UserCollection.Instance.DailyOfferConsumed(pendingCompleteCode);
         if (GameConstants.RewardCodeIsUnlockable(pendingReward)){
-            UIGameplayController.Instance.ShowScreen(7);
+            UIGameplayController.Instance.ShowScreen((int)PanelName.LotteryScreen);
             PanelLottery.Instance.ShowParchment(new Reward(new UnlockableInCollection(pendingReward)));
             UserCollection.Instance.AddItemToCollection(pendingReward);
             COLLECTED.SetActive(true);
         } else if (GameConstants.GetRewardOrbAmount(pendingReward) > 0) {
-            UIGameplayController.Instance.ShowScreen(7);
+            UIGameplayController.Instance.ShowScreen((int)PanelName.LotteryScreen);
             PanelLottery.Instance.ShowParchment(new Reward(GameConstants.GetRewardOrbAmount(pendingReward)));
             COLLECTED.SetActive(true);
         }

@@ -272,7 +272,7 @@ public class PanelCharacterSelect : Panel
 			m_UseACodeField.interactable = true;
 			if(GameConstants.RewardCodeIsUnlockable(v.reward))
 			{
-				UIGameplayController.Instance.ShowScreen(7);
+				UIGameplayController.Instance.ShowScreen((int)PanelName.LotteryScreen);
 				PanelLottery.Instance.ShowParchment(new Reward(new UnlockableInCollection(v.reward)));
 				UserCollection.Instance.AddItemToCollection(v.reward);
 				UserCollection.Instance.CodeHasBeenUsed(lastUsedCode);
@@ -281,7 +281,7 @@ public class PanelCharacterSelect : Panel
 			}
 			else if(GameConstants.GetRewardOrbAmount(v.reward) > 0)
 			{
-				UIGameplayController.Instance.ShowScreen(7);
+				UIGameplayController.Instance.ShowScreen((int)PanelName.LotteryScreen);
 				PanelLottery.Instance.ShowParchment(new Reward(GameConstants.GetRewardOrbAmount(v.reward)));
 				UserCollection.Instance.CodeHasBeenUsed(lastUsedCode);
 			}
